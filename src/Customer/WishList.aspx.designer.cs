@@ -1,0 +1,12 @@
+namespace ElroVia.Customer
+{
+    public partial class WishList
+    {
+        protected global::Dalravik.WebUI.WebControl.HtmlResource cssRefWishList;
+        protected global::Dalravik.WebUI.WebControl.HtmlResource jsRequest;
+        protected global::Dalravik.WebUI.WebControl.HtmlResource jsCustomer;
+        protected global::Dalravik.WebUI.WebControl.HtmlResource HtmlResource1;
+        protected global::ElroVia.ControlTemplate.Users.CustomerLeftList CustomerLeftList;
+        protected global::System.Web.UI.WebControls.Repeater rptFavorites;
+    }
+}

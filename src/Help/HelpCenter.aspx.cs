@@ -1,0 +1,30 @@
+namespace ElroVia.Help
+{
+    using Dalravik.DB.Entity;
+    using Dalravik.Framework.BizModule;
+    using System;
+
+    public class HelpCenter : Dalravik.WebUI.PageBase
+    {
+        protected Dalravik.WebUI.WebControl.HtmlResource HtmlResource1;
+        protected Dalravik.WebUI.WebControl.HtmlResource cssRefWishList;
+        public string helpTitle=null;
+        public string helpContent = null;
+
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            if (!this.IsPostBack)
+            {
+                if (Request.QueryString["hID"] != null)
+                {
+                    ArticleModule article = BizModule.CreateModule<ArticleModule>();
+                    Article artilce = new Article();
+
+                    artilce = article.GetNewsDetail(Convert.ToInt32(Request.QueryString["hID"]));
+                    this.helpContent = artilce.ArticleContent;
+                    this.helpTitle = artilce.ArticleTitle;
+                }  
+            }
+        }
+    }
+}

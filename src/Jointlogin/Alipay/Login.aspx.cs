@@ -1,0 +1,47 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using alipay;
+
+namespace ElroVia.Jointlogin.Alipay
+{
+    public partial class Login : System.Web.UI.Page
+    {
+        protected System.Web.UI.HtmlControls.HtmlForm form1;
+
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            //生成登录时的请求链接
+            AlipayClass.AlipayConfig alixService = new AlipayClass.AlipayConfig();
+
+            //合作身份者ID
+            string partner = alixService.Partner;
+            //交易安全检验码
+            string key = alixService.Key;
+
+            string return_url = alixService.Return_url;
+            if (!string.IsNullOrEmpty(Request.QueryString["ReturnUrl"])) {
+                return_url = return_url + "?ReturnUrl=" + Request.QueryString["ReturnUrl"];
+            }
+            string input_charset = alixService.Input_charset;
+            //商户签名算法类型
+            string sign_type = alixService.Sign_type;
+            //默认支付宝
+            string bank_code = "";
+
+            AlipayClass.AlipayService aliService =
+                                    new AlipayClass.AlipayService(partner, return_url, bank_code, key, input_charset, sign_type);
+
+            // 得到请求路径
+
+            string url = aliService.Create_url();
+            string form = "<a href=" + url + "><img border='0' src='images/alipaylog.gif' /></a>";
+            Response.Redirect(url);
+            Response.End();
+        }
+    }
+}

@@ -1,0 +1,36 @@
+namespace ElroVia.ListPage
+{
+    using System;
+    using Dalravik.DB.Entity;
+    using Dalravik.Framework.BizModule;
+    using Dalravik.WebUI;
+    using Dalravik.Framework.Crawl;
+    using HtmlResource = Dalravik.WebUI.WebControl.HtmlResource;
+    using Dalravik.Framework.Web;
+
+    public partial class NewsDetail : PageBase
+    {
+        public Article aEntity = null;
+        protected HtmlResource HtmlResource1;
+        protected HtmlResource cssNewsList;
+
+
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            if (!this.IsPostBack)
+            {
+                if (Request.QueryString["Nid"] != null)
+                {
+                    ArticleModule am = BizModule.CreateModule<ArticleModule>();
+                    aEntity = am.GetNewsDetail(Int32.Parse(Request.QueryString["Nid"]));
+                }
+                if (aEntity == null)
+                {
+                    Response.Redirect("~/Default.aspx");
+                }
+            }
+        }
+
+
+    }
+}

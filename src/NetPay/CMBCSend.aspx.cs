@@ -1,0 +1,34 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using Dalravik.WebUI;
+using Dalravik.DB.Entity;
+using Dalravik.Framework.WebPay;
+using Dalravik.Framework.BizModule;
+using Dalravik.Framework;
+using Dalravik.Framework.Web;
+using Dalravik.Framework.Utils;
+
+namespace ElroVia.NetPay
+{
+    public partial class CMBCSend : System.Web.UI.Page
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            if (String.IsNullOrEmpty(Request.QueryString["id"]))
+            { Response.Redirect(Utility.AbsoluteWebRoot.ToString()); }
+            else
+            {
+                //调用民生支付发送请求
+                OrderModule orderModule = BizModule.BizModule.CreateModule<OrderModule>();
+                var OrderItem = orderModule.GetOrder(System.Convert.ToInt32(Request.QueryString["id"]));
+                IWebPay member = new CMBC();
+                Response.Redirect(member.GetRquest(OrderItem.OrderID, OrderItem.PayAmount));
+            }
+        }
+    }
+}

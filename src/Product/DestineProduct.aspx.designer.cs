@@ -1,0 +1,7 @@
+namespace ElroVia.Product
+{
+    public partial class DestineProduct
+    {
+        protected global::Dalravik.WebUI.WebControl.HtmlResource cssRefPersonalInfo;
+    }
+}

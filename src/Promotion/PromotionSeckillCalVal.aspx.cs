@@ -1,0 +1,54 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using Dalravik.Framework.BizModule;
+using Dalravik.Framework.Web;
+using Dalravik.Framework.Member;
+using Dalravik.Framework.Exceptions;
+using Dalravik.DB.Entity.Product;
+using Dalravik.Framework.Utility;
+
+namespace ElroVia.Promotion
+{
+    public class PromotionSeckillCalVal : System.Web.UI.Page
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            CheckCalResult();
+        }
+
+        /// <summary>
+        /// 检查提交的计算结果是否正确
+        /// </summary>
+        public void CheckCalResult()
+        {
+            Response.ContentType = "text/plain";
+            Response.ClearContent();
+            Response.CacheControl = "no-cache";
+
+            //检查提交的数据
+            if (string.IsNullOrEmpty(Request.Form["calResult"]))
+            {
+                Response.Write("fail");
+            }
+            else if (HttpContext.Current.Session[SessionName.ValiCalResultSessionName] == null)
+            {
+                Response.Write("fail");
+            }
+            else if (HttpContext.Current.Session[SessionName.ValiCalResultSessionName].ToString() != Request.Form["calResult"])
+            {
+                Response.Write("fail");
+            }
+            else
+            {
+                Session[SessionName.ValiCalResultOKSessionName] = "ok";
+                Response.Write("ok");
+            }
+        }
+
+    }
+}

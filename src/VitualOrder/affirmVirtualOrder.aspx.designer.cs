@@ -1,0 +1,7 @@
+namespace ElroVia.VitualOrder
+{
+    public partial class affirmVirtualOrder
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+    }
+}
