@@ -8,8 +8,6 @@ using System.Web.SessionState;
 using System.Text;
 using NLog;
 
-using Dalravik.Framework.Utility;
-using Dalravik.Framework.Config;
 
 namespace ElroVia
 {

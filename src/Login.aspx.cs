@@ -5,10 +5,7 @@ namespace ElroVia
     using System.Web.UI;
     using System.Web.UI.WebControls;
     using Dalravik.Framework.BizModule;
-    using Dalravik.Framework.Crawl;
     using Dalravik.Framework.Member;
-    using Dalravik.Framework.Site;
-    using Dalravik.Framework.Web.Login;
     using Dalravik.WebUI;
     using Dalravik.WebUI.WebControl;
 

@@ -8,8 +8,6 @@ namespace ElroVia.ArticlePage
     using Dalravik.DB.Entity;
     using Dalravik.Framework;
     using Dalravik.Framework.BizModule;
-    using Dalravik.Framework.Payment;
-    using Dalravik.Payment;
     using Dalravik.WebUI;
     using System.Data;
     using System.Linq;

@@ -7,13 +7,9 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using Dalravik.WebUI;
 using Dalravik.DB.Entity;
-using Dalravik.DB.Entity.Response;
 using Dalravik.DB.Access;
 using Dalravik.Framework.BizModule;
-using Dalravik.Framework.Models;
-using Dalravik.Framework.Utils;
 using System.Data;
-using Dalravik.DB.Entity.Request;
 using Dalravik.Framework.Web;
 using Dalravik.Framework.Member;
 
@@ -36,7 +32,7 @@ namespace ElroVia.ArticlePage
         {
             if (!IsPostBack)
             {
-                ArticleModule articleModule = BizModule.BizModule.CreateModule<ArticleModule>();
+                ArticleModule articleModule = BizModule.CreateModule<ArticleModule>();
                 DataSet ds = articleModule.GetHalfProduct(2);
                 if (ds.Tables[0].Rows.Count > 0)
                 {

@@ -3,13 +3,9 @@ using System.Linq;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using DT_TeamSale.DAL;
 using System.Data;
 using Dalravik.Framework.BizModule;
-using Dalravik.Framework.Entity;
-using Dalravik.Framework.BizModule.BeanParameter;
 using Dalravik.DB.Entity;
-using Dalravik.Framework.Utility;
 
 namespace ElroVia.ArticlePage
 {

@@ -4,7 +4,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using Dalravik.WebUI;
 using Dalravik.Framework.BizModule;
-using Dalravik.Framework.LinkTech;
 using Dalravik.Framework.Member;
 using Dalravik.DB;
 using Dalravik.DB.Entity;

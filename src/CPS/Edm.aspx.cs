@@ -18,7 +18,7 @@ namespace ElroVia.CPS
             if (!String.IsNullOrEmpty(Request.QueryString["eid"]) && !String.IsNullOrEmpty(Request.QueryString["sno"]))
             {
                 //创建cps伙伴业务对象
-                CPSPartnerModule cPSPartnerModule = BizModule.BizModule.CreateModule<CPSPartnerModule>();
+                CPSPartnerModule cPSPartnerModule = BizModule.CreateModule<CPSPartnerModule>();
                 cPSPartnerModule.WriteCPSCookie(Request.QueryString["eid"], Request.QueryString["sno"], (int)CpsCookieType.Business);
 
                 if (String.IsNullOrEmpty(Request.QueryString["rurl"]))

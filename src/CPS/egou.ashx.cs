@@ -4,8 +4,6 @@ using System.Data;
 using Dalravik.DB.Entity;
 using Dalravik.Framework.BizModule;
 using Dalravik.WebUI;
-using Dalravik.Framework.Web.Utility;
-using Dalravik.Framework.Encryption;
 using Dalravik.Framework.Member;
 
 namespace ElroVia.CPS

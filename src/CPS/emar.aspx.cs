@@ -8,7 +8,6 @@ using System.Web.UI.HtmlControls;
 using Dalravik.WebUI;
 using System.Data.SqlClient;
 using Dalravik.Framework.BizModule;
-using Dalravik.Framework.Utils;
 using System.Web.SessionState;
 using Dalravik.DB.Entity;
 
@@ -29,7 +28,7 @@ namespace ElroVia.CPS
                     landingPageUrl = Request.Url.OriginalString.Substring(Request.Url.OriginalString.IndexOf("url=") + 4);
 
                 //创建cps伙伴业务对象
-                CPSPartnerModule cPSPartnerModule = BizModule.BizModule.CreateModule<CPSPartnerModule>();
+                CPSPartnerModule cPSPartnerModule = BizModule.CreateModule<CPSPartnerModule>();
                 if (!String.IsNullOrEmpty(partnerShortName))
                 {
                     //将此连接来源记录到有效的cookie中

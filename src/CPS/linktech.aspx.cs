@@ -8,7 +8,6 @@ using System.Web.UI.WebControls.WebParts;
 using Dalravik.WebUI;
 using Dalravik.DB;
 using Dalravik.Framework.BizModule;
-using Dalravik.Framework.LinkTech;
 
 namespace ElroVia.CPS
 {

@@ -7,9 +7,7 @@ using System.Web.UI.HtmlControls;
 using Dalravik.Framework.BizModule;
 using Dalravik.Framework.Member;
 using Dalravik.DB.Entity;
-using Dalravik.Framework.Exceptions;
 using Dalravik.Framework.WebPay;
-using PayGate.Utils;
 
 namespace ElroVia.Customer
 {

@@ -5,7 +5,6 @@ using System.Web.UI.WebControls;
 using Dalravik.Framework.BizModule;
 using Dalravik.Framework.Member;
 using Dalravik.DB.Entity;
-using Dalravik.DB.Entity.Product;
 
 namespace ElroVia.Customer
 {

@@ -11,7 +11,6 @@ using Dalravik.WebUI;
 using Dalravik.DB.Entity;
 using Dalravik.Framework.Member;
 using Dalravik.Framework.Web;
-using Dalravik.Framework.Utils;
 using Dalravik.Framework.BizModule;
 
 namespace ElroVia.Customer
@@ -60,7 +59,7 @@ namespace ElroVia.Customer
                 type = Convert.ToInt32(Request.QueryString["Type"]);
             }
             #endregion
-            OrderModule ordermul = BizModule.BizModule.CreateModule<OrderModule>();
+            OrderModule ordermul = BizModule.CreateModule<OrderModule>();
             if (queryType == 1)
             {
                 //条件查询

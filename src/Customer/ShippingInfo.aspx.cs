@@ -3,7 +3,6 @@ namespace ElroVia.Customer
     using Dalravik.DB;
     using Dalravik.DB.Entity;
     using Dalravik.Framework.BizModule;
-    using Dalravik.Framework.Member.MemberUtility;
     using Dalravik.WebUI;
     using System;
 

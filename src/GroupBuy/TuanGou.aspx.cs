@@ -55,9 +55,9 @@ namespace ElroVia.GroupBuy
             return BizModule.CreateModule<ProductModule>().GetSameCategoryProduct(gbEntity.CategoryID, 5, gbEntity.ProductID);
         }
 
-        public new Current.Master.Main Master
+        public new Main Master
         {
-            get { return (Current.Master.Main)base.Master; }
+            get { return (Main)base.Master; }
         }
 
     }

@@ -8,7 +8,6 @@ using Dalravik.Framework.Web;
 using System.Security.Cryptography;
 using Dalravik.Framework.BizModule;
 using Dalravik.DB.Entity;
-using Dalravik.Framework.Caching;
 using System.Linq;
 
 namespace ElroVia.ListPage

@@ -4,7 +4,6 @@ namespace ElroVia.ListPage
     using Dalravik.DB.Entity;
     using Dalravik.Framework.BizModule;
     using Dalravik.WebUI;
-    using Dalravik.Framework.Crawl;
     using HtmlResource = Dalravik.WebUI.WebControl.HtmlResource;
     using Dalravik.Framework.Web;
 

@@ -12,7 +12,6 @@ using Dalravik.Framework.Member;
 using Dalravik.DB.Entity;
 using Dalravik.Framework.WebPay;
 using System.Xml.XPath;
-using PayGate.Utils;
 using Dalravik.WebUI;
 
 namespace ElroVia.Market

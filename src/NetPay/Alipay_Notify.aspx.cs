@@ -1,4 +1,3 @@
-using DT_TeamSale.Entity;
 using System;
 using System.IO;
 using System.Text;
@@ -7,12 +6,8 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using Dalravik.Framework.BizModule;
 using Alipay.Gateway;
-using DT_TeamSale.Gateway;
 using Alipay;
-using DT_TeamSale.DAL;
-using Dalravik.Framework.Entity;
 using System.Transactions;
-using Dalravik.Framework.BizModule.BeanParameter;
 using Alipay.Base;
 
 namespace ElroVia.NetPay

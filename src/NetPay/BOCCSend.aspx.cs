@@ -7,7 +7,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using Dalravik.DB.Entity;
 using Dalravik.Framework.BizModule;
-using Dalravik.Framework.Web.Utility;
+using Dalravik.Framework.Web;
 using Dalravik.Framework.WebPay;
 
 namespace ElroVia.NetPay
@@ -25,7 +25,7 @@ namespace ElroVia.NetPay
         {
             if (string.IsNullOrEmpty(Request.QueryString["id"]))
             {
-                Response.Redirect(AbsoluteWebRoot.ToString());
+                Response.Redirect(Utility.AbsoluteWebRoot.ToString());
             }
             else
             {

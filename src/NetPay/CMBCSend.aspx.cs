@@ -11,7 +11,6 @@ using Dalravik.Framework.WebPay;
 using Dalravik.Framework.BizModule;
 using Dalravik.Framework;
 using Dalravik.Framework.Web;
-using Dalravik.Framework.Utils;
 
 namespace ElroVia.NetPay
 {
@@ -24,7 +23,7 @@ namespace ElroVia.NetPay
             else
             {
                 //调用民生支付发送请求
-                OrderModule orderModule = BizModule.BizModule.CreateModule<OrderModule>();
+                OrderModule orderModule = BizModule.CreateModule<OrderModule>();
                 var OrderItem = orderModule.GetOrder(System.Convert.ToInt32(Request.QueryString["id"]));
                 IWebPay member = new CMBC();
                 Response.Redirect(member.GetRquest(OrderItem.OrderID, OrderItem.PayAmount));

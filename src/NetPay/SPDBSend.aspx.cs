@@ -8,7 +8,7 @@ using System.Web.UI.HtmlControls;
 using Dalravik.Framework.BizModule;
 using Dalravik.Framework.WebPay;
 using Dalravik.DB;
-using Dalravik.Framework.Web.Utility;
+using Dalravik.Framework.Web;
 
 namespace ElroVia.NetPay
 {
@@ -29,7 +29,7 @@ namespace ElroVia.NetPay
             if (string.IsNullOrEmpty(Request.QueryString["id"]))
             {
 
-                Response.Redirect(AbsoluteWebRoot.ToString());
+                Response.Redirect(Utility.AbsoluteWebRoot.ToString());
 
             }
             else

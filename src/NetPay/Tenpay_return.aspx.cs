@@ -6,7 +6,6 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using Dalravik.Framework.BizModule;
-using Dalravik.Framework.Payment;
 using Dalravik.DB;
 using Dalravik.DB.Entity;
 using Dalravik.WebUI;

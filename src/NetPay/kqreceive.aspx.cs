@@ -5,7 +5,6 @@ namespace ElroVia.NetPay
     using Dalravik.DB.Entity;
     using Dalravik.Framework.BizModule;
     using Dalravik.Framework.Member;
-    using Dalravik.Framework.Site;
     using Dalravik.WebUI;
     using HtmlResource = Dalravik.WebUI.WebControl.HtmlResource;
 

@@ -11,7 +11,6 @@ using System.Web.UI.WebControls.WebParts;
 using Dalravik.DB.Entity;
 using System.Collections.Generic;
 using Dalravik.Framework.BizModule;
-using Dalravik.Components;
 
 namespace ElroVia.Product
 {

@@ -8,11 +8,7 @@ using Dalravik.Framework.Web;
 using Dalravik.Framework.BizModule;
 using Dalravik.DB.Service;
 using System.Data;
-using Dalravik.DB.Service.BLL;
-using Dalravik.Framework.Caching;
 using Dalravik.DB.Entity;
-using Dalravik.Framework.Web.Util;
-using Dalravik.DB.Service.SP;
 
 namespace ElroVia.Product
 {

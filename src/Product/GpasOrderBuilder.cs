@@ -182,7 +182,7 @@ namespace ElroVia.Product
         /// 转换为订单
         /// </summary>
         /// <returns></returns>
-        public virtual Order ToOrder(int userAddress, byte paymentType, string requestTime, string requestContent)
+        public virtual Dalravik.DB.Entity.Order ToOrder(int userAddress, byte paymentType, string requestTime, string requestContent)
         {
             ValidAddress(userAddress);
             byte deliverID = currentGpasInfo.DeliverID == 0 ? DEFAULT_DELIVER_ID : currentGpasInfo.DeliverID;
@@ -198,7 +198,7 @@ namespace ElroVia.Product
             decimal payAmount = currentGpasInfo.TotalAmount;
             decimal balance = currentGpasInfo.PayAmount;
 
-            Order order = new Order();
+            Dalravik.DB.Entity.Order order = new Dalravik.DB.Entity.Order();
 
             order.OrderUser = MemberTicket.Current.UserID;
             order.TotalAmount = 0 > payAmount ? 0.00M : payAmount;

@@ -2,10 +2,6 @@ namespace ElroVia.Product
 {
     using System;
     using Dalravik.Framework.BizModule;
-    using Dalravik.Framework.Configuration;
-    using Dalravik.Framework.Crawl;
-    using Dalravik.Framework.Site;
-    using Dalravik.Framework.Utilities;
     using Dalravik.WebUI;
     using Dalravik.WebUI.WebControl;
 

@@ -13,9 +13,6 @@ using Dalravik.Framework.WebPay;
 using Dalravik.Framework.BizModule;
 using Dalravik.Framework;
 using Dalravik.Framework.Web;
-using Dalravik.Framework.Utils;
-using Dalravik.DB.Entity.Response;
-using Dalravik.DB.Entity.Request;
 using ElroVia.WebService;
 using Dalravik.Framework.HttpExtensions;
 
@@ -50,7 +47,7 @@ namespace ElroVia.Product
                 Response.End();
             }
 
-            ProductModule productModule = BizModule.BizModule.CreateModule<ProductModule>();
+            ProductModule productModule = BizModule.CreateModule<ProductModule>();
             string TelePhoneLocation = new OrderWebService().GetTelePhoneLocation(CollPhone);
             //获取商品信息
             this.Product = productModule.GetRechargeProductList(551)
@@ -60,7 +57,7 @@ namespace ElroVia.Product
                 ScriptManager.RegisterClientScriptBlock(this.Page, this.GetType(), "", "alert('订单商品信息有问题,请重新选择购买！谢谢');window.location.href='" + VirtualPathUtility.ToAbsolute("~/") + "'", true);
 
             //获取支付方式
-            OrderModule orderModule = BizModule.BizModule.CreateModule<OrderModule>();
+            OrderModule orderModule = BizModule.CreateModule<OrderModule>();
 
             this.rptPaymentType.DataSource = orderModule.GetPaymentType().Where(p => p.OrderPaymentTypeID > 2);
             this.rptPaymentType.DataBind();

@@ -10,7 +10,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Text;
 using Dalravik.DB.Entity;
 using Dalravik.Framework.BizModule;
-using Dalravik.Framework.Config;
 using Dalravik.WebUI;
 using System.Web.Script.Serialization;
 
@@ -100,7 +99,7 @@ namespace ElroVia.Product
             {
                 productList = productList.Where(p => p.ProductName.Contains(inKeyword) || p.KeyWord.Contains(inKeyword) ||p.ProductDesc.Contains(inKeyword)).ToList();
             }
-            this.rptSearchList.DataSource = productService.GetProductList(productList, pageIndex, pageSize, ref total, Sort ,brandID);
+            this.rptSearchList.DataSource = productService.GetProductList(productList, pageIndex, pageSize, out total, Sort ,brandID);
             this.rptSearchList.DataBind();
             this.rptCategoryList.DataSource = productList.GroupBy(c => new { c.CategoryID, c.CategoryName }).Select(list => new
             {

@@ -9,7 +9,6 @@ namespace ElroVia.Product
     using Alipay.Gateway;
     using Dalravik.DB.Entity;
     using Dalravik.Framework.BizModule;
-    using Dalravik.Framework.DataAccess;
     using Dalravik.Framework.Member;
     using Dalravik.Framework.Web;
     using Dalravik.WebUI.WebControl;

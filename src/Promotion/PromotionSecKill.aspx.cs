@@ -12,8 +12,6 @@ using Dalravik.DB;
 using Dalravik.WebUI;
 using Dalravik.WebUI.WebControl;
 using Dalravik.Framework;
-using Dalravik.Framework.Statistics;
-using Dalravik.Payment;
 
 namespace ElroVia.Promotion
 {

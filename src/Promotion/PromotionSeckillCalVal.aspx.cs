@@ -8,9 +8,6 @@ using System.Web.UI.HtmlControls;
 using Dalravik.Framework.BizModule;
 using Dalravik.Framework.Web;
 using Dalravik.Framework.Member;
-using Dalravik.Framework.Exceptions;
-using Dalravik.DB.Entity.Product;
-using Dalravik.Framework.Utility;
 
 namespace ElroVia.Promotion
 {

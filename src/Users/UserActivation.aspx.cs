@@ -2,7 +2,6 @@ using System;
 using Dalravik.WebUI;
 using Dalravik.Framework.BizModule;
 using Dalravik.DB.Entity;
-using Dalravik.Framework.Components;
 using System.Configuration;
 
 namespace ElroVia.Users

@@ -3,7 +3,6 @@ using System.Web;
 using Dalravik.WebUI;
 using System.Web.SessionState;
 using Dalravik.Framework.BizModule;
-using Dalravik.Framework.BizModule.CacheKey;
 
 namespace ElroVia.Users
 {

@@ -6,10 +6,8 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using Dalravik.Framework.BizModule;
 using Dalravik.Framework.Member;
-using VotingSystem;
 using System.Web.Script.Serialization;
 using Dalravik.Framework.WebPay;
-using Dalravik.Framework.Utility;
 namespace ElroVia.WebService
 {
     [WebService(Namespace = "http://tempuri.org/")]

@@ -5,7 +5,6 @@ using System.Web;
 using System.Web.Services;
 using Dalravik.DB.Service;
 using Dalravik.Framework.BizModule;
-using Dalravik.Framework.Components;
 using Dalravik.Framework.Member;
 using Dalravik.WebUI;
 using Dalravik.DB.Entity;
@@ -156,7 +155,7 @@ namespace ElroVia.WebService
             decimal totalAmount = orderAmount + deliverFee - promotionAmount - useBalance - ccbPromtionPrice;
 
             //订单
-            Order order = new Order();
+            Dalravik.DB.Entity.Order order = new Dalravik.DB.Entity.Order();
             order.OrderStatus = (byte)OrderStatuses.WaitingProcess;
             order.OrderType = (byte)OrderType.NormalOrder;
             order.PaymentType = paymentType;
@@ -261,7 +260,7 @@ namespace ElroVia.WebService
             GpasOrderBuilder gpasOrderBuilder = new GpasOrderBuilder(groupPurchaseID);
             gpasOrderBuilder.ValidCode(voucherCode);
             //订单
-            Order order = gpasOrderBuilder.ToOrder(userAddress, paymentType, requestTime, requestContent);
+            Dalravik.DB.Entity.Order order = gpasOrderBuilder.ToOrder(userAddress, paymentType, requestTime, requestContent);
             //订单明细
             var orderDetails = gpasOrderBuilder.ToOrderDetail();
 
@@ -288,7 +287,7 @@ namespace ElroVia.WebService
 
 
             //订单
-            Order order = new Order();
+            Dalravik.DB.Entity.Order order = new Dalravik.DB.Entity.Order();
             order.OrderStatus = (byte)OrderStatuses.WaitingProcess;
             order.OrderType = (byte)OrderType.RechargeOrder;
             order.PaymentType = paymentType;

@@ -2,6 +2,7 @@ using System.Web;
 using System.Web.Security;
 using System.Web.Services;
 using System.Web.UI;
+using TemplateBuilder = Dalravik.WebUI.TemplateBuilder;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;

@@ -12,11 +12,8 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.Services;
-using Dalravik.Components;
 using Dalravik.Framework.BizModule;
-using Dalravik.Framework.Cache;
 using Dalravik.Framework.Member;
-using Dalravik.Framework.BizBase;
 using System.Data;
 
 namespace ElroVia.WebService

@@ -6,9 +6,7 @@ namespace ElroVia.girl
     using System.Web.UI.WebControls;
     using Dalravik.DB.Entity;
     using Dalravik.Framework.BizModule;
-    using Dalravik.Framework.Crawl;
     using Dalravik.Framework.Member;
-    using Dalravik.Framework.Site;
     using Dalravik.WebUI;
     using HtmlResource = Dalravik.WebUI.WebControl.HtmlResource;
 

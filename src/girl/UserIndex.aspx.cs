@@ -7,7 +7,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using Dalravik.DB.Entity;
 using Dalravik.Framework.BizModule;
-using Dalravik.Components;
 using Dalravik.DB.Service;
 
 namespace ElroVia.girl
@@ -19,7 +18,7 @@ namespace ElroVia.girl
         protected Dalravik.WebUI.WebControl.HtmlResource HtmlResource4;
 
         public string shareTitle;
-        public Girl girlEntity = null;
+        public Dalravik.DB.Entity.Girl girlEntity = null;
         protected void Page_Load(object sender, EventArgs e)
         {
             if (!IsPostBack)

@@ -21,7 +21,7 @@ namespace ElroVia.girl
             if (!Page.IsPostBack)
             {
                 GirlModule girlMoudle = BizModule.CreateModule<GirlModule>();
-                IList<Girl> weekList = girlMoudle.GetWeekList(GetMondayDate(), GetSundayDate());
+                IList<Dalravik.DB.Entity.Girl> weekList = girlMoudle.GetWeekList(GetMondayDate(), GetSundayDate());
                 rptList.DataSource = weekList.Take(3);
                 rptList.DataBind();
                 rptListAll.DataSource = weekList.Skip(3);

@@ -5,7 +5,6 @@ using System.Web.UI.HtmlControls;
 using System.Configuration;
 
 using Dalravik.Framework.BizModule;
-using Dalravik.Framework.LinkTech;
 using Dalravik.WebUI;
 using Dalravik.Framework.Member;
 

@@ -7,7 +7,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using Dalravik.Framework.Member;
-using Dalravik.Framework.MailManager;
 using Dalravik.Framework.ValidManager;
 using Dalravik.WebUI;
 

@@ -8,7 +8,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using Dalravik.Framework.BizModule;
 using Dalravik.DB.Entity;
-using Dalravik.Components;
 
 namespace ElroVia.Mail.Template
 {

@@ -1,0 +1,22 @@
+using System;
+using System.Collections;
+using System.Web;
+
+namespace Dalravik.Framework.WebPay
+{
+    /// <summary>
+    /// Payment gateway BOCC (issue 7).
+    /// </summary>
+    public class BOCC : IWebPay
+    {
+        public string GetRquest(int orderID, decimal payAmount)
+        {
+            throw new NotImplementedException();
+        }
+
+        public ArrayList DealWithReturn(HttpRequest request)
+        {
+            throw new NotImplementedException();
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using System;
+using System.Collections;
+using System.Web;
+
+namespace Dalravik.Framework.WebPay
+{
+    /// <summary>
+    /// Payment gateway YeePay (issue 7).
+    /// </summary>
+    public class Yeepay : IWebPay
+    {
+        public string GetRquest(int orderID, decimal payAmount)
+        {
+            throw new NotImplementedException();
+        }
+
+        public ArrayList DealWithReturn(HttpRequest request)
+        {
+            throw new NotImplementedException();
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using Dalravik.WebUI;
+
+namespace ElroVia.ControlTemplate.ShopCart
+{
+    /// <summary>The cart's full list (products, gifts, bundles, promotion gifts and totals); its markup lists ShoppingCartManager.Current.</summary>
+    public class ShopCartDetail : TemplateAscx
+    {
+    }
+}
