@@ -28,14 +28,14 @@ INSERT INTO Category (CategoryID, CategoryName, ParentID, CategoryLevel, OrderID
 (554, '电信充值', 551, 2, 93);
 
 INSERT INTO Brand (BrandID, BrandName, Letter, BrandLogo, IsIndex, OrderID) VALUES
-(1, '康师傅', 'K', '/Images/brand/1.gif', 1, 1),
-(2, '伊利', 'Y', '/Images/brand/2.gif', 1, 2),
-(3, '金龙鱼', 'J', '/Images/brand/3.gif', 1, 3),
-(4, '蓝月亮', 'L', '/Images/brand/4.gif', 1, 4),
-(5, '维达', 'W', '/Images/brand/5.gif', 1, 5),
-(6, '佳洁士', 'J', '/Images/brand/6.gif', 1, 6),
-(7, '帮宝适', 'B', '/Images/brand/7.gif', 0, 7),
-(8, '苏泊尔', 'S', '/Images/brand/8.gif', 0, 8);
+(1, '康师傅', 'K', '/Images/blank.gif', 1, 1),
+(2, '伊利', 'Y', '/Images/blank.gif', 1, 2),
+(3, '金龙鱼', 'J', '/Images/blank.gif', 1, 3),
+(4, '蓝月亮', 'L', '/Images/blank.gif', 1, 4),
+(5, '维达', 'W', '/Images/blank.gif', 1, 5),
+(6, '佳洁士', 'J', '/Images/blank.gif', 1, 6),
+(7, '帮宝适', 'B', '/Images/blank.gif', 0, 7),
+(8, '苏泊尔', 'S', '/Images/blank.gif', 0, 8);
 
 INSERT INTO Product (ProductID, CategoryID, BrandID, ProductName, ProductDesc, ProductSpec, KeyWord, TextDesc, MarketPrice, SalePrice, Inventory, UnitWeight, SaleType, ScoreRule) VALUES
 (101, 3, 1, '康师傅红烧牛肉面', '经典口味 5连包', '5袋', '方便面,泡面', '康师傅红烧牛肉面，5袋装。', 15.00, 12.50, 200, 560, 0, 1),
@@ -76,26 +76,26 @@ INSERT INTO CategoryNavig (NavigType, CategoryID, ChildID, OrderID) VALUES
 
 -- Home page ads
 INSERT INTO RecommendImages (PageID, CategoryID, Type, RankRate, ImgTitle, ImgURL, LinkURL, ShowDate) VALUES
-(1, 0, 1, 1, '粮油节 满99减20', '/Images/ad/flash1.jpg', '/Product/Channel.aspx?cID=1', NOW() - INTERVAL 3 DAY),
-(1, 0, 1, 2, '清洁用品 第二件半价', '/Images/ad/flash2.jpg', '/Product/Channel.aspx?cID=2', NOW() - INTERVAL 3 DAY),
-(1, 0, 1, 3, '母婴专场 满199送好礼', '/Images/ad/flash3.jpg', '/Product/Channel.aspx?cID=264', NOW() - INTERVAL 2 DAY),
-(1, 0, 2, 1, '周末生鲜特惠', '/Images/ad/group1.jpg', '/ArticlePage/HalfDay.aspx', NOW() - INTERVAL 2 DAY),
-(1, 0, 2, 2, '进口食品节', '/Images/ad/group2.jpg', '/Product/Channel.aspx?cID=1', NOW() - INTERVAL 2 DAY),
-(1, 0, 3, 1, '新用户注册送10元券', '/Images/ad/righttop.jpg', '/Register.aspx', NOW() - INTERVAL 5 DAY),
-(1, 0, 3, 2, '手机充值 快捷到账', '/Images/ad/left1.jpg', '/Default.aspx', NOW() - INTERVAL 5 DAY),
-(1, 0, 3, 3, '积分兑换好礼', '/Images/ad/left2.jpg', '/Product/ProductPoint.aspx', NOW() - INTERVAL 5 DAY),
-(1, 0, 3, 4, '品牌专卖', '/Images/ad/left3.jpg', '/ListPage/BrandList.aspx', NOW() - INTERVAL 5 DAY),
+(1, 0, 1, 1, '粮油节 满99减20', '/Images/blank.gif', '/Product/Channel.aspx?cID=1', NOW() - INTERVAL 3 DAY),
+(1, 0, 1, 2, '清洁用品 第二件半价', '/Images/blank.gif', '/Product/Channel.aspx?cID=2', NOW() - INTERVAL 3 DAY),
+(1, 0, 1, 3, '母婴专场 满199送好礼', '/Images/blank.gif', '/Product/Channel.aspx?cID=264', NOW() - INTERVAL 2 DAY),
+(1, 0, 2, 1, '周末生鲜特惠', '/Images/blank.gif', '/ArticlePage/HalfDay.aspx', NOW() - INTERVAL 2 DAY),
+(1, 0, 2, 2, '进口食品节', '/Images/blank.gif', '/Product/Channel.aspx?cID=1', NOW() - INTERVAL 2 DAY),
+(1, 0, 3, 1, '新用户注册送10元券', '/Images/blank.gif', '/Register.aspx', NOW() - INTERVAL 5 DAY),
+(1, 0, 3, 2, '手机充值 快捷到账', '/Images/blank.gif', '/Default.aspx', NOW() - INTERVAL 5 DAY),
+(1, 0, 3, 3, '积分兑换好礼', '/Images/blank.gif', '/Product/ProductPoint.aspx', NOW() - INTERVAL 5 DAY),
+(1, 0, 3, 4, '品牌专卖', '/Images/blank.gif', '/ListPage/BrandList.aspx', NOW() - INTERVAL 5 DAY),
 (1, 0, 4, 1, '牛奶整箱直降', '', '/Product/ProductDetail.aspx?productID=103', NOW() - INTERVAL 1 DAY),
 (1, 0, 4, 2, '食用油限时特价', '', '/Product/ProductDetail.aspx?productID=105', NOW() - INTERVAL 1 DAY),
 (1, 0, 4, 3, '方便面5连包12.5元', '', '/Product/ProductDetail.aspx?productID=101', NOW() - INTERVAL 1 DAY),
 (1, 0, 4, 4, '洗衣液买就送', '', '/Product/ProductDetail.aspx?productID=107', NOW() - INTERVAL 1 DAY),
 (1, 0, 4, 5, '抽纸6包19.9元', '', '/Product/ProductDetail.aspx?productID=108', NOW() - INTERVAL 1 DAY),
 (1, 0, 4, 6, '保温杯新品上市', '', '/Product/ProductDetail.aspx?productID=110', NOW() - INTERVAL 1 DAY),
-(1, 1, 3, 1, '食品饮料 天天低价', '/Images/ad/cat1.jpg', '/Product/Channel.aspx?cID=1', NOW() - INTERVAL 5 DAY),
-(1, 2, 3, 1, '日用百货 囤货季', '/Images/ad/cat2.jpg', '/Product/Channel.aspx?cID=2', NOW() - INTERVAL 5 DAY),
-(1, 26, 3, 1, '厨房家居 焕新', '/Images/ad/cat26.jpg', '/Product/Channel.aspx?cID=26', NOW() - INTERVAL 5 DAY),
-(1, 209, 3, 1, '个人护理 精选', '/Images/ad/cat209.jpg', '/Product/Channel.aspx?cID=209', NOW() - INTERVAL 5 DAY),
-(1, 264, 3, 1, '母婴用品 放心购', '/Images/ad/cat264.jpg', '/Product/Channel.aspx?cID=264', NOW() - INTERVAL 5 DAY);
+(1, 1, 3, 1, '食品饮料 天天低价', '/Images/blank.gif', '/Product/Channel.aspx?cID=1', NOW() - INTERVAL 5 DAY),
+(1, 2, 3, 1, '日用百货 囤货季', '/Images/blank.gif', '/Product/Channel.aspx?cID=2', NOW() - INTERVAL 5 DAY),
+(1, 26, 3, 1, '厨房家居 焕新', '/Images/blank.gif', '/Product/Channel.aspx?cID=26', NOW() - INTERVAL 5 DAY),
+(1, 209, 3, 1, '个人护理 精选', '/Images/blank.gif', '/Product/Channel.aspx?cID=209', NOW() - INTERVAL 5 DAY),
+(1, 264, 3, 1, '母婴用品 放心购', '/Images/blank.gif', '/Product/Channel.aspx?cID=264', NOW() - INTERVAL 5 DAY);
 
 INSERT INTO IndexCategoryProduct (CategoryID, ProductID, ListOrderID) VALUES
 (1, 101, 1), (1, 102, 2), (1, 103, 3), (1, 104, 4), (1, 105, 5), (1, 106, 6),
@@ -136,11 +136,11 @@ INSERT INTO FriendLink (LinkName, LinkURL, Logo, OrderID) VALUES
 ('母婴频道', '/Product/Channel.aspx?cID=264', '', 2),
 ('品牌大全', '/ListPage/BrandList.aspx', '', 3),
 ('帮助中心', '/Help/HelpCenter.aspx?hID=9', '', 4),
-('合作伙伴', '/', '/Images/link/partner.gif', 5);
+('合作伙伴', '/', '/Images/blank.gif', 5);
 
 -- A running sale (GetHalfProduct(1)) with three groups
 INSERT INTO SaleActivity (ActivityID, ActivityType, Title, HeadURL, StartDate, EndDate) VALUES
-(1, 1, '周年庆 限时特惠', '/Images/ad/anniversary.jpg', NOW() - INTERVAL 1 DAY, NOW() + INTERVAL 30 DAY);
+(1, 1, '周年庆 限时特惠', '/Images/blank.gif', NOW() - INTERVAL 1 DAY, NOW() + INTERVAL 30 DAY);
 
 INSERT INTO SaleGroup (SaleGroupID, ActivityID, GroupName, OrderID) VALUES
 (1, 1, '1元抢购', 1),

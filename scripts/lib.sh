@@ -7,7 +7,7 @@ mkdir -p "$RUN"
 
 install_packages() {
   local need="" p
-  for p in mono-devel mariadb-server nginx-light mono-fastcgi-server4 curl rsync; do
+  for p in mono-devel mariadb-server nginx-light mono-fastcgi-server4 curl; do
     dpkg -s "$p" >/dev/null 2>&1 || need="$need $p"
   done
   if [ -n "$need" ]; then

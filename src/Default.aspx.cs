@@ -423,12 +423,12 @@ namespace ElroVia
             // layout with a 15-character name, and the rest get a plain line with 13 characters.
             if (row < 3)
             {
-                sb.AppendFormat("<li style=\"height: 74px;\"><div class=\"list_order_img\"><img src=\"{6}\" alt=\"{2}{3}\" /></div><div class=\"list_order_no1\"><span class=\"food_num\">NO.{0}</span><br /><a href=\"product/ProductDetail.aspx?productID={1}\" title=\"{2}{3}\" target=\"_blank\">{4}</a><br /><span class=\"red14\">￥{5} </span></div></li>", row + 1, ((System.Data.DataRow)Item)["ProductID"],
+                sb.AppendFormat("<li style=\"height: 74px;\"><div class=\"list_order_img\"><img src=\"{6}\" alt=\"{2}{3}\" /></div><div class=\"list_order_no1\"><span class=\"food_num\">NO.{0}</span><br /><a href=\"Product/ProductDetail.aspx?productID={1}\" title=\"{2}{3}\" target=\"_blank\">{4}</a><br /><span class=\"red14\">￥{5} </span></div></li>", row + 1, ((System.Data.DataRow)Item)["ProductID"],
                     ((System.Data.DataRow)Item)["ProductName"], ((System.Data.DataRow)Item)["ProductDesc"], subString(((System.Data.DataRow)Item)["ProductName"].ToString(), 15), ((System.Data.DataRow)Item)["SalePrice"], ProductPicture.GetPicturePath(Convert.ToInt32(((System.Data.DataRow)Item)["ProductID"]), "1",ProductPicture.Size80(), ((System.Data.DataRow)Item)["Size80"]));
             }
             else
             {
-                sb.AppendFormat("<li><span class=\"food_num\">{0}.</span> <a href=\"product/ProductDetail.aspx?productID={1}\" title=\"{2}{3}\" target=\"_blank\">{4}</a> </li>", row + 1, ((System.Data.DataRow)Item)["ProductID"], ((System.Data.DataRow)Item)["ProductName"], ((System.Data.DataRow)Item)["ProductDesc"], subString(((System.Data.DataRow)Item)["ProductName"].ToString(), 13));
+                sb.AppendFormat("<li><span class=\"food_num\">{0}.</span> <a href=\"Product/ProductDetail.aspx?productID={1}\" title=\"{2}{3}\" target=\"_blank\">{4}</a> </li>", row + 1, ((System.Data.DataRow)Item)["ProductID"], ((System.Data.DataRow)Item)["ProductName"], ((System.Data.DataRow)Item)["ProductDesc"], subString(((System.Data.DataRow)Item)["ProductName"].ToString(), 13));
             }
 
             return sb.ToString();

@@ -21,9 +21,10 @@ namespace ElroVia.Tests
                 string html = response.Content.ReadAsStringAsync().Result;
 
                 Assert.True(response.IsSuccessStatusCode, html);
-                Assert.Contains("休闲食品", html);
+                Assert.Contains("休闲零食", html);
+                Assert.Contains("伊利纯牛奶", html);
                 Assert.Contains("金龙鱼", html);
-                Assert.Contains("ElroVia 新店开业", html);
+                Assert.Contains("手机充值业务正式上线", html);
             }
         }
     }

@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" CodeBehind="DalravikConfig.ashx.cs" Class="ElroVia.FwkJs.DalravikConfig" %>
