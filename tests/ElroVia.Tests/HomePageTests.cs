@@ -1,26 +1,17 @@
-using System;
-using System.Net.Http;
 using Xunit;
 
 namespace ElroVia.Tests
 {
-    /// <summary>The home page as a shopper opens it, through the site the test command started.</summary>
+    /// <summary>The home page as a shopper opens it.</summary>
     public class HomePageTests
     {
-        public static string SiteUrl
-        {
-            get { return Environment.GetEnvironmentVariable("ELROVIA_TEST_URL") ?? "http://127.0.0.1:8081/"; }
-        }
-
         [Fact]
-        public void HomePageShowsCatalogueAndNews()
+        public void HomePageShowsCatalogueBrandsAndNews()
         {
-            using (HttpClient client = new HttpClient())
+            using (Site site = new Site())
             {
-                HttpResponseMessage response = client.GetAsync(SiteUrl).Result;
-                string html = response.Content.ReadAsStringAsync().Result;
+                string html = site.Get("/");
 
-                Assert.True(response.IsSuccessStatusCode, html);
                 Assert.Contains("休闲零食", html);
                 Assert.Contains("伊利纯牛奶", html);
                 Assert.Contains("金龙鱼", html);

@@ -1,0 +1,72 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Http;
+using System.Text;
+using System.Web.Script.Serialization;
+
+namespace ElroVia.Tests
+{
+    /// <summary>A shopper's browser on the site the test command started: keeps cookies, does not follow redirects.</summary>
+    public class Site : IDisposable
+    {
+        public static readonly string Url = Environment.GetEnvironmentVariable("ELROVIA_TEST_URL") ?? "http://127.0.0.1:8081/";
+
+        public readonly CookieContainer Cookies = new CookieContainer();
+        private readonly HttpClient client;
+
+        public Site()
+        {
+            client = new HttpClient(new HttpClientHandler { CookieContainer = Cookies, AllowAutoRedirect = false }) { BaseAddress = new Uri(Url) };
+        }
+
+        public HttpResponseMessage Send(HttpMethod method, string path, HttpContent content = null)
+        {
+            return client.SendAsync(new HttpRequestMessage(method, path) { Content = content }).Result;
+        }
+
+        /// <summary>GET path; the page's html (an error status fails the test).</summary>
+        public string Get(string path)
+        {
+            HttpResponseMessage response = Send(HttpMethod.Get, path);
+            string html = response.Content.ReadAsStringAsync().Result;
+            if (!response.IsSuccessStatusCode)
+            {
+                throw new InvalidOperationException(path + " answered " + (int)response.StatusCode + ": " + html);
+            }
+            return html;
+        }
+
+        /// <summary>POSTs the form fields to path.</summary>
+        public HttpResponseMessage Post(string path, IDictionary<string, string> fields)
+        {
+            return Send(HttpMethod.Post, path, new FormUrlEncodedContent(fields));
+        }
+
+        /// <summary>Calls a web method as the site's script does; its answer's "d", or the error message as an exception.</summary>
+        public object Call(string service, string method, object parameters)
+        {
+            JavaScriptSerializer json = new JavaScriptSerializer();
+            HttpResponseMessage response = Send(HttpMethod.Post, "WebService/" + service + ".asmx/" + method,
+                new StringContent(json.Serialize(parameters), Encoding.UTF8, "application/json"));
+            Dictionary<string, object> answer = json.Deserialize<Dictionary<string, object>>(response.Content.ReadAsStringAsync().Result);
+            if (!response.IsSuccessStatusCode)
+            {
+                throw new WebServiceException((string)answer["Message"]);
+            }
+            return answer["d"];
+        }
+
+        public void Dispose()
+        {
+            client.Dispose();
+        }
+    }
+
+    public class WebServiceException : Exception
+    {
+        public WebServiceException(string message) : base(message)
+        {
+        }
+    }
+}
