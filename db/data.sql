@@ -152,3 +152,155 @@ INSERT INTO SalePromotion (PanicbuyGroup, ProductID, SalePromotionPrice, BuyNumT
 (2, 108, 8.00, 1, 2, 100, 2),
 (2, 111, 8.00, 1, 2, 100, 3),
 (3, 102, 18.00, 1, 2, 80, 4);
+
+-- issue 5: cart samples: a product short of stock (114), a gift with the washing liquid (107), a bundle, an order-level gift action
+-- (from 199.00, the vacuum cup for 1.00 more), a usable and an expired promotion code; the per-order sale is product 108 above
+INSERT INTO Product (ProductID, CategoryID, BrandID, ProductName, ProductDesc, ProductSpec, KeyWord, TextDesc, MarketPrice, SalePrice, Inventory, UnitWeight, SaleType, ScoreRule) VALUES
+(114, 27, 8, '苏泊尔智能电饭煲', '4L 球釜内胆', '4L', '电饭煲', '苏泊尔智能电饭煲4升。', 299.00, 219.00, 2, 3500, 0, 1);
+
+INSERT INTO ProductGift (GiftID, ProductID, GiftProductID, GiftQuantity, MinQuantity, MinAmount) VALUES
+(1, 107, 111, 1, 1, 0);
+
+INSERT INTO ProductGroup (ProductGroupID, ProductGroupName, GroupPrice, ScoreRule) VALUES
+(1, '早餐组合', 8.00, 1);
+
+INSERT INTO ProductGroupDetail (ProductGroupID, ProductID, ProductQuantity) VALUES
+(1, 103, 1), (1, 101, 2);
+
+INSERT INTO PromotionAction (PromotionActionID, CategoryID, ActionMark, ProductInd, AllowAmount, SaleAmount, GiftProductID, GiftProductQuantity, StartDate, EndDate) VALUES
+(1, 0, '', 'N', 199.00, 1.00, 110, 1, NOW() - INTERVAL 1 DAY, NOW() + INTERVAL 30 DAY);
+
+INSERT INTO GroupPromotionCode (PromotionCode, ProductID, Quantity, EndDate) VALUES
+('TG0501', 105, 1, NOW() + INTERVAL 30 DAY),
+('TG0502', 105, 1, NOW() - INTERVAL 1 DAY);
+
+-- issue 3: areas (provinces, cities, districts) and prepaid cards
+INSERT INTO Areas (AreaID, AreaName, AreaLevel, ParentID) VALUES
+(1, '北京市', 1, 0), (2, '上海市', 1, 0), (3, '江苏省', 1, 0), (4, '浙江省', 1, 0), (5, '广东省', 1, 0),
+(101, '北京市', 2, 1), (201, '上海市', 2, 2), (301, '南京市', 2, 3), (302, '苏州市', 2, 3), (401, '杭州市', 2, 4), (501, '广州市', 2, 5), (502, '深圳市', 2, 5),
+(10101, '东城区', 3, 101), (10102, '朝阳区', 3, 101), (10103, '海淀区', 3, 101), (20101, '黄浦区', 3, 201), (20102, '浦东新区', 3, 201),
+(30101, '玄武区', 3, 301), (30102, '鼓楼区', 3, 301), (30201, '姑苏区', 3, 302), (40101, '西湖区', 3, 401), (40102, '上城区', 3, 401),
+(50101, '天河区', 3, 501), (50102, '越秀区', 3, 501), (50201, '南山区', 3, 502), (50202, '福田区', 3, 502);
+
+INSERT INTO PrepaidCard (CardID, Amount) VALUES
+('EV2012000001', 100.00), ('EV2012000002', 50.00), ('EV2012000003', 200.00);
+
+-- issue 11: contest entrants and votes (overall: 1 > 2 > 3 > 4 > 5 > 6; this week: 2 > 4 > 1), a running group-buy deal
+INSERT INTO Girl (BeautyID, UserName) VALUES
+(1, '林小雨'), (2, '王佳佳'), (3, '陈思思'), (4, '赵晓敏'), (5, '刘婷婷'), (6, '孙悦');
+
+INSERT INTO GirlVote (BeautyID, UserID, UserIP, VoteDate) VALUES
+(1, 10001, '127.0.0.1', NOW()), (1, 10002, '127.0.0.1', NOW() - INTERVAL 30 DAY), (1, 10003, '127.0.0.1', NOW() - INTERVAL 30 DAY),
+(1, 10004, '127.0.0.1', NOW() - INTERVAL 30 DAY), (1, 10005, '127.0.0.1', NOW() - INTERVAL 30 DAY),
+(2, 10001, '127.0.0.1', NOW()), (2, 10002, '127.0.0.1', NOW()), (2, 10003, '127.0.0.1', NOW()), (2, 10004, '127.0.0.1', NOW() - INTERVAL 30 DAY),
+(3, 10001, '127.0.0.1', NOW() - INTERVAL 30 DAY), (3, 10002, '127.0.0.1', NOW() - INTERVAL 30 DAY), (3, 10003, '127.0.0.1', NOW() - INTERVAL 30 DAY),
+(4, 10001, '127.0.0.1', NOW()), (4, 10002, '127.0.0.1', NOW()),
+(5, 10001, '127.0.0.1', NOW() - INTERVAL 30 DAY);
+
+INSERT INTO GroupBuy (GroupID, GroupTitle, ProductID, MarketPrice, SalePrice, StartDate, EndDate) VALUES
+(1, '伊利纯牛奶整箱团购 限时抢', 103, 68.00, 49.90, NOW() - INTERVAL 1 DAY, NOW() + INTERVAL 30 DAY);
+
+-- issue 6: order statuses and types, payment and invoice types, delivers and their fees by province (Xinjiang has none: not
+-- delivered to), warehouses of the provinces, the rice's own delivery fee, the formula not delivered from warehouse 2, a CCB price
+INSERT INTO OrderStatus (OrderStatusID, OrderStatusName) VALUES (1, '等待处理'), (2, '已取消');
+
+INSERT INTO OrderType (OrderTypeID, OrderTypeName) VALUES (1, '普通订单'), (2, '团购订单'), (3, '充值订单');
+
+INSERT INTO OrderPaymentType (OrderPaymentTypeID, OrderPaymentTypeName, OrderPaymentGroup, Bankcode) VALUES
+(1, '货到付款(现金)', 1, ''), (2, '货到付款(POS机刷卡)', 1, ''),
+(11, '支付宝', 2, ''), (12, '快钱支付', 3, '-'), (13, '财付通', 5, ''), (14, '招商银行', 6, ''), (15, '建设银行', 4, ''),
+(16, '工商银行', 4, ''), (17, '浦发银行', 7, ''), (18, '易宝支付', 8, ''), (19, '中国银行', 9, ''), (20, '农业银行(快钱)', 3, 'ABC');
+
+INSERT INTO InvoiceType (InvoiceTypeID, InvoiceTypeName) VALUES (1, '个人'), (2, '单位');
+
+INSERT INTO Areas (AreaID, AreaName, AreaLevel, ParentID) VALUES
+(6, '新疆维吾尔自治区', 1, 0), (601, '乌鲁木齐市', 2, 6), (60101, '天山区', 3, 601);
+UPDATE Areas SET WareHouse = 2 WHERE AreaID IN (2, 3, 4);
+
+INSERT INTO Deliver (DeliverID, DeliverName, DeliverDesc) VALUES
+(1, '送货上门', '本市自有物流，1天送达'), (2, '普通快递', '1至3天送达'), (13, 'EMS', '邮政特快专递');
+
+INSERT INTO DeliverFee (DeliverID, AreaID, BasePrice, BaseWeight, AddPrice, FreeAmount) VALUES
+(1, 1, 5.00, 5, 1.00, 99.00), (1, 2, 5.00, 5, 1.00, 99.00),
+(2, 1, 10.00, 3, 2.00, 199.00), (2, 2, 10.00, 3, 2.00, 199.00), (2, 3, 10.00, 3, 2.00, 199.00), (2, 4, 10.00, 3, 2.00, 199.00), (2, 5, 12.00, 3, 3.00, 199.00),
+(13, 1, 20.00, 1, 5.00, 0), (13, 2, 20.00, 1, 5.00, 0), (13, 3, 20.00, 1, 5.00, 0), (13, 4, 20.00, 1, 5.00, 0), (13, 5, 20.00, 1, 5.00, 0);
+
+INSERT INTO ProductFreeShipping (ProductID, AreaID, DeliverFee) VALUES (106, 0, 5.00);
+
+INSERT INTO ProductWareHouse (ProductID, WareHouse) VALUES (113, 2);
+
+INSERT INTO CCBSalePrice (ProductID, SalePrice) VALUES (105, 59.90);
+
+-- issue 6: coupons (10 off from 50, once a member; from 500; expired; pay 95%; 20 off from 100 of the milk page's products)
+INSERT INTO PromotionCode (CodeValue, PromotionTitle, StartTime, EndTime, UsedLimit, PromotionAmount, OrderAmount, AllowReUsed, PromotionType, PromotionPageID) VALUES
+('YH10', '满50减10元', NOW() - INTERVAL 1 DAY, NOW() + INTERVAL 30 DAY, 0, 10.00, 50.00, 0, 1, 0),
+('YH500', '满500减50元', NOW() - INTERVAL 1 DAY, NOW() + INTERVAL 30 DAY, 0, 50.00, 500.00, 0, 1, 0),
+('YHOLD', '过期优惠券', NOW() - INTERVAL 30 DAY, NOW() - INTERVAL 1 DAY, 0, 10.00, 0, 0, 1, 0),
+('ZK95', '95折', NOW() - INTERVAL 1 DAY, NOW() + INTERVAL 30 DAY, 0, 95.00, 0, 1, 2, 0),
+('YHMILK', '牛奶满100减20元', NOW() - INTERVAL 1 DAY, NOW() + INTERVAL 30 DAY, 0, 20.00, 100.00, 1, 1, 1);
+
+INSERT INTO PromotionPageProduct (PromotionPageID, ProductID, ListOrderID) VALUES (1, 103, 1), (1, 104, 2);
+
+-- issue 4: third-level categories under 饮料冲调, recommendations, a comment on the noodles, points shop, free shipping of the nappies
+INSERT INTO Category (CategoryID, CategoryName, ParentID, CategoryLevel, OrderID) VALUES
+(31, '牛奶乳品', 5, 3, 131),
+(32, '茶饮料', 5, 3, 132);
+UPDATE Product SET CategoryID = 31 WHERE ProductID IN (103, 104);
+UPDATE Product SET CategoryID = 32 WHERE ProductID = 102;
+
+INSERT INTO CategoryCommend (CategoryID, PageID, Type, ProductID, ListOrderID) VALUES
+(1, 2, 1, 103, 1), (1, 2, 1, 105, 2), (1, 2, 1, 101, 3), (1, 2, 1, 102, 4), (1, 2, 1, 106, 5), (1, 2, 1, 104, 6),
+(1, 2, 3, 106, 2), (1, 2, 3, 105, 1),
+(2, 2, 1, 107, 1), (2, 2, 1, 108, 2),
+(26, 2, 1, 109, 1), (26, 2, 1, 110, 2),
+(209, 2, 1, 111, 1),
+(264, 2, 1, 113, 1), (264, 2, 1, 112, 2),
+(5, 3, 2, 103, 1), (5, 3, 2, 102, 2),
+(3, 3, 2, 101, 1),
+(4, 3, 2, 105, 1), (4, 3, 2, 106, 2);
+
+INSERT INTO ProductComment (ProductID, UserID, UserName, RankRate, CommentTitle, CommentContent, CommentDate, ReplyID, CommentState) VALUES
+(101, 0, '小李', 4, '面饼劲道', '囤货很方便，就是有点咸。', NOW() - INTERVAL 1 DAY, 0, 1);
+
+INSERT INTO ProductPoint (ProductID, Score, OrderID) VALUES
+(108, 200, 1), (111, 150, 2), (110, 800, 3);
+
+INSERT INTO ProductFreeShipping (ProductID, AreaID, DeliverFee) VALUES
+(112, 1, 0.00), (112, 2, 0.00);
+
+-- issue 10: CPS partners (666888 = the site's own promotions: adverts, eTao, special pages)
+INSERT INTO CPSPartner (PartnerID, ShortName, PartnerName) VALUES
+(521807, 'linktech', '领克特'), (530620, 'skyware', '天软'), (666888, 'dalravik', '本站推广'), (500001, 'emar', '亿起发'),
+(510001, '51fanli', '返利网'), (540001, 'tuan800', '团800'), (550001, 'video', '视频注册'), (560001, 'edm', '邮件营销');
+
+-- issue 8: promotion pages (1180 = the CCB card page, 1341 = Mid-Autumn, 1350 = SPDB), a panic buy not yet started, a second
+-- group-buy deal, a group purchase of tissues and toothpaste delivered to Beijing only with its vouchers, the phone's sec-kill
+INSERT INTO PromotionPage (PromotionPageID, PromotionPageTitle, HeaderHtml, BottomHtml, ColumnCount) VALUES
+(1, '乳品专场', '<h2 class="promotion-head">乳品专场 满100减20</h2>', '<p>活动商品数量有限，售完即止。</p>', 4),
+(1180, '龙卡信用卡超仟家特惠', '<h2 class="promotion-head">建行龙卡信用卡支付 享超仟家特惠价</h2>', '<p>支付方式请选择建设银行。</p>', 4),
+(1341, '中秋献礼', '<h2 class="promotion-head">中秋献礼 月圆好礼</h2>', '<p>活动时间以页面公布为准。</p>', 5),
+(1350, '浦发信用卡专享', '<h2 class="promotion-head">浦发银行信用卡专享</h2>', '<p>支付方式请选择浦发银行。</p>', 5);
+
+INSERT INTO PromotionPageProduct (PromotionPageID, ProductID, ListOrderID) VALUES
+(1180, 105, 1), (1180, 107, 2), (1341, 101, 1), (1341, 102, 2), (1341, 109, 3), (1350, 110, 1), (1350, 112, 2);
+
+INSERT INTO SaleActivity (ActivityID, ActivityType, Title, HeadURL, StartDate, EndDate) VALUES
+(2, 2, '整点抢购', '/Images/blank.gif', NOW() + INTERVAL 1 DAY, NOW() + INTERVAL 2 DAY);
+INSERT INTO SaleGroup (SaleGroupID, ActivityID, GroupName, OrderID) VALUES (4, 2, '整点抢', 1);
+INSERT INTO SalePromotion (PanicbuyGroup, ProductID, SalePromotionPrice, BuyNumType, AllowQuantity, TotalQuantity, ListOrderID) VALUES
+(4, 106, 29.90, 1, 1, 20, 1);
+
+UPDATE GroupBuy SET Description = '伊利纯牛奶250ml*24盒，团购价49.9元，全国包邮。' WHERE GroupID = 1;
+INSERT INTO GroupBuy (GroupID, GroupTitle, ProductID, MarketPrice, SalePrice, StartDate, EndDate, Description) VALUES
+(2, '金领冠婴儿奶粉团购', 113, 298.00, 228.00, NOW() - INTERVAL 1 DAY, NOW() + INTERVAL 10 DAY, '伊利金领冠1段900g，团购价228元。');
+
+INSERT INTO GroupPurchase (GroupPurchaseID, GroupPurchaseName, TotalAmount, PayAmount, DiscountAmount, DeliverID, DeliverAmount, AllawArea, StartDate, EndDate) VALUES
+(1, '维达抽纸加佳洁士牙膏套餐', 49.90, 0, 41.60, 0, 0, 1, NOW() - INTERVAL 1 DAY, NOW() + INTERVAL 30 DAY);
+INSERT INTO GroupPurchaseProduct (GroupPurchaseID, ProductID, Quantity) VALUES (1, 108, 3), (1, 111, 2);
+INSERT INTO GroupPurchaseCode (VoucherCode, GroupPurchaseID) VALUES ('GP1001', 1), ('GP1002', 1), ('GP1003', 1);
+
+INSERT INTO Category (CategoryID, CategoryName, ParentID, CategoryLevel, OrderID) VALUES (8, '手机数码', 2, 2, 23);
+INSERT INTO Product (ProductID, CategoryID, BrandID, ProductName, ProductDesc, ProductSpec, KeyWord, TextDesc, MarketPrice, SalePrice, Inventory, UnitWeight, SaleType, ScoreRule) VALUES
+(21223, 8, 0, '示例智能手机 X1', '5.5英寸 双卡双待', '黑色', '手机', '示例智能手机X1，5.5英寸屏幕。', 1299.00, 999.00, 100, 400, 0, 1);
+INSERT INTO SecKill (SecKillID, ProductID, SecKillPrice, TotalQty, DailyQty, StartDate, EndDate) VALUES
+(1, 21223, 1.00, 100, 5, NOW() - INTERVAL 1 DAY, NOW() + INTERVAL 30 DAY);

@@ -49,6 +49,9 @@ start_site() {
   local dir="$RUN/$1"
   mkdir -p "$dir" "$2/App_Data/mail" "$2/App_Data/logs"
   stop_site "$1"
+  # direct mail: Web.config's smtp port is the site's HTTP port + 2000, where mailsink.py writes it to App_Data/mail
+  sed -i "s/<network host=\"127.0.0.1\" port=\"[0-9]*\"/<network host=\"127.0.0.1\" port=\"$(($3 + 2000))\"/" "$2/Web.config"
+  (nohup python3 "$ROOT/scripts/mailsink.py" $(($3 + 2000)) "$2/App_Data/mail" >"$dir/mailsink.log" 2>&1 & echo $! >"$dir/mailsink.pid")
   (cd "$2"; nohup fastcgi-mono-server4 /applications=/:"$2"/ /socket=tcp:127.0.0.1:"$4" >"$dir/fastcgi.log" 2>&1 & echo $! >"$dir/fastcgi.pid")
   cat >"$dir/nginx.conf" <<NGINX
 worker_processes 1;
@@ -82,6 +85,7 @@ NGINX
 stop_site() {
   local dir="$RUN/$1"
   if [ -f "$dir/nginx.pid" ]; then kill "$(cat "$dir/nginx.pid")" 2>/dev/null || true; rm -f "$dir/nginx.pid"; fi
+  if [ -f "$dir/mailsink.pid" ]; then kill "$(cat "$dir/mailsink.pid")" 2>/dev/null || true; rm -f "$dir/mailsink.pid"; fi
   if [ -f "$dir/fastcgi.pid" ]; then
     local pid; pid=$(cat "$dir/fastcgi.pid")
     kill "$pid" 2>/dev/null || true

@@ -16,7 +16,8 @@ namespace Dalravik.DB.Access
     {
         public static string ConnectionString
         {
-            get { return ConfigurationManager.ConnectionStrings["ElroVia"].ConnectionString; }
+            // Outside the site (the tests) Mono's System.Web, once started, hides the app's config from ConfigurationManager
+            get { return (ConfigurationManager.ConnectionStrings["ElroVia"] ?? ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).ConnectionStrings.ConnectionStrings["ElroVia"]).ConnectionString; }
         }
 
         private static MySqlCommand Command(MySqlConnection connection, string sql, object[] args)

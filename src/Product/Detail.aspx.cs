@@ -312,7 +312,7 @@ namespace ElroVia.Product
                             }
                             break;
                         case ShoppingCartSet.delete_group:
-                            ShoppingCartManager.Current.DeleteProduct(CommodityID);
+                            ShoppingCartManager.Current.DeleteGroup(CommodityID);
                             break;
                         case ShoppingCartSet.clear:
                             ShoppingCartManager.Current.ClearCart();

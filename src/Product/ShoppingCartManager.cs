@@ -1562,7 +1562,7 @@ namespace ElroVia.Product
         public virtual void DeleteProduct(int productID)
         {
             CartProducts.Remove(productID);
-            CartGifts.Remove(productID);
+            foreach (int giftID in CartGifts.Where(g => g.Value == productID).Select(g => g.Key).ToList()) CartGifts.Remove(giftID);
             DataViewRecord productView = Products.FirstOrDefault(p => p.GetValue<int>("Product.ProductID") == productID);
             if (productView != null)
             {
@@ -1651,7 +1651,7 @@ namespace ElroVia.Product
         {
             if (SecKillProduct.ContainsKey(productId))
             {
-                SecKillProduct[productId] = 1;
+                SecKillProduct[productId] = secKillId;
             }
             else
             {

@@ -28,3 +28,9 @@ ElroVia.callService = function (service, method, params, success, failure) {
         }
     });
 };
+
+/* The raw value of a cookie of the site ("" when there is none). */
+ElroVia.cookie = function (name) {
+    var match = document.cookie.match(new RegExp("(?:^|; )" + name + "=([^;]*)"));
+    return match ? match[1] : "";
+};

@@ -379,7 +379,7 @@ namespace ElroVia.WebService
             if (promotionEntity.UsedLimit > 0)
             {
                 int useNumber = module.ValidPromotionNumber(code);
-                if (promotionEntity.UsedLimit < useNumber)
+                if (promotionEntity.UsedLimit <= useNumber)
                 {
                     throw new BeanException(string.Format("优惠券【{0}】已经被使用完。", code));
                 }

@@ -1,6 +1,6 @@
-// Stand-in for the remote payment providers' services (Alipay notify_id verification, Tenpay gateway), which this
-// site must not reach. Point the appSettings AlipayVerifyUrl and TenpayGatewayUrl at a page served by this handler:
-// it always answers "false" (not verified / not paid).
+// Stand-in for the remote payment providers' services (Alipay notify_id verification, the Tenpay and bank gateways), which
+// this site must not reach. Web.config serves every ~/StandIn/* url with it, where the appSettings AlipayVerifyUrl and
+// *GatewayUrl point: it always answers "false" (not verified / not paid).
 using System.Web;
 
 namespace StandIn

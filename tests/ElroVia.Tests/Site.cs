@@ -2,8 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Net.Http;
+using System.Security.Cryptography;
 using System.Text;
 using System.Web.Script.Serialization;
+using Dalravik.DB.Access;
+using Xunit;
 
 namespace ElroVia.Tests
 {
@@ -55,6 +58,21 @@ namespace ElroVia.Tests
                 throw new WebServiceException((string)answer["Message"]);
             }
             return answer["d"];
+        }
+
+        /// <summary>Signs a new member in (account rows as the membership stand-in keeps them); the member's UserID.</summary>
+        public int SignInNewMember(decimal balance = 0)
+        {
+            string name = "m" + Guid.NewGuid().ToString("N").Substring(0, 12);
+            byte[] salt = Guid.NewGuid().ToByteArray();
+            using (Rfc2898DeriveBytes pbkdf2 = new Rfc2898DeriveBytes("secret123", salt, 10000))
+            {
+                DbHelper.Execute("INSERT INTO Membership (UserName, Email, PasswordHash, PasswordSalt, CreateDate, LastPasswordChangedDate) VALUES (@p0, @p1, @p2, @p3, NOW(), NOW())",
+                    name, name + "@example.com", Convert.ToBase64String(pbkdf2.GetBytes(32)), Convert.ToBase64String(salt));
+            }
+            int userID = DbHelper.Insert("INSERT INTO UserInfo (UserName, UserEmail, Balance, IsActivation, RegisterDate) VALUES (@p0, @p1, @p2, 1, NOW())", name, name + "@example.com", balance);
+            Assert.Equal(true, Call("MemberWebService", "Signup", new { userName = name, password = "secret123" }));
+            return userID;
         }
 
         public void Dispose()

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using Dalravik.DB.Access;
 using Dalravik.DB.Entity;
 
 namespace Dalravik.DB.Service
@@ -8,12 +9,13 @@ namespace Dalravik.DB.Service
     {
         public ProductListItem GetProduct(int productID)
         {
-            throw new NotImplementedException();
+            return DbHelper.First<ProductListItem>("SELECT ProductID, ProductName, ProductDesc, ProductSpec, KeyWord, CategoryID, BrandID, MarketPrice, SalePrice, UnitWeight "
+                + "FROM Product WHERE ProductID = @p0", productID);
         }
 
         public static DataTable GetProductGift(int giftID)
         {
-            throw new NotImplementedException();
+            return DbHelper.GetTable("SELECT GiftID, ProductID, GiftProductID, GiftQuantity, MinQuantity, MinAmount, CanUsePromotionCode FROM ProductGift WHERE GiftID = @p0", giftID);
         }
     }
 }

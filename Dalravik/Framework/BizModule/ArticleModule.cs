@@ -41,19 +41,31 @@ namespace Dalravik.Framework.BizModule
             return GetArticleList(InformationType, size);
         }
 
+        /// <summary>
+        /// 资讯导购的一页, total 为总篇数
+        /// </summary>
         public IList<Article> GetInformationList(int pageID, int pageSize, out int total)
         {
-            throw new NotImplementedException();
+            return GetCategoryList(InformationType, pageID, pageSize, out total);
         }
 
+        /// <summary>
+        /// 某类文章 (categoryID 为 ArticleType) 的一页, 最新的在前; total 为该类总篇数
+        /// </summary>
         public IList<Article> GetCategoryList(int categoryID, int pageID, int pageSize, out int total)
         {
-            throw new NotImplementedException();
+            total = Convert.ToInt32(DbHelper.Scalar("SELECT COUNT(*) FROM Article WHERE ArticleType = @p0", categoryID));
+            return DbHelper.List<Article>(
+                ArticleColumns + "WHERE ArticleType = @p0 ORDER BY CreateDate DESC, ArticleID DESC LIMIT @p1 OFFSET @p2",
+                categoryID, pageSize, (pageID - 1) * pageSize);
         }
 
+        /// <summary>
+        /// 一篇文章 (新闻、资讯或帮助), 不存在时为 null
+        /// </summary>
         public Article GetNewsDetail(int articleID)
         {
-            throw new NotImplementedException();
+            return DbHelper.First<Article>(ArticleColumns + "WHERE ArticleID = @p0", articleID);
         }
 
         /// <summary>
@@ -89,9 +101,23 @@ namespace Dalravik.Framework.BizModule
                 type);
         }
 
+        /// <summary>
+        /// 促销专题页: Tables[0] 专题 (PromotionPageTitle, HeaderHtml, BottomHtml, columnCount 每行商品数), Tables[1] 专题的商品
+        /// (分类、品牌、价格、图片、评论与库存); 无此专题时 Tables[0] 为空
+        /// </summary>
         public DataSet GetPromotionDetail(int ptID)
         {
-            throw new NotImplementedException();
+            return DbHelper.GetDataSet(
+                "SELECT PromotionPageTitle, HeaderHtml, BottomHtml, ColumnCount AS columnCount FROM PromotionPage WHERE PromotionPageID = @p0;"
+                + "SELECT p.ProductID, p.ProductName, p.ProductDesc, p.MarketPrice, p.SalePrice, p.Size125, p.Size220, p.Inventory AS inverntory, "
+                + "p.SaleType, p.BrandID, p.CategoryID, c.CategoryName, pp.ListOrderID, "
+                + "IFNULL((SELECT AVG(RankRate) FROM ProductComment WHERE ProductID = p.ProductID), 0) AS AverageRank, "
+                + "(SELECT COUNT(*) FROM ProductComment WHERE ProductID = p.ProductID) AS CommentTotal "
+                + "FROM PromotionPageProduct pp "
+                + "INNER JOIN Product p ON p.ProductID = pp.ProductID "
+                + "INNER JOIN Category c ON c.CategoryID = p.CategoryID "
+                + "WHERE pp.PromotionPageID = @p0 ORDER BY pp.ListOrderID, p.ProductID",
+                ptID);
         }
     }
 }

@@ -19,14 +19,20 @@ namespace Dalravik.Framework.BizModule
                 "SELECT BrandID, BrandName, Letter, BrandLogo, OrderID FROM Brand WHERE IsIndex = 1 ORDER BY OrderID, BrandID");
         }
 
+        /// <summary>
+        /// 所有品牌
+        /// </summary>
         public IList<Brand> GetBrandList()
         {
-            throw new NotImplementedException();
+            return DbHelper.List<Brand>("SELECT BrandID, BrandName, Letter, BrandLogo, OrderID FROM Brand ORDER BY Letter, OrderID, BrandID");
         }
 
+        /// <summary>
+        /// 该品牌 (不存在时为空)
+        /// </summary>
         public IList<Brand> GetBrandInfo(int brandID)
         {
-            throw new NotImplementedException();
+            return DbHelper.List<Brand>("SELECT BrandID, BrandName, Letter, BrandLogo, OrderID FROM Brand WHERE BrandID = @p0", brandID);
         }
     }
 }

@@ -54,6 +54,8 @@ namespace Dalravik.Framework.Member
         /// </summary>
         public FormsAuthenticationTicket CreateFormsAuthenticationTicket(bool isPersistent)
         {
+            // Mono reads Timeout and FormsCookiePath from Web.config only once initialized (else the first ticket expires at once).
+            FormsAuthentication.Initialize();
             DateTime now = DateTime.Now;
             return new FormsAuthenticationTicket(1, UserName, now, now.Add(FormsAuthentication.Timeout), isPersistent,
                 UserID + "|" + Email, FormsAuthentication.FormsCookiePath);

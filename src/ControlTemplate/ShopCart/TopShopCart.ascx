@@ -8,6 +8,7 @@
                     <a href="/Product/ProductDetail.aspx?productID=<%# ((Dalravik.DB.Entity.DataViewRecord)Container.DataItem).GetValue<int>("Product.ProductID") %>"><%# ((Dalravik.DB.Entity.DataViewRecord)Container.DataItem).ToSafeString("Product.ProductName") %></a>
                     <span class="price"><%# ElroVia.Product.ShoppingCartManager.Current.GetProductPrice((Dalravik.DB.Entity.DataViewRecord)Container.DataItem) %></span>
                     x <%# ElroVia.Product.ShoppingCartManager.Current.GetProductNumber(((Dalravik.DB.Entity.DataViewRecord)Container.DataItem).GetValue<int>("Product.ProductID")) %>
+                    <a href="#" class="top-add">+</a> <a href="#" class="top-delete">删除</a>
                 </li>
             </ItemTemplate>
         </asp:Repeater>

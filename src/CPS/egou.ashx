@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" CodeBehind="egou.ashx.cs" Class="ElroVia.CPS.egou" %>

@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" CodeBehind="LogOut.ashx.cs" Class="ElroVia.Logout" %>

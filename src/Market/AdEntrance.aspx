@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="AdEntrance.aspx.cs" Inherits="ElroVia.Market.AdEntrance" %>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="YeepaySend.aspx.cs" Inherits="ElroVia.NetPay.YeepaySend" %>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="PromotionSeckillCalVal.aspx.cs" Inherits="ElroVia.Promotion.PromotionSeckillCalVal" %>

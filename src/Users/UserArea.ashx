@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" CodeBehind="UserArea.ashx.cs" Class="ElroVia.Users.UserArea" %>

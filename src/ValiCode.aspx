@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="ValiCode.aspx.cs" Inherits="ElroVia.ValiCode" %>

@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="AreasWebService.asmx.cs" Class="ElroVia.WebService.AreasWebService" %>

@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="GirlWebService.asmx.cs" Class="ElroVia.WebService.GirlWebService" %>

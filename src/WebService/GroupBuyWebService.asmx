@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="GroupBuyWebService.asmx.cs" Class="ElroVia.WebService.GroupBuyWebService" %>

@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="MemberWebService.asmx.cs" Class="ElroVia.WebService.MemberWebService" %>

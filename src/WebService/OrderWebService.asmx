@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="OrderWebService.asmx.cs" Class="ElroVia.WebService.OrderWebService" %>

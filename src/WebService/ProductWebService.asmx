@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="ProductWebService.asmx.cs" Class="ElroVia.WebService.ProductWebService" %>

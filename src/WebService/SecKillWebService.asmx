@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="SecKillWebService.asmx.cs" Class="ElroVia.WebService.SecKillWebService" %>

@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="ShopCartWebService.asmx.cs" Class="ElroVia.WebService.ShopCartWebService" %>

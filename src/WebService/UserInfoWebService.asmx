@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="UserInfoWebService.asmx.cs" Class="ElroVia.WebService.UserInfoWebService" %>

@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="VirtualOrderWebService.asmx.cs" Class="ElroVia.WebService.VirtualOrderWebService" %>
