@@ -57,7 +57,8 @@ namespace ElroVia.CPS
             string target = HttpUtility.UrlDecode(url).Trim();
             Uri uri;
             if (!Uri.TryCreate(target, UriKind.RelativeOrAbsolute, out uri)) return false;
-            if (!uri.IsAbsoluteUri)
+            // Mono reads "/path" as an absolute file URI where .NET reads it as relative.
+            if (!uri.IsAbsoluteUri || target.StartsWith("/"))
                 return !target.StartsWith("//") && !target.StartsWith("/\\") && !target.StartsWith("\\");
             return (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps)
                 && string.Equals(uri.Host, Request.Url.Host, StringComparison.OrdinalIgnoreCase);
