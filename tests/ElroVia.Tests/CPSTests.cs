@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -16,6 +18,9 @@ namespace ElroVia.Tests
     /// <summary>CPS partners, referral cookies, the ad entrance and the Alipay joint login.</summary>
     public class CPSTests
     {
+        /// <summary>The Alipay merchant settings of src/Web.config.</summary>
+        private const string AlipayPartner = "YOUR_PARTNER_ID", AlipayKey = "YOUR_SECURITY_KEY";
+
         /// <summary>GETs a landing page; its redirect target.</summary>
         private static string Land(Site site, string path)
         {
@@ -34,6 +39,70 @@ namespace ElroVia.Tests
         private static string Row(string sql, params object[] args)
         {
             return string.Join("|", DbHelper.GetRow(sql, args).ItemArray);
+        }
+
+        /// <summary>Alipay's MD5 signature: the fields but sign/sign_type/empty ones as name=value in ASCII order, the key appended.</summary>
+        private static string AlipaySign(NameValueCollection fields, string key)
+        {
+            string text = string.Join("&", fields.AllKeys.Where(name => name != "sign" && name != "sign_type" && fields[name] != "")
+                .OrderBy(name => name, StringComparer.Ordinal).Select(name => name + "=" + fields[name]));
+            using (MD5 md5 = MD5.Create())
+            {
+                return string.Concat(md5.ComputeHash(Encoding.UTF8.GetBytes(text + key)).Select(b => b.ToString("x2")));
+            }
+        }
+
+        /// <summary>The browser back from Alipay's quick login of the Alipay user with the fields ("name=value"), signed with key.</summary>
+        private static HttpResponseMessage BackFromAlipay(Site site, string aliUser, string notifyID, string key, params string[] more)
+        {
+            NameValueCollection fields = new NameValueCollection();
+            foreach (string field in new[] { "is_success=T", "notify_id=" + notifyID, "user_id=" + aliUser, "real_name=支付宝" + aliUser.Substring(10),
+                "email=" + aliUser + "@example.com", "mobile=13900000000", "token=t" + notifyID }.Concat(more))
+            {
+                fields[field.Substring(0, field.IndexOf('='))] = field.Substring(field.IndexOf('=') + 1);
+            }
+            string query = string.Join("&", fields.AllKeys.Select(name => name + "=" + Uri.EscapeDataString(fields[name])));
+            return site.Send(HttpMethod.Get, "Jointlogin/Alipay/AliReturn.aspx?" + query + "&sign=" + AlipaySign(fields, key) + "&sign_type=MD5");
+        }
+
+        /// <summary>Alipay's notify verification where scripts/test points AlipayVerifyUrl (port + 3000): answers "true" while it lives.</summary>
+        private sealed class AlipayVerification : IDisposable
+        {
+            public readonly List<string> Queries = new List<string>();
+            private readonly HttpListener listener = new HttpListener();
+
+            public AlipayVerification()
+            {
+                listener.Prefixes.Add("http://127.0.0.1:" + (new Uri(Site.Url).Port + 3000) + "/");
+                listener.Start();
+                listener.BeginGetContext(Answer, null);
+            }
+
+            private void Answer(IAsyncResult result)
+            {
+                HttpListenerContext context;
+                try
+                {
+                    context = listener.EndGetContext(result);
+                }
+                catch (Exception)
+                {
+                    return; // closed
+                }
+                lock (Queries)
+                {
+                    Queries.Add(context.Request.Url.Query);
+                }
+                byte[] answer = Encoding.UTF8.GetBytes("true");
+                context.Response.OutputStream.Write(answer, 0, answer.Length);
+                context.Response.Close();
+                listener.BeginGetContext(Answer, null);
+            }
+
+            public void Dispose()
+            {
+                listener.Close();
+            }
         }
 
         [Fact]
@@ -63,6 +132,7 @@ namespace ElroVia.Tests
 
         [Theory]
         [InlineData("CPS/_1fanli.aspx?channelId=51fanli&url={site}Default.aspx", "{site}Default.aspx", "PartnerID=510001&SourceUserID=6&")]
+        [InlineData("CPS/_1fanli.aspx?channelId=510001&u_id=9&url=/Product/ShoppingCart.aspx?set=add&id=103", "/Product/ShoppingCart.aspx?set=add&id=103", "PartnerID=510001&SourceUserID=9&")]
         [InlineData("CPS/_1fanli.aspx?channelId=510001&u_id=9&url=http://evil.example/", "/", "PartnerID=510001&SourceUserID=9&")]
         [InlineData("CPS/emar.aspx?src=emar&wi=w9&cid=c1&url=%2FDefault.aspx", "/Default.aspx", "PartnerID=500001&SourceUserID=&")]
         [InlineData("CPS/linktech.aspx?a_id=a&m_id=m&c_id=c&l_id=l&l_type1=t&rd=0&url=%2FDefault.aspx", "/Default.aspx", "PartnerID=521807&SourceUserID=0&")]
@@ -169,6 +239,69 @@ namespace ElroVia.Tests
                 Assert.Equal("/Default.aspx", Land(site, "CPS/skyware.aspx?uname=" + uname + "&time=" + time + "&sign=" + sign + "&url=%2FDefault.aspx"));
                 Assert.Equal(name, Cookie(site, "DalravikMember"));
                 Assert.StartsWith("PartnerID=530620&SourceUserID=" + uname + "&", Cookie(site, "CPSinfo"));
+            }
+        }
+
+        [Fact]
+        public void AlipayLoginSendsTheVisitorToAlipaysQuickLoginSigned()
+        {
+            using (Site site = new Site())
+            {
+                string location = Land(site, "Jointlogin/Alipay/Login.aspx");
+                Assert.StartsWith("https://mapi.alipay.com/gateway.do?", location);
+                NameValueCollection query = HttpUtility.ParseQueryString(new Uri(location).Query);
+                Assert.Equal("alipay.auth.authorize|user.auth.quick.login|" + AlipayPartner + "|utf-8|MD5",
+                    string.Join("|", query["service"], query["target_service"], query["partner"], query["_input_charset"], query["sign_type"]));
+                Assert.EndsWith("/Jointlogin/Alipay/AliReturn.aspx", query["return_url"]);
+                Assert.Equal(AlipaySign(query, AlipayKey), query["sign"]);
+            }
+        }
+
+        [Fact]
+        public void AnAlipayUserComingBackIsRegisteredTheFirstTimeAndSignedInTheNext()
+        {
+            string aliUser = "2088" + (DateTime.Now.Ticks % 1000000000000L).ToString("D12"), email = aliUser + "_alipay@dalravik.com", name = "支付宝" + aliUser.Substring(10);
+            int userID;
+            using (AlipayVerification verification = new AlipayVerification())
+            {
+                using (Site site = new Site())
+                {
+                    Assert.Equal("http://www.dalravik.com", BackFromAlipay(site, aliUser, "n1" + aliUser, AlipayKey).Headers.Location.OriginalString);
+                    Assert.Equal(email, Cookie(site, "DalravikMember"));
+                    userID = int.Parse(Cookie(site, "UserID"));
+                    Assert.Equal(name + "|" + email + "|" + name + "|13900000000", Row("SELECT u.UserName, u.UserEmail, j.RealName, j.Mobile FROM JointUser j "
+                        + "JOIN UserInfo u ON u.UserID = j.UserID WHERE j.Customer = 'Alipay' AND j.JointUserID = @p0 AND u.UserID = @p1", aliUser, userID));
+                    Assert.Contains("欢迎您，" + name, site.Get("Customer/Default.aspx"));
+                }
+                using (Site site = new Site())
+                {
+                    Assert.Equal("/Product/ShoppingCart.aspx", BackFromAlipay(site, aliUser, "n2" + aliUser, AlipayKey,
+                        "target_url=/Product/ShoppingCart.aspx").Headers.Location.OriginalString);
+                    Assert.Equal(userID.ToString(), Cookie(site, "UserID"));
+                    Assert.Contains("欢迎您，" + name, site.Get("Customer/Default.aspx"));
+                    Assert.StartsWith("PartnerID=666888&SourceUserID=etao&", Cookie(site, "CPSinfo"));
+                }
+                Assert.Equal(1L, DbHelper.Scalar("SELECT COUNT(*) FROM JointUser WHERE JointUserID = @p0", aliUser));
+                Assert.Equal(new[] { "n1", "n2" }.Select(n => "?service=notify_verify&partner=" + AlipayPartner + "&notify_id=" + n + aliUser),
+                    verification.Queries);
+            }
+        }
+
+        [Fact]
+        public void AnAlipayAnswerWronglySignedOrNotVerifiedSignsNobodyIn()
+        {
+            string aliUser = "2088" + (DateTime.Now.Ticks % 1000000000000L).ToString("D12");
+            using (Site site = new Site())
+            {
+                using (new AlipayVerification())
+                {
+                    Assert.Equal(HttpStatusCode.OK, BackFromAlipay(site, aliUser, "n1" + aliUser, "another key").StatusCode);
+                }
+                // nothing answers the verification now: not verified
+                Assert.Equal(HttpStatusCode.OK, BackFromAlipay(site, aliUser, "n2" + aliUser, AlipayKey).StatusCode);
+                Assert.Null(Cookie(site, "DalravikMember"));
+                Assert.Equal(0L, DbHelper.Scalar("SELECT COUNT(*) FROM UserInfo WHERE UserEmail = @p0", aliUser + "_alipay@dalravik.com"));
+                Assert.Equal(0L, DbHelper.Scalar("SELECT COUNT(*) FROM JointUser WHERE JointUserID = @p0", aliUser));
             }
         }
     }
