@@ -11,6 +11,7 @@
     <dal:HtmlResource ID="jsAdd" runat="server" Src="~/Scripts/add.js" />
 </asp:Content>
 <asp:Content ID="Content2" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
+    <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <div class="promotion" id="panicbuy">
         <h2><%= pTitle %></h2>
         <div class="promotion-header"><img src="<%= headHTML %>" alt="<%= pTitle %>" /></div>

@@ -11,6 +11,7 @@
     <dal:HtmlResource ID="jsAdd" runat="server" Src="~/Scripts/add.js" />
 </asp:Content>
 <asp:Content ID="Content2" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
+    <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <div class="promotion" id="ccbPromotion">
         <div class="promotion-header"><%= ptHeard %></div>
         <asp:Repeater ID="rptPromotion" runat="server" OnItemDataBound="rptPromotion_ItemDataBound">

@@ -13,7 +13,7 @@
             <h3><a href="/Product/ProductDetail.aspx?productID=<%= productId %>">示例智能手机 X1</a></h3>
             <p>秒杀价：<span class="price">￥1.00</span> 原价：<span class="marketprice">￥999.00</span></p>
             <p>每天限量秒杀，每位会员限秒一件；秒杀订单不能使用优惠券。</p>
-            <p>距今日秒杀结束：<span class="countdown" data-date="<%= new DateTime(year, month, day).AddDays(1).ToString("yyyy/MM/dd HH:mm:ss") %>" data-now="<%= year %>/<%= month %>/<%= day %> <%= hour %>:<%= min %>:<%= sec %>"></span></p>
+            <p>距今日秒杀结束：<span class="countdown" data-date="<%= new DateTime(year, month, day).AddDays(1).ToString("yyyy/MM/dd HH:mm:ss") %>" data-now="<%= year + "/" + month + "/" + day + " " + hour + ":" + min + ":" + sec %>"></span></p>
             <p><input type="button" id="btnSecKill" value="立即秒杀" /></p>
             <div class="clear"></div>
         </div>

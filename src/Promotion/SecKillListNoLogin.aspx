@@ -10,15 +10,13 @@
     <script type="text/javascript" src="/Scripts/seckill.js"></script>
 </head>
 <body>
-    <table class="seckill-vali">
-        <tr><td id="cellMessage" runat="server"></td></tr>
-        <tr>
-            <td id="cellCal" runat="server" visible="false">
-                请回答：<img id="calImage" src="/ValiCode.aspx" alt="计算题" /> <a href="#" id="calRefresh">换一题</a><br />
-                答案：<input type="text" id="calResult" maxlength="3" /> <input type="button" id="btnCalResult" value="确定" />
-                <span class="tip" id="calTip"></span>
-            </td>
-        </tr>
-    </table>
+    <div class="seckill-vali">
+        <div id="cellMessage" runat="server"></div>
+        <div id="cellCal" runat="server" visible="false">
+            请回答：<img id="calImage" src="/ValiCode.aspx" alt="计算题" /> <a href="#" id="calRefresh">换一题</a><br />
+            答案：<input type="text" id="calResult" maxlength="3" /> <input type="button" id="btnCalResult" value="确定" />
+            <span class="tip" id="calTip"></span>
+        </div>
+    </div>
 </body>
 </html>
