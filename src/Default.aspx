@@ -6,6 +6,7 @@
     <dal:HtmlResource ID="HtmlResource4" runat="server" Src="~/Scripts/index.js" />
     <dal:HtmlResource ID="jsImgPlayer" runat="server" Src="~/Scripts/imgplayer.js" />
     <dal:HtmlResource ID="jsRechargeOrder" runat="server" Src="~/Scripts/recharge.js" />
+    <dal:HtmlResource ID="jsCountdown" runat="server" Src="~/Scripts/countdown.js" />
 </asp:Content>
 <asp:Content ID="Content2" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
     <div class="col-left">
@@ -65,7 +66,7 @@
         <% if (ShowPanicBuy) { %>
         <div class="box" id="panicBuy">
             <h3>限时抢购
-                <span id="panicCountdown" data-date="<%= startDate.ToString("yyyy/MM/dd HH:mm:ss") %>" data-type="<%= panicbuyType %>"><%= panicbuyType == 1 ? "距开始" : "距结束" %>：<%= startDate.ToString("yyyy-MM-dd HH:mm") %></span>
+                <%= panicbuyType == 1 ? "距开始" : "距结束" %>：<span id="panicCountdown" class="countdown" data-date="<%= startDate.ToString("yyyy/MM/dd HH:mm:ss") %>" data-now="<%= DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") %>"><%= startDate.ToString("yyyy-MM-dd HH:mm") %></span>
             </h3>
             <ul class="products">
                 <asp:Repeater ID="rptPanicbuy" runat="server">

@@ -124,7 +124,7 @@ namespace ElroVia.Tests
                     Assert.Contains("<a class=\"add-cart\" href=\"/Product/ShoppingCart.aspx?set=add&amp;id=111\">立即抢购</a>", html);
                 }
                 string home = site.Get("/");
-                Assert.Contains("data-type=\"2\">距结束", home);
+                Assert.Contains("距结束：<span id=\"panicCountdown\"", home);
                 string panicBuy = Regex.Match(home, "id=\"panicBuy\".*?</ul>", RegexOptions.Singleline).Value;
                 Assert.Contains("productID=101", panicBuy);
                 Assert.Contains("<span class=\"price\">￥1.00</span>", panicBuy);
