@@ -16,6 +16,7 @@ using Xunit;
 namespace ElroVia.Tests
 {
     /// <summary>CPS partners, referral cookies, the ad entrance and the Alipay joint login.</summary>
+    [Collection("Alipay verification on port + 3000")]
     public class CPSTests
     {
         /// <summary>The Alipay merchant settings of src/Web.config.</summary>

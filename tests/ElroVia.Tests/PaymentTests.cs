@@ -15,6 +15,7 @@ using Xunit;
 namespace ElroVia.Tests
 {
     /// <summary>Online payment: the gateways' signed requests (Product/SubmitOrder.aspx, NetPay/*Send.aspx) and their callbacks.</summary>
+    [Collection("Alipay verification on port + 3000")]
     public class PaymentTests
     {
         /// <summary>Alipay's notify verification on the site's port + 3000, as a test answers it: "true" only for the notify ids given.</summary>
