@@ -31,19 +31,7 @@ namespace Dalravik.Framework.BizModule
                 connection.Open();
                 using (MySqlTransaction transaction = connection.BeginTransaction())
                 {
-                    MySqlCommand insert = Command(transaction, "INSERT INTO Orders (OrderUser, OrderStatus, OrderType, OrderTime, PaymentType, PaymentStatus, TotalAmount, "
-                        + "TotalWeight, PayAmount, UsedBalance, UserAddress, DeliverID, DeliverStatus, DeliverAmount, RequestTime, RequestContent, OrderSocre, WareHouse, "
-                        + "PromotionCode) VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10, @p11, @p12, @p13, @p14, @p15, @p16, @p17, @p18)",
-                        order.OrderUser, order.OrderStatus, order.OrderType, order.OrderTime, order.PaymentType, order.PaymentStatus, order.TotalAmount,
-                        order.TotalWeight, order.PayAmount, order.UsedBalance, order.UserAddress, order.DeliverID, order.DeliverStatus, order.DeliverAmount,
-                        order.RequestTime ?? string.Empty, order.RequestContent ?? string.Empty, order.OrderSocre, order.WareHouse, promotionCode ?? string.Empty);
-                    insert.ExecuteNonQuery();
-                    int orderID = (int)insert.LastInsertedId;
-                    foreach (OrderDetail detail in orderDetails)
-                    {
-                        Command(transaction, "INSERT INTO OrderDetail (OrderID, ProductID, UnitPrice, Quantity, IsGift, Amount) VALUES (@p0, @p1, @p2, @p3, @p4, @p5)",
-                            orderID, detail.ProductID, detail.UnitPrice, detail.Quantity, detail.IsGift, detail.Amount).ExecuteNonQuery();
-                    }
+                    int orderID = InsertOrder(transaction, order, orderDetails, promotionCode);
                     InsertOrderPromotion(transaction, orderID, orderPromotions);
                     if (invoice != null)
                     {
@@ -69,19 +57,7 @@ namespace Dalravik.Framework.BizModule
                 connection.Open();
                 using (MySqlTransaction transaction = connection.BeginTransaction())
                 {
-                    MySqlCommand insert = Command(transaction, "INSERT INTO Orders (OrderUser, OrderStatus, OrderType, OrderTime, PaymentType, PaymentStatus, TotalAmount, "
-                        + "TotalWeight, PayAmount, UsedBalance, UserAddress, DeliverID, DeliverStatus, DeliverAmount, RequestTime, RequestContent, WareHouse) "
-                        + "VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10, @p11, @p12, @p13, @p14, @p15, @p16)",
-                        order.OrderUser, order.OrderStatus, order.OrderType, order.OrderTime, order.PaymentType, order.PaymentStatus, order.TotalAmount,
-                        order.TotalWeight, order.PayAmount, order.UsedBalance, order.UserAddress, order.DeliverID, order.DeliverStatus, order.DeliverAmount,
-                        order.RequestTime ?? string.Empty, order.RequestContent ?? string.Empty, order.WareHouse);
-                    insert.ExecuteNonQuery();
-                    int orderID = (int)insert.LastInsertedId;
-                    foreach (OrderDetail detail in orderDetails)
-                    {
-                        Command(transaction, "INSERT INTO OrderDetail (OrderID, ProductID, UnitPrice, Quantity, IsGift, Amount) VALUES (@p0, @p1, @p2, @p3, @p4, @p5)",
-                            orderID, detail.ProductID, detail.UnitPrice, detail.Quantity, detail.IsGift, detail.Amount).ExecuteNonQuery();
-                    }
+                    int orderID = InsertOrder(transaction, order, orderDetails, null);
                     if (Command(transaction, "UPDATE GroupPurchaseCode SET OrderID = @p2 WHERE GroupPurchaseID = @p0 AND VoucherCode = @p1 AND OrderID = 0",
                         groupPurchaseID, voucherCode, orderID).ExecuteNonQuery() == 0)
                     {
@@ -293,6 +269,25 @@ namespace Dalravik.Framework.BizModule
                 Command(transaction, "INSERT INTO OrderPromotion (OrderID, PromotionID, PromotionAmount, PromotionQuantity, PromotionType) VALUES (@p0, @p1, @p2, @p3, @p4)",
                     orderID, promotion.PromotionID, promotion.PromotionAmount, promotion.PromotionQuantity, promotion.PromotionType).ExecuteNonQuery();
             }
+        }
+
+        /// <summary>Inserts the order and its lines; the new order's id.</summary>
+        private static int InsertOrder(MySqlTransaction transaction, Order order, IList<OrderDetail> orderDetails, string promotionCode)
+        {
+            MySqlCommand insert = Command(transaction, "INSERT INTO Orders (OrderUser, OrderStatus, OrderType, OrderTime, PaymentType, PaymentStatus, TotalAmount, "
+                + "TotalWeight, PayAmount, UsedBalance, UserAddress, DeliverID, DeliverStatus, DeliverAmount, RequestTime, RequestContent, OrderSocre, WareHouse, "
+                + "PromotionCode) VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10, @p11, @p12, @p13, @p14, @p15, @p16, @p17, @p18)",
+                order.OrderUser, order.OrderStatus, order.OrderType, order.OrderTime, order.PaymentType, order.PaymentStatus, order.TotalAmount,
+                order.TotalWeight, order.PayAmount, order.UsedBalance, order.UserAddress, order.DeliverID, order.DeliverStatus, order.DeliverAmount,
+                order.RequestTime ?? string.Empty, order.RequestContent ?? string.Empty, order.OrderSocre, order.WareHouse, promotionCode ?? string.Empty);
+            insert.ExecuteNonQuery();
+            int orderID = (int)insert.LastInsertedId;
+            foreach (OrderDetail detail in orderDetails)
+            {
+                Command(transaction, "INSERT INTO OrderDetail (OrderID, ProductID, UnitPrice, Quantity, IsGift, Amount) VALUES (@p0, @p1, @p2, @p3, @p4, @p5)",
+                    orderID, detail.ProductID, detail.UnitPrice, detail.Quantity, detail.IsGift, detail.Amount).ExecuteNonQuery();
+            }
+            return orderID;
         }
 
         /// <summary>A command of the transaction with the values as parameters @p0, @p1 ...</summary>
