@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
-using System.Security.Cryptography;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Web;
@@ -42,68 +41,17 @@ namespace ElroVia.Tests
             return string.Join("|", DbHelper.GetRow(sql, args).ItemArray);
         }
 
-        /// <summary>Alipay's MD5 signature: the fields but sign/sign_type/empty ones as name=value in ASCII order, the key appended.</summary>
-        private static string AlipaySign(NameValueCollection fields, string key)
-        {
-            string text = string.Join("&", fields.AllKeys.Where(name => name != "sign" && name != "sign_type" && fields[name] != "")
-                .OrderBy(name => name, StringComparer.Ordinal).Select(name => name + "=" + fields[name]));
-            using (MD5 md5 = MD5.Create())
-            {
-                return string.Concat(md5.ComputeHash(Encoding.UTF8.GetBytes(text + key)).Select(b => b.ToString("x2")));
-            }
-        }
-
         /// <summary>The browser back from Alipay's quick login of the Alipay user with the fields ("name=value"), signed with key.</summary>
         private static HttpResponseMessage BackFromAlipay(Site site, string aliUser, string notifyID, string key, params string[] more)
         {
-            NameValueCollection fields = new NameValueCollection();
+            Dictionary<string, string> fields = new Dictionary<string, string>();
             foreach (string field in new[] { "is_success=T", "notify_id=" + notifyID, "user_id=" + aliUser, "real_name=支付宝" + aliUser.Substring(10),
                 "email=" + aliUser + "@example.com", "mobile=13900000000", "token=t" + notifyID }.Concat(more))
             {
                 fields[field.Substring(0, field.IndexOf('='))] = field.Substring(field.IndexOf('=') + 1);
             }
-            string query = string.Join("&", fields.AllKeys.Select(name => name + "=" + Uri.EscapeDataString(fields[name])));
-            return site.Send(HttpMethod.Get, "Jointlogin/Alipay/AliReturn.aspx?" + query + "&sign=" + AlipaySign(fields, key) + "&sign_type=MD5");
-        }
-
-        /// <summary>Alipay's notify verification where scripts/test points AlipayVerifyUrl (port + 3000): answers "true" while it lives.</summary>
-        private sealed class AlipayVerification : IDisposable
-        {
-            public readonly List<string> Queries = new List<string>();
-            private readonly HttpListener listener = new HttpListener();
-
-            public AlipayVerification()
-            {
-                listener.Prefixes.Add("http://127.0.0.1:" + (new Uri(Site.Url).Port + 3000) + "/");
-                listener.Start();
-                listener.BeginGetContext(Answer, null);
-            }
-
-            private void Answer(IAsyncResult result)
-            {
-                HttpListenerContext context;
-                try
-                {
-                    context = listener.EndGetContext(result);
-                }
-                catch (Exception)
-                {
-                    return; // closed
-                }
-                lock (Queries)
-                {
-                    Queries.Add(context.Request.Url.Query);
-                }
-                byte[] answer = Encoding.UTF8.GetBytes("true");
-                context.Response.OutputStream.Write(answer, 0, answer.Length);
-                context.Response.Close();
-                listener.BeginGetContext(Answer, null);
-            }
-
-            public void Dispose()
-            {
-                listener.Close();
-            }
+            string query = string.Join("&", fields.Select(field => field.Key + "=" + Uri.EscapeDataString(field.Value)));
+            return site.Send(HttpMethod.Get, "Jointlogin/Alipay/AliReturn.aspx?" + query + "&sign=" + Site.AlipaySign(fields, key) + "&sign_type=MD5");
         }
 
         [Fact]
@@ -221,13 +169,7 @@ namespace ElroVia.Tests
         public void SkywareSignsItsKnownMemberInOnlyWithTheRightSignature()
         {
             string uname = Guid.NewGuid().ToString("N").Substring(0, 8), name = "skyware_" + uname;
-            byte[] salt = Guid.NewGuid().ToByteArray();
-            using (Rfc2898DeriveBytes pbkdf2 = new Rfc2898DeriveBytes(name, salt, 10000))
-            {
-                DbHelper.Execute("INSERT INTO Membership (UserName, Email, PasswordHash, PasswordSalt, CreateDate, LastPasswordChangedDate) VALUES (@p0, @p1, @p2, @p3, NOW(), NOW())",
-                    name, name + "@example.com", Convert.ToBase64String(pbkdf2.GetBytes(32)), Convert.ToBase64String(salt));
-            }
-            DbHelper.Execute("INSERT INTO UserInfo (UserName, UserEmail, RegisterDate) VALUES (@p0, @p1, NOW())", name, name + "@example.com");
+            Site.CreateMember(name, name);
             string time = "20240101120000", sign = FormsAuthentication.HashPasswordForStoringInConfigFile(uname + "|" + time + "|SIGN_SECRET_PLACEHOLDER", "MD5");
             using (Site site = new Site())
             {
@@ -254,7 +196,7 @@ namespace ElroVia.Tests
                 Assert.Equal("alipay.auth.authorize|user.auth.quick.login|" + AlipayPartner + "|utf-8|MD5",
                     string.Join("|", query["service"], query["target_service"], query["partner"], query["_input_charset"], query["sign_type"]));
                 Assert.EndsWith("/Jointlogin/Alipay/AliReturn.aspx", query["return_url"]);
-                Assert.Equal(AlipaySign(query, AlipayKey), query["sign"]);
+                Assert.Equal(Site.AlipaySign(query.AllKeys.ToDictionary(name => name, name => query[name]), AlipayKey), query["sign"]);
             }
         }
 
@@ -263,7 +205,7 @@ namespace ElroVia.Tests
         {
             string aliUser = "2088" + (DateTime.Now.Ticks % 1000000000000L).ToString("D12"), email = aliUser + "_alipay@dalravik.com", name = "支付宝" + aliUser.Substring(10);
             int userID;
-            using (AlipayVerification verification = new AlipayVerification())
+            using (AlipayVerification verification = new AlipayVerification("n1" + aliUser, "n2" + aliUser))
             {
                 using (Site site = new Site())
                 {
@@ -294,7 +236,7 @@ namespace ElroVia.Tests
             string aliUser = "2088" + (DateTime.Now.Ticks % 1000000000000L).ToString("D12");
             using (Site site = new Site())
             {
-                using (new AlipayVerification())
+                using (new AlipayVerification("n1" + aliUser))
                 {
                     Assert.Equal(HttpStatusCode.OK, BackFromAlipay(site, aliUser, "n1" + aliUser, "another key").StatusCode);
                 }

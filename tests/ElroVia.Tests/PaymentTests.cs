@@ -7,7 +7,6 @@ using System.Net.Http;
 using System.Security.Cryptography;
 using System.Text;
 using System.Text.RegularExpressions;
-using System.Threading.Tasks;
 using System.Web;
 using Dalravik.DB.Access;
 using Xunit;
@@ -18,25 +17,6 @@ namespace ElroVia.Tests
     [Collection("Alipay verification on port + 3000")]
     public class PaymentTests
     {
-        /// <summary>Alipay's notify verification on the site's port + 3000, as a test answers it: "true" only for the notify ids given.</summary>
-        private static HttpListener AlipayVerify(params string[] verified)
-        {
-            HttpListener listener = new HttpListener();
-            listener.Prefixes.Add("http://127.0.0.1:" + (new Uri(Site.Url).Port + 3000) + "/");
-            listener.Start();
-            Task.Run(() =>
-            {
-                while (listener.IsListening)
-                {
-                    HttpListenerContext context = listener.GetContext();
-                    byte[] answer = Encoding.UTF8.GetBytes(verified.Contains(context.Request.QueryString["notify_id"]) ? "true" : "false");
-                    context.Response.OutputStream.Write(answer, 0, answer.Length);
-                    context.Response.Close();
-                }
-            });
-            return listener;
-        }
-
         /// <summary>A signed-in new member with an order of one carton of milk and its express fee, paid by that payment type.</summary>
         private static Site Shopper(int paymentType, out int orderID)
         {
@@ -110,16 +90,10 @@ namespace ElroVia.Tests
             }
         }
 
-        /// <summary>name=value of the non-empty fields but sign and sign_type in ordinal name order, joined by "&amp;".</summary>
-        private static string Pairs(IDictionary<string, string> fields)
-        {
-            return string.Join("&", fields.Where(f => f.Key != "sign" && f.Key != "sign_type" && f.Value != "").OrderBy(f => f.Key, StringComparer.Ordinal).Select(f => f.Key + "=" + f.Value));
-        }
-
         /// <summary>The fields, "sign" added: Alipay's MD5 (lowercase) over the pairs and the merchant key.</summary>
         private static Dictionary<string, string> AlipaySigned(Dictionary<string, string> fields)
         {
-            fields["sign"] = Md5(Pairs(fields) + "YOUR_SECURITY_KEY").ToLowerInvariant();
+            fields["sign"] = Site.AlipaySign(fields, "YOUR_SECURITY_KEY");
             return fields;
         }
 
@@ -162,7 +136,7 @@ namespace ElroVia.Tests
         public void AlipaySignsTheFormWithTheTokenAndAcceptsOnlyAVerifiedSignedFullPayment()
         {
             using (Site site = new Site())
-            using (AlipayVerify("login1", "n1"))
+            using (new AlipayVerification("login1", "n1"))
             {
                 // a returning Alipay user: the joint login keeps Alipay's token in the session
                 int userID = site.SignInNewMember();
@@ -178,7 +152,7 @@ namespace ElroVia.Tests
                 Assert.StartsWith("<form name='alipaysubmit' method='post' action='https://www.alipay.com/cooperate/gateway.do?_input_charset=utf-8'>", html);
                 Assert.Equal(orderID + "|" + PayAmount(orderID).ToString("F2") + "|tk" + uid + "|MD5", form["out_trade_no"] + "|" + form["total_fee"] + "|" + form["token"] + "|" + form["sign_type"]);
                 form["_input_charset"] = "utf-8";
-                Assert.Equal(Md5(Pairs(form) + "YOUR_SECURITY_KEY").ToLowerInvariant(), form["sign"]);
+                Assert.Equal(Site.AlipaySign(form, "YOUR_SECURITY_KEY"), form["sign"]);
 
                 // Alipay's notification to NetPay/Alipay_Notify.aspx; the verification knows n1 only
                 Func<string, Func<string, string, string, string>> notify = notifyID => (spoil, fee, status) =>
@@ -204,14 +178,14 @@ namespace ElroVia.Tests
 
                 Assert.StartsWith("http://127.0.0.1:8080/StandIn/TenpayGateway.ashx?", url);
                 Assert.Equal(orderID.ToString("0000000000") + "|" + (PayAmount(orderID) * 100).ToString("F0"), query["sp_billno"] + "|" + query["total_fee"]);
-                Assert.Equal(Md5(Pairs(query) + "&key=YOUR_TENPAY_KEY"), query["sign"]);
+                Assert.Equal(Md5(Site.Pairs(query) + "&key=YOUR_TENPAY_KEY"), query["sign"]);
 
                 // Tenpay's answer through the shopper's browser to NetPay/Tenpay_return.aspx
                 RefusesThenMarksPaid(orderID, true, "0", "1", (spoil, fee, result) =>
                 {
                     Dictionary<string, string> fields = Fields("cmdno pay_result date transaction_id sp_billno total_fee fee_type bargainor_id attach", "1", result, "20240101",
                         query["transaction_id"], query["sp_billno"], fee, "1", "YOUR_TENPAY_BARGAINOR_ID", "");
-                    fields["sign"] = Md5(Pairs(fields) + "&key=YOUR_TENPAY_KEY") + spoil;
+                    fields["sign"] = Md5(Site.Pairs(fields) + "&key=YOUR_TENPAY_KEY") + spoil;
                     return Regex.Match(Answer(site.Send(HttpMethod.Get, "NetPay/Tenpay_return.aspx?" + Query(fields))), "^[^<]*").Value;
                 }, "认证签名失败", "支付失败", "支付失败", "http://127.0.0.1:8080/Customer/OrderDetail.aspx?oid=" + orderID);
             }

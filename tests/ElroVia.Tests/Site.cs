@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Security.Cryptography;
@@ -60,24 +61,90 @@ namespace ElroVia.Tests
             return answer["d"];
         }
 
-        /// <summary>Signs a new member in (account rows as the membership stand-in keeps them); the member's UserID.</summary>
-        public int SignInNewMember(decimal balance = 0)
+        /// <summary>A member's account rows as the membership stand-in keeps them; the member's UserID.</summary>
+        public static int CreateMember(string name, string password, decimal balance = 0)
         {
-            string name = "m" + Guid.NewGuid().ToString("N").Substring(0, 12);
             byte[] salt = Guid.NewGuid().ToByteArray();
-            using (Rfc2898DeriveBytes pbkdf2 = new Rfc2898DeriveBytes("secret123", salt, 10000))
+            using (Rfc2898DeriveBytes pbkdf2 = new Rfc2898DeriveBytes(password, salt, 10000))
             {
                 DbHelper.Execute("INSERT INTO Membership (UserName, Email, PasswordHash, PasswordSalt, CreateDate, LastPasswordChangedDate) VALUES (@p0, @p1, @p2, @p3, NOW(), NOW())",
                     name, name + "@example.com", Convert.ToBase64String(pbkdf2.GetBytes(32)), Convert.ToBase64String(salt));
             }
-            int userID = DbHelper.Insert("INSERT INTO UserInfo (UserName, UserEmail, Balance, IsActivation, RegisterDate) VALUES (@p0, @p1, @p2, 1, NOW())", name, name + "@example.com", balance);
+            return DbHelper.Insert("INSERT INTO UserInfo (UserName, UserEmail, Balance, IsActivation, RegisterDate) VALUES (@p0, @p1, @p2, 1, NOW())", name, name + "@example.com", balance);
+        }
+
+        /// <summary>Signs a new member in; the member's UserID.</summary>
+        public int SignInNewMember(decimal balance = 0)
+        {
+            string name = "m" + Guid.NewGuid().ToString("N").Substring(0, 12);
+            int userID = CreateMember(name, "secret123", balance);
             Assert.Equal(true, Call("MemberWebService", "Signup", new { userName = name, password = "secret123" }));
             return userID;
+        }
+
+        /// <summary>name=value of the non-empty fields but sign and sign_type in ordinal name order, joined by "&amp;".</summary>
+        public static string Pairs(IDictionary<string, string> fields)
+        {
+            return string.Join("&", fields.Where(f => f.Key != "sign" && f.Key != "sign_type" && f.Value != "").OrderBy(f => f.Key, StringComparer.Ordinal).Select(f => f.Key + "=" + f.Value));
+        }
+
+        /// <summary>Alipay's MD5 signature (lowercase hex) over the pairs and the merchant key.</summary>
+        public static string AlipaySign(IDictionary<string, string> fields, string key)
+        {
+            using (MD5 md5 = MD5.Create())
+            {
+                return string.Concat(md5.ComputeHash(Encoding.UTF8.GetBytes(Pairs(fields) + key)).Select(b => b.ToString("x2")));
+            }
         }
 
         public void Dispose()
         {
             client.Dispose();
+        }
+    }
+
+    /// <summary>
+    /// Alipay's notify verification where scripts/test points AlipayVerifyUrl (the site's port + 3000): while it lives it answers "true" for
+    /// the notify ids given, "false" for others, and keeps the queries asked.
+    /// </summary>
+    public sealed class AlipayVerification : IDisposable
+    {
+        public readonly List<string> Queries = new List<string>();
+        private readonly HttpListener listener = new HttpListener();
+        private readonly string[] verified;
+
+        public AlipayVerification(params string[] verified)
+        {
+            this.verified = verified;
+            listener.Prefixes.Add("http://127.0.0.1:" + (new Uri(Site.Url).Port + 3000) + "/");
+            listener.Start();
+            listener.BeginGetContext(Answer, null);
+        }
+
+        private void Answer(IAsyncResult result)
+        {
+            HttpListenerContext context;
+            try
+            {
+                context = listener.EndGetContext(result);
+            }
+            catch (Exception)
+            {
+                return; // closed
+            }
+            lock (Queries)
+            {
+                Queries.Add(context.Request.Url.Query);
+            }
+            byte[] answer = Encoding.UTF8.GetBytes(verified.Contains(context.Request.QueryString["notify_id"]) ? "true" : "false");
+            context.Response.OutputStream.Write(answer, 0, answer.Length);
+            context.Response.Close();
+            listener.BeginGetContext(Answer, null);
+        }
+
+        public void Dispose()
+        {
+            listener.Close();
         }
     }
 
