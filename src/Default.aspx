@@ -3,10 +3,9 @@
 <%@ Import Namespace="Dalravik.DB.Entity" %>
 <%@ Import Namespace="Dalravik.WebUI" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="head" runat="server">
-    <dal:HtmlResource ID="HtmlResource4" runat="server" Src="~/Scripts/index.js" />
+    <dal:HtmlResource ID="HtmlResource4" runat="server" Src="~/Scripts/countdown.js" />
     <dal:HtmlResource ID="jsImgPlayer" runat="server" Src="~/Scripts/imgplayer.js" />
     <dal:HtmlResource ID="jsRechargeOrder" runat="server" Src="~/Scripts/recharge.js" />
-    <dal:HtmlResource ID="jsCountdown" runat="server" Src="~/Scripts/countdown.js" />
 </asp:Content>
 <asp:Content ID="Content2" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
     <div class="col-left">
@@ -168,7 +167,7 @@
             <ul>
             <% foreach (DataRow row in BindComment().Rows) { %>
                 <li><a href="/Product/ProductDetail.aspx?productID=<%= row["ProductID"] %>"><%= row["ProductName"] %></a><br />
-                    <%= row["UserName"] %>：<%= row["CommentTitle"] %></li>
+                    <%= Server.HtmlEncode((string)row["UserName"]) %>：<%= Server.HtmlEncode((string)row["CommentTitle"]) %></li>
             <% } %>
             </ul>
         </div>

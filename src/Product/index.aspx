@@ -22,7 +22,7 @@
             <ul>
             <% foreach (DataRow row in BindComment().Rows) { %>
                 <li><a href="/Product/ProductDetail.aspx?productID=<%= row["ProductID"] %>"><%= row["ProductName"] %></a><br />
-                    <%= row["UserName"] %>：<%= row["CommentTitle"] %></li>
+                    <%= Server.HtmlEncode((string)row["UserName"]) %>：<%= Server.HtmlEncode((string)row["CommentTitle"]) %></li>
             <% } %>
             </ul>
         </div>

@@ -1,3 +1,4 @@
+using Dalravik.DB.Access;
 using Xunit;
 
 namespace ElroVia.Tests
@@ -6,16 +7,23 @@ namespace ElroVia.Tests
     public class HomePageTests
     {
         [Fact]
-        public void HomePageShowsCatalogueBrandsAndNews()
+        public void HomePageShowsCatalogueBrandsNewsFocusAdAndEncodedComments()
         {
             using (Site site = new Site())
             {
+                DbHelper.Execute("INSERT INTO ProductComment (ProductID, UserName, CommentTitle, CommentDate) VALUES (107, '小张', '<b>一般</b>', NOW())");
                 string html = site.Get("/");
 
                 Assert.Contains("休闲零食", html);
                 Assert.Contains("伊利纯牛奶", html);
                 Assert.Contains("金龙鱼", html);
                 Assert.Contains("手机充值业务正式上线", html);
+
+                Assert.Contains("[\"/Images/blank.gif\",\"清洁用品 第二件半价\",\"/Product/Channel.aspx?cID=2\"]", html);
+                Assert.Contains("<script type=\"text/javascript\" src=\"/Scripts/imgplayer.js\"></script>", html);
+                Assert.Contains("#focusViwer31", site.Get("Scripts/imgplayer.js"));
+
+                Assert.Contains("小张：&lt;b&gt;一般&lt;/b&gt;", html);
             }
         }
     }
