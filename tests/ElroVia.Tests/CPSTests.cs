@@ -45,7 +45,7 @@ namespace ElroVia.Tests
         private static HttpResponseMessage BackFromAlipay(Site site, string aliUser, string notifyID, string key, params string[] more)
         {
             Dictionary<string, string> fields = new Dictionary<string, string>();
-            foreach (string field in new[] { "is_success=T", "notify_id=" + notifyID, "user_id=" + aliUser, "real_name=支付宝" + aliUser.Substring(10),
+            foreach (string field in new[] { "is_success=T", "notify_id=" + notifyID, "user_id=" + aliUser, "real_name=张三",
                 "email=" + aliUser + "@example.com", "mobile=13900000000", "token=t" + notifyID }.Concat(more))
             {
                 fields[field.Substring(0, field.IndexOf('='))] = field.Substring(field.IndexOf('=') + 1);
@@ -190,12 +190,13 @@ namespace ElroVia.Tests
         {
             using (Site site = new Site())
             {
-                string location = Land(site, "Jointlogin/Alipay/Login.aspx");
+                string link = Regex.Match(site.Get("Login.aspx?ReturnUrl=%2FProduct%2FShoppingCart.aspx"), "id=\"alipayLogin\" href=\"/([^\"]*)\"").Groups[1].Value;
+                string location = Land(site, link);
                 Assert.StartsWith("https://mapi.alipay.com/gateway.do?", location);
                 NameValueCollection query = HttpUtility.ParseQueryString(new Uri(location).Query);
                 Assert.Equal("alipay.auth.authorize|user.auth.quick.login|" + AlipayPartner + "|utf-8|MD5",
                     string.Join("|", query["service"], query["target_service"], query["partner"], query["_input_charset"], query["sign_type"]));
-                Assert.EndsWith("/Jointlogin/Alipay/AliReturn.aspx", query["return_url"]);
+                Assert.EndsWith("/Jointlogin/Alipay/AliReturn.aspx?ReturnUrl=/Product/ShoppingCart.aspx", query["return_url"]);
                 Assert.Equal(Site.AlipaySign(query.AllKeys.ToDictionary(name => name, name => query[name]), AlipayKey), query["sign"]);
             }
         }
@@ -203,7 +204,7 @@ namespace ElroVia.Tests
         [Fact]
         public void AnAlipayUserComingBackIsRegisteredTheFirstTimeAndSignedInTheNext()
         {
-            string aliUser = "2088" + (DateTime.Now.Ticks % 1000000000000L).ToString("D12"), email = aliUser + "_alipay@dalravik.com", name = "支付宝" + aliUser.Substring(10);
+            string aliUser = "2088" + (DateTime.Now.Ticks % 1000000000000L).ToString("D12"), email = aliUser + "_alipay@dalravik.com", name = "张三";
             int userID;
             using (AlipayVerification verification = new AlipayVerification("n1" + aliUser, "n2" + aliUser))
             {
