@@ -288,7 +288,7 @@ INSERT INTO SaleActivity (ActivityID, ActivityType, Title, HeadURL, StartDate, E
 (2, 2, '整点抢购', '/Images/blank.gif', NOW() + INTERVAL 1 DAY, NOW() + INTERVAL 2 DAY);
 INSERT INTO SaleGroup (SaleGroupID, ActivityID, GroupName, OrderID) VALUES (4, 2, '整点抢', 1);
 INSERT INTO SalePromotion (PanicbuyGroup, ProductID, SalePromotionPrice, BuyNumType, AllowQuantity, TotalQuantity, ListOrderID) VALUES
-(4, 106, 29.90, 1, 1, 20, 1);
+(4, 106, 29.90, 0, 1, 20, 1);
 
 UPDATE GroupBuy SET Description = '伊利纯牛奶250ml*24盒，团购价49.9元，全国包邮。' WHERE GroupID = 1;
 INSERT INTO GroupBuy (GroupID, GroupTitle, ProductID, MarketPrice, SalePrice, StartDate, EndDate, Description) VALUES

@@ -150,7 +150,8 @@ CREATE TABLE SaleGroup (
     PRIMARY KEY (SaleGroupID)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
--- A product's sale price inside a sale group (PanicbuyGroup = SaleGroup.SaleGroupID); BuyNumType 1 = AllowQuantity per order, 0 = all units; AllowQuantity 0 = unlimited
+-- A product's sale price inside a sale group (PanicbuyGroup = SaleGroup.SaleGroupID); BuyNumType 1 = AllowQuantity per order, 0 = all units (a panic buy's: the cart
+-- allows no more than AllowQuantity an order); AllowQuantity 0 = unlimited
 CREATE TABLE SalePromotion (
     SalePromotionID INT NOT NULL AUTO_INCREMENT,
     PanicbuyGroup INT NOT NULL,

@@ -11,6 +11,7 @@ using Xunit;
 namespace ElroVia.Tests
 {
     /// <summary>The shopping cart: cart page actions, mini cart, cart web service, gifts, bundles, promotions and codes.</summary>
+    [Collection("Product 106's panic buy")]
     public class CartTests
     {
         /// <summary>Runs a set= action of the cart page (it must redirect to the plain cart) and answers the cart page.</summary>

@@ -10,6 +10,7 @@ using Xunit;
 namespace ElroVia.Tests
 {
     /// <summary>Checkout and orders: confirm order, addresses, delivery fees, coupons, balance, order list, detail and cancel.</summary>
+    [Collection("Product 106's panic buy")]
     public class CheckoutTests
     {
         /// <summary>A signed-in new member with that balance.</summary>
@@ -276,7 +277,13 @@ namespace ElroVia.Tests
             {
                 Cart(site, 113, 1);
                 Assert.DoesNotContain("不能配送到您所在的地区", site.Get("Product/ConfirmOrder.aspx"));
-                site.Cookies.Add(new Uri(Site.Url), new Cookie("UserArea", "WareHouse=2"));
+                string cart = site.Get("Product/ShoppingCart.aspx");
+                Assert.Contains("送货至：全国地区", cart);
+                string link = WebUtility.HtmlDecode(Regex.Match(cart, "<a href=\"/([^\"]*)\">江浙沪地区</a>").Groups[1].Value);
+                HttpResponseMessage chosen = site.Send(HttpMethod.Get, link, referrer: Site.Url + "Product/ShoppingCart.aspx");
+                Assert.Equal("/Product/ShoppingCart.aspx", chosen.Headers.Location.OriginalString);
+                Assert.EndsWith("&WareHouse=2", site.Cookies.GetCookies(new Uri(Site.Url))["UserArea"].Value);
+                Assert.Contains("送货至：江浙沪地区", site.Get("Product/ShoppingCart.aspx"));
                 Assert.Contains("不能配送到您所在的地区", site.Get("Product/ConfirmOrder.aspx"));
                 Assert.Equal("2", Row("SELECT WareHouse FROM Orders WHERE OrderID = @p0", Order(site, 1, Address(site, 20101), 2)));
             }

@@ -11,6 +11,7 @@ using Xunit;
 namespace ElroVia.Tests
 {
     /// <summary>Promotion pages, group buys, group purchases ordered with voucher codes, and the phone's sec-kill.</summary>
+    [Collection("Product 106's panic buy")]
     public class PromotionTests
     {
         private const int Phone = 21223;
@@ -145,6 +146,32 @@ namespace ElroVia.Tests
             }
         }
 
+        [Fact]
+        public void RunningPanicBuyKeepsItsPriceAndLimitFromCartToOrder()
+        {
+            DbHelper.Execute("UPDATE SaleActivity SET StartDate = NOW() - INTERVAL 1 HOUR, EndDate = NOW() + INTERVAL 1 HOUR WHERE ActivityID = 2");
+            try
+            {
+                using (Site site = new Site())
+                {
+                    site.SignInNewMember();
+                    string link = Regex.Match(site.Get("ArticlePage/Panicbuy.aspx"), "href=\"/(Product/ShoppingCart.aspx\\?set=add&amp;id=106)\">立即抢购</a>").Groups[1].Value;
+                    Assert.Equal(HttpStatusCode.Found, site.Send(HttpMethod.Get, WebUtility.HtmlDecode(link)).StatusCode);
+                    Assert.Contains("id=\"cartTotal\">￥29.90<", site.Get("Product/ShoppingCart.aspx"));
+                    Assert.Equal("[金龙鱼东北大米]为秒杀促销商品，每单限购1件商品",
+                        Error(() => site.Call("ShopCartWebService", "AddShopCartProduct", new { productID = 106, num = 1 })));
+
+                    int orderID = Order(site, Address(site, 30101));
+                    Assert.Equal("29.90|1|29.90", Row("SELECT UnitPrice, Quantity, Amount FROM OrderDetail WHERE OrderID = @p0", orderID));
+                    Assert.Equal("10.00|1", Row("SELECT PromotionAmount, PromotionQuantity FROM OrderPromotion WHERE OrderID = @p0", orderID));
+                }
+            }
+            finally
+            {
+                DbHelper.Execute("UPDATE SaleActivity SET StartDate = NOW() + INTERVAL 1 DAY, EndDate = NOW() + INTERVAL 2 DAY WHERE ActivityID = 2");
+            }
+        }
+
         [Theory]
         [InlineData("Promotion/MidAutumn.aspx", "/ArticlePage/Promotions.aspx?ptID=1341", "MidAutumn1341")]
         [InlineData("Promotion/SPDB.aspx", "/ArticlePage/Promotions.aspx?ptID=1350", "SPDB1350")]
@@ -185,7 +212,7 @@ namespace ElroVia.Tests
                 {
                     site.SignInNewMember();
                     Assert.Equal("/", Location(site, "GroupBuy/TuanGou.aspx?GroupID=" + deal));
-                    site.Cookies.Add(new Uri(Site.Url), new Cookie("UserArea", "WareHouse=2"));
+                    site.Send(HttpMethod.Get, "Users/UserArea.ashx?areaID=2&areaName=" + Uri.EscapeDataString("江浙沪地区"));
                     Assert.Contains("<h2>手机团购</h2>", site.Get("GroupBuy/TuanGou.aspx?GroupID=" + deal));
 
                     Assert.Equal(HttpStatusCode.Found, site.Send(HttpMethod.Get, "Product/ShoppingCart.aspx?set=add&id=" + Phone + "&num=2").StatusCode);

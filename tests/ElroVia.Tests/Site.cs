@@ -24,9 +24,14 @@ namespace ElroVia.Tests
             client = new HttpClient(new HttpClientHandler { CookieContainer = Cookies, AllowAutoRedirect = false }) { BaseAddress = new Uri(Url) };
         }
 
-        public HttpResponseMessage Send(HttpMethod method, string path, HttpContent content = null)
+        public HttpResponseMessage Send(HttpMethod method, string path, HttpContent content = null, string referrer = null)
         {
-            return client.SendAsync(new HttpRequestMessage(method, path) { Content = content }).Result;
+            HttpRequestMessage request = new HttpRequestMessage(method, path) { Content = content };
+            if (referrer != null)
+            {
+                request.Headers.Referrer = new Uri(referrer);
+            }
+            return client.SendAsync(request).Result;
         }
 
         /// <summary>GET path; the page's html (an error status fails the test).</summary>
