@@ -13,8 +13,9 @@
             <p><label for="userName">用户名/邮箱：</label><input type="text" id="userName" data-rule="userName" maxlength="100" /><span class="tip"></span></p>
             <p><label for="password">密码：</label><input type="password" id="password" data-rule="password" maxlength="16" /><span class="tip"></span></p>
             <p><label></label><input type="button" id="btnLogin" class="btn" value="登录" /><span class="tip" id="loginTip"></span></p>
-            <p><label></label><a href="/Register.aspx<%= string.IsNullOrEmpty(Request.QueryString["ReturnUrl"]) ? "" : "?ReturnUrl=" + HttpUtility.UrlEncode(Request.QueryString["ReturnUrl"]) %>">免费注册</a> | <a href="#retrieveForm" id="showRetrieve">忘记密码？</a>
-                | <a id="alipayLogin" href="/Jointlogin/Alipay/Login.aspx<%= string.IsNullOrEmpty(Request.QueryString["ReturnUrl"]) ? "" : "?ReturnUrl=" + HttpUtility.UrlEncode(Request.QueryString["ReturnUrl"]) %>">支付宝账号登录</a></p>
+            <% string returnQuery = string.IsNullOrEmpty(Request.QueryString["ReturnUrl"]) ? "" : "?ReturnUrl=" + HttpUtility.UrlEncode(Request.QueryString["ReturnUrl"]); %>
+            <p><label></label><a href="/Register.aspx<%= returnQuery %>">免费注册</a> | <a href="#retrieveForm" id="showRetrieve">忘记密码？</a>
+                | <a id="alipayLogin" href="/Jointlogin/Alipay/Login.aspx<%= returnQuery %>">支付宝账号登录</a></p>
         </div>
         <div class="member-form" id="retrieveForm" style="display: none;">
             <h3>找回密码</h3>
