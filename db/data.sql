@@ -292,7 +292,7 @@ INSERT INTO SalePromotion (PanicbuyGroup, ProductID, SalePromotionPrice, BuyNumT
 
 UPDATE GroupBuy SET Description = '伊利纯牛奶250ml*24盒，团购价49.9元，全国包邮。' WHERE GroupID = 1;
 INSERT INTO GroupBuy (GroupID, GroupTitle, ProductID, MarketPrice, SalePrice, StartDate, EndDate, Description) VALUES
-(2, '金领冠婴儿奶粉团购', 113, 298.00, 228.00, NOW() - INTERVAL 1 DAY, NOW() + INTERVAL 10 DAY, '伊利金领冠1段900g，团购价228元。');
+(2, '金领冠婴儿奶粉团购', 113, 298.00, 228.00, NOW() - INTERVAL 1 DAY, NOW() + INTERVAL 10 DAY, '伊利金领冠1段900g，团购价228元（<298元）& 包邮。');
 
 INSERT INTO GroupPurchase (GroupPurchaseID, GroupPurchaseName, TotalAmount, PayAmount, DiscountAmount, DeliverID, DeliverAmount, AllawArea, StartDate, EndDate) VALUES
 (1, '维达抽纸加佳洁士牙膏套餐', 49.90, 0, 41.60, 0, 0, 1, NOW() - INTERVAL 1 DAY, NOW() + INTERVAL 30 DAY);

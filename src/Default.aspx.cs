@@ -237,7 +237,7 @@ namespace ElroVia
                         var data = flashImgAD.Where(r => r.RankRate == i).ToList();
                         if (data.Count >= 1)
                         {
-                            sb.AppendFormat("[\"{0}\",\"{1}\",\"{2}\"],", data[0].ImgURL, data[0].ImgTitle, data[0].LinkURL);
+                            sb.AppendFormat("[\"{0}\",\"{1}\",\"{2}\"],", HttpUtility.JavaScriptStringEncode(data[0].ImgURL), HttpUtility.JavaScriptStringEncode(data[0].ImgTitle), HttpUtility.JavaScriptStringEncode(data[0].LinkURL));
                         }
                     }
 
@@ -252,7 +252,7 @@ namespace ElroVia
                     // The visible src is the transparent none.gif placeholder. The real image is
                     // drawn as the CSS background.
                     sb.AppendFormat("<a href=\"{0}\"><img alt=\"{1}\" src=\"{3}\" style=\"width: 573px; height: 180px; display: block; overflow:hidden; background: url({2}) no-repeat;\" /></a>"
-                        ,flashImgAD[0].LinkURL, flashImgAD[0].ImgTitle, flashImgAD[0].ImgURL, VirtualPathUtility.ToAbsolute("~/App_Themes/default/images/none.gif"));
+                        ,HttpUtility.HtmlAttributeEncode(flashImgAD[0].LinkURL), HttpUtility.HtmlAttributeEncode(flashImgAD[0].ImgTitle), HttpUtility.HtmlAttributeEncode(flashImgAD[0].ImgURL), VirtualPathUtility.ToAbsolute("~/App_Themes/default/images/none.gif"));
                     sb.Append("</div>");
 
                     return sb.ToString();

@@ -66,7 +66,7 @@ namespace ElroVia
                 exceptionMessageBuilder.AppendLine();
             }
 
-            exceptionMessageBuilder.AppendFormat("{0}|{1}", Request.UserHostAddress, HttpContext.Current.User.Identity.IsAuthenticated ? HttpContext.Current.User.Identity.Name : "");
+            exceptionMessageBuilder.AppendFormat("{0}|{1}", Request.UserHostAddress, HttpContext.Current.User != null && HttpContext.Current.User.Identity.IsAuthenticated ? HttpContext.Current.User.Identity.Name : "");
             exceptionMessageBuilder.AppendLine();
 
             //记录错误日志文件

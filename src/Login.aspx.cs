@@ -26,7 +26,7 @@ namespace ElroVia
             {
                 BackUrl = Request.UrlReferrer.PathAndQuery;
             }
-            if (!String.IsNullOrEmpty(Request.QueryString["ReturnUrl"]))
+            if (!String.IsNullOrEmpty(Request.QueryString["ReturnUrl"]) && Dalravik.Framework.Web.Utility.IsLocalUrl(Request.QueryString["ReturnUrl"]))
             {
                 if (HttpContext.Current.User.Identity.IsAuthenticated)
                 {

@@ -53,7 +53,7 @@ namespace ElroVia.ArticlePage
 
                 DataSet ds = article.GetHalfProduct(1);
                 
-                if (ds.Tables.Count > 0)
+                if (ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0)
                 {
                     if (ds.Tables[0].Rows.Count > 0)
                     {

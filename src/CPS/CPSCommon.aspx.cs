@@ -28,7 +28,7 @@ namespace ElroVia.CPS
                 {
                     partnerModule.WriteCPSCookie(partnerID, puserID, 2);
                 }
-                partnerModule.CPSRedirect(url);
+                partnerModule.CPSRedirect(Dalravik.Framework.Web.Utility.IsLocalUrl(HttpUtility.UrlDecode(url)) ? url : null);
             }
             catch (Exception ex)
             {

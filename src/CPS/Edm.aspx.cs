@@ -21,7 +21,7 @@ namespace ElroVia.CPS
                 CPSPartnerModule cPSPartnerModule = BizModule.CreateModule<CPSPartnerModule>();
                 cPSPartnerModule.WriteCPSCookie(Request.QueryString["eid"], Request.QueryString["sno"], (int)CpsCookieType.Business);
 
-                if (String.IsNullOrEmpty(Request.QueryString["rurl"]))
+                if (String.IsNullOrEmpty(Request.QueryString["rurl"]) || !Dalravik.Framework.Web.Utility.IsLocalUrl(Request.QueryString["rurl"]))
                     Response.Redirect("http://www.dalravik.com");
                 else
                     Response.Redirect(Request.QueryString["rurl"]);

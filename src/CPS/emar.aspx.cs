@@ -52,7 +52,7 @@ namespace ElroVia.CPS
                     HttpContext.Current.Response.Cookies.Add(cookie);
                 }
                 //进行跳转
-                cPSPartnerModule.CPSRedirect(landingPageUrl);
+                cPSPartnerModule.CPSRedirect(Dalravik.Framework.Web.Utility.IsLocalUrl(HttpUtility.UrlDecode(landingPageUrl)) ? landingPageUrl : null);
             }
             catch (Exception)
             {

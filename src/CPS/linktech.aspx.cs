@@ -24,7 +24,8 @@ namespace ElroVia.CPS
                 string cid = Request.QueryString["c_id"];       //效果跟踪－>广告位置生成中的c_id
                 string lid = Request.QueryString["l_id"];       //效果跟踪－>广告位置生成中的l_id
                 string l_type1 = Request.QueryString["l_type1"];    //效果跟踪－>广告位置生成中的l_type1
-                int rd = Convert.ToInt32(Request.QueryString["rd"]);
+                int rd;
+                int.TryParse(Request.QueryString["rd"], out rd);
                 string url = null;
                 if (Request.Url.OriginalString.IndexOf("url=") > -1)
                     url = Request.Url.OriginalString.Substring(Request.Url.OriginalString.IndexOf("url=") + 4);
@@ -46,7 +47,7 @@ namespace ElroVia.CPS
                     System.Web.HttpContext.Current.Response.Cookies.Add(cookie);
                 }
 
-                _module.CPSRedirect(Server.UrlDecode(url));
+                _module.CPSRedirect(Dalravik.Framework.Web.Utility.IsLocalUrl(HttpUtility.UrlDecode(Server.UrlDecode(url))) ? Server.UrlDecode(url) : null);
             }
             catch (Exception ex)
             {

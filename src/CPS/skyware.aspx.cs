@@ -44,7 +44,7 @@ namespace ElroVia.CPS
 
                     CPSPartnerModule partnerModule = BizModule.CreateModule<CPSPartnerModule>();
                     partnerModule.WriteCPSCookie(cpsPartnerID, uname, 2);
-                    if (!string.IsNullOrEmpty(url))
+                    if (!string.IsNullOrEmpty(url) && Dalravik.Framework.Web.Utility.IsLocalUrl(Server.UrlDecode(url)))
                         Response.Redirect(Server.UrlDecode(url));
                 }
             }

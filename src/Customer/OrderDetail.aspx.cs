@@ -32,7 +32,7 @@ namespace ElroVia.Customer
                     OrderModule orderDetail = BizModule.CreateModule<OrderModule>();
                     this.dsOrderDetail = orderDetail.GetOrderDetail(Convert.ToInt32(Request.QueryString["oid"]));
                     this.opList = orderDetail.GetOrderPromotion(Convert.ToInt32(Request.QueryString["oid"]));
-                    if (dsOrderDetail.Tables.Count > 0)
+                    if (dsOrderDetail.Tables.Count > 0 && Convert.ToInt32(dsOrderDetail.Tables[0].Rows[0]["OrderUser"]) == MemberTicket.Current.UserID)
                     {
                         if (dsOrderDetail.Tables[1].Rows.Count > 0)
                             this.saleType = (byte)dsOrderDetail.Tables[1].Rows[0]["SaleType"];
@@ -85,7 +85,7 @@ namespace ElroVia.Customer
                     _content = "促销价:" + _content + "X" + p.PromotionQuantity.ToString() + "<br/>原　价:￥" + dr["UnitPrice"].ToString() + "X" + (Convert.ToInt32(dr["Quantity"]) - p.PromotionQuantity);
                 }
                 else
-                    _total = p.PromotionQuantity * p.PromotionAmount;
+                    _total = _num * p.PromotionAmount;
 
                 return string.Format(sb.ToString(), _content, _total);
             }

@@ -32,7 +32,7 @@ namespace ElroVia.Customer
             {
                 int userID = 0;
                 if (!String.IsNullOrEmpty(customerInfo.Value))
-                    userID = Convert.ToInt32(customerInfo.Value);
+                    userID = Dalravik.Framework.Member.MemberTicket.Current.UserID;
 
                 UserAddressModule userAddModule = BizModule.CreateModule<UserAddressModule>();
                 return userAddModule.GetUserAddress(userID);

@@ -123,10 +123,10 @@ namespace ElroVia.GroupBuy
                         stbData.AppendFormat("<city_name>{0}</city_name>", "全国");
                         stbData.AppendFormat("<site_url>{0}</site_url>","http://www.shop.example/");
                         // Unlike the other layouts, the title and description here are written
-                        // directly, not inside CDATA.
-                        stbData.AppendFormat("<title>{0}</title>", oGroupBuy.GroupTitle);
+                        // XML-escaped, not inside CDATA.
+                        stbData.AppendFormat("<title>{0}</title>", System.Security.SecurityElement.Escape(oGroupBuy.GroupTitle));
                         stbData.AppendFormat("<goods_url>http://www.shop.example/GroupBuy/tuangou.aspx?GroupID={0}</goods_url>", oGroupBuy.GroupID);
-                        stbData.AppendFormat("<desc>{0}</desc>", oGroupBuy.Description);
+                        stbData.AppendFormat("<desc>{0}</desc>", System.Security.SecurityElement.Escape(oGroupBuy.Description));
                         stbData.AppendFormat("<class>{0}</class>", "精品购物");
                         stbData.AppendFormat("<img_url>http://pic.shop.example/GroupPic/{0}_{1}_big.gif</img_url>", oGroupBuy.GroupID, oGroupBuy.ProductID);
                         stbData.AppendFormat("<original_price>{0}</original_price>", oGroupBuy.MarketPrice);

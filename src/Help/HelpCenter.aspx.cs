@@ -15,12 +15,13 @@ namespace ElroVia.Help
         {
             if (!this.IsPostBack)
             {
-                if (Request.QueryString["hID"] != null)
+                int hID;
+                if (int.TryParse(Request.QueryString["hID"], out hID))
                 {
                     ArticleModule article = BizModule.CreateModule<ArticleModule>();
                     Article artilce = new Article();
 
-                    artilce = article.GetNewsDetail(Convert.ToInt32(Request.QueryString["hID"]));
+                    artilce = article.GetNewsDetail(hID) ?? artilce;
                     this.helpContent = artilce.ArticleContent;
                     this.helpTitle = artilce.ArticleTitle;
                 }  

@@ -18,10 +18,11 @@ namespace ElroVia.ListPage
         {
             if (!this.IsPostBack)
             {
-                if (Request.QueryString["Nid"] != null)
+                int nid;
+                if (Int32.TryParse(Request.QueryString["Nid"], out nid))
                 {
                     ArticleModule am = BizModule.CreateModule<ArticleModule>();
-                    aEntity = am.GetNewsDetail(Int32.Parse(Request.QueryString["Nid"]));
+                    aEntity = am.GetNewsDetail(nid);
                 }
                 if (aEntity == null)
                 {

@@ -33,12 +33,14 @@ namespace ElroVia.ListPage
             {
                 if (Request.QueryString["pageID"] != null)
                 {
-                    pageID = Convert.ToInt32(Request.QueryString["pageID"]);
+                    if (!int.TryParse(Request.QueryString["pageID"], out pageID))
+                        pageID = 1;
                 }
                 if (Request.QueryString["cid"] != null)
                 {
                     ArticleModule module = BizModule.CreateModule<ArticleModule>();
-                    categoryID = int.Parse(Request.QueryString["cid"]);
+                    if (!int.TryParse(Request.QueryString["cid"], out categoryID))
+                        categoryID = 1;
                     if (categoryID == 1)
                     {
                         rptNewsList.DataSource = module.GetCategoryList(categoryID, pageID, pageSize, out  Total);

@@ -16,6 +16,12 @@ namespace ElroVia.NetPay
             if (!Page.IsPostBack)
             {
                 String notifyData1 = Request.Form["notifyData"].ToString();
+                if (!Dalravik.Framework.WebPay.ICBC.VerifyAnswer(notifyData1, Request.Form["signMsg"]))
+                {
+                    Response.Write("fail");
+                    Response.End();
+                    return;
+                }
                 notifyData1 = getBase64(notifyData1);
                 XmlDocument xmlDoc = new XmlDocument();
                 xmlDoc.XmlResolver = null;

@@ -42,26 +42,26 @@ namespace ElroVia.NetPay
             CurrentOrder = om.GetOrder(this.OrderID);
 
             //获取快钱传递过来的订单号
-            string merchantAcctId = Request["merchantAcctId"].ToString().Trim();
+            string merchantAcctId = (Request["merchantAcctId"] ?? "").Trim();
             string key = "YOUR_99BILL_KEY";
-            string version = Request["version"].ToString().Trim();
-            string language = Request["language"].ToString().Trim();
-            string signType = Request["signType"].ToString().Trim();
-            string payType = Request["payType"].ToString().Trim();
-            string bankId = Request["bankId"].ToString().Trim();
-            string orderId = Request["orderId"].ToString().Trim();
-            string orderTime = Request["orderTime"].ToString().Trim();
-            string orderAmount = Request["orderAmount"].ToString().Trim();
-            string dealId = Request["dealId"].ToString().Trim();
-            string bankDealId = Request["bankDealId"].ToString().Trim();
-            string dealTime = Request["dealTime"].ToString().Trim();
-            string payAmount = Request["payAmount"].ToString().Trim();
-            string fee = Request["fee"].ToString().Trim();
-            string ext1 = Request["ext1"].ToString().Trim();
-            string ext2 = Request["ext2"].ToString().Trim();
-            string payResult = Request["payResult"].ToString().Trim();
-            string errCode = Request["errCode"].ToString().Trim();
-            string signMsg = Request["signMsg"].ToString().Trim();
+            string version = (Request["version"] ?? "").Trim();
+            string language = (Request["language"] ?? "").Trim();
+            string signType = (Request["signType"] ?? "").Trim();
+            string payType = (Request["payType"] ?? "").Trim();
+            string bankId = (Request["bankId"] ?? "").Trim();
+            string orderId = (Request["orderId"] ?? "").Trim();
+            string orderTime = (Request["orderTime"] ?? "").Trim();
+            string orderAmount = (Request["orderAmount"] ?? "").Trim();
+            string dealId = (Request["dealId"] ?? "").Trim();
+            string bankDealId = (Request["bankDealId"] ?? "").Trim();
+            string dealTime = (Request["dealTime"] ?? "").Trim();
+            string payAmount = (Request["payAmount"] ?? "").Trim();
+            string fee = (Request["fee"] ?? "").Trim();
+            string ext1 = (Request["ext1"] ?? "").Trim();
+            string ext2 = (Request["ext2"] ?? "").Trim();
+            string payResult = (Request["payResult"] ?? "").Trim();
+            string errCode = (Request["errCode"] ?? "").Trim();
+            string signMsg = (Request["signMsg"] ?? "").Trim();
 
             string password = "";
 

@@ -354,16 +354,16 @@ namespace ElroVia.Product
                 num = ScManager.GetProductNumber(productID);
                 // A single flash-sale item in the cart cancels the whole discount.
                 if(ScManager.SecKillProduct.ContainsKey(productID))return 0;
-                // Products with a bank sale price get their unit-price difference added once, not
-                // multiplied by quantity. Other non-promoted items get rate-based savings. For
-                // example, price 100, quantity 2 and rate 0.9 give 100*2*0.1 = 20.
+                // Products with a bank sale price get their unit-price difference for each unit.
+                // Other non-promoted items get rate-based savings. For example, price 100,
+                // quantity 2 and rate 0.9 give 100*2*0.1 = 20.
                 if (saleProductPrice.ContainsKey(productID))
                 {
                     //--建行自动参与活动商品
                     if (!product.ContainsKey("SalePromotion.SalePromotionPrice"))
-                        sum += product.GetValue<decimal>("Price") - saleProductPrice[productID];
+                        sum += (product.GetValue<decimal>("Price") - saleProductPrice[productID]) * num;
                     else
-                        sum += product.GetValue<decimal>("SalePromotion.SalePromotionPrice") - saleProductPrice[productID];
+                        sum += (product.GetValue<decimal>("SalePromotion.SalePromotionPrice") - saleProductPrice[productID]) * num;
                 }
                 else if (!product.ContainsKey("SalePromotion.SalePromotionPrice"))
                     sum += product.GetValue<decimal>("Price") * num * (1 - rate);

@@ -151,8 +151,8 @@ namespace ElroVia.Product
                 {
                     if (!string.IsNullOrEmpty(Request.QueryString["num"]))
                     {
-                        int.TryParse(Request.QueryString["num"], out _addNumber);
-                        if (_addNumber < 1)
+                        // A number below 1 is kept: adding it deletes the product or group.
+                        if (!int.TryParse(Request.QueryString["num"], out _addNumber))
                         {
                             _addNumber = 1;
                         }
@@ -256,7 +256,7 @@ namespace ElroVia.Product
                             if (AddNumber < 1)
                             {
                                 //添加数量小于1时表示删除
-                                ShoppingCartManager.Current.DeleteProduct(CommodityID);
+                                ShoppingCartManager.Current.DeleteGroup(CommodityID);
                             }
                             else
                             {

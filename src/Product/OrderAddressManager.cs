@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Web;
 using System.Web.Security;
 using Dalravik.Framework.BizModule;
@@ -63,6 +64,9 @@ namespace ElroVia.Product
 
         public virtual UserAddress UpdateAddress(int addressID, string title, string realName, int areaID, string address, string telephone, string cellphone, string zipCode, string email)
         {
+            // Only an address of the visitor's own list (the member's, or the anonymous cookie's) is updated.
+            if (!GetAddressList().Any(a => a.UserAddressID == addressID))
+                throw new BeanException("错误的地址信息！");
             UserAddress ua = new UserAddress();
             ua.AddressTitle = title;
             ua.RealName = realName;

@@ -693,7 +693,7 @@ namespace ElroVia.Product
             else if (productView.ContainsKey("SecKillProduct.SecKillPrice"))
             {
                 decimal secKillPrice = productView.GetValue<decimal>("SecKillProduct.SecKillPrice");
-                return secKillPrice;
+                return productNumber * secKillPrice;
             }
             return productNumber * productPrice;
         }
@@ -805,7 +805,7 @@ namespace ElroVia.Product
                 else if (productView.ContainsKey("SecKillProduct.SecKillPrice"))
                 {
                     productPrice = productView.GetValue<decimal>("SecKillProduct.SecKillPrice");
-                    productAmount = productPrice;
+                    productAmount = productNumber * productPrice;
                 }
                 else
                 {
@@ -897,7 +897,7 @@ namespace ElroVia.Product
             else if (productView.ContainsKey("SecKillProduct.SecKillPrice"))
             {
                 productPrice = productView.GetValue<decimal>("SecKillProduct.SecKillPrice");
-                productAmount = productPrice;
+                productAmount = productNumber * productPrice;
             }
             else
             {
@@ -1570,6 +1570,7 @@ namespace ElroVia.Product
             }
             ProductGifts.Remove(productID);
             CartSalePromotion.Remove(productID);
+            SalePromotions.Remove(productID);
             DeletePromotionCodeProduct(productID, null);
             SecKillProduct.Remove(productID);
             OnShoppingCartProductChanged();
@@ -2167,7 +2168,7 @@ namespace ElroVia.Product
         public decimal GetOrderDeliverFee(int userAddressID, int deliverID)
         {
             var dtFee = GetOrderDeliverFee(userAddressID);
-            var deliverFee = dtFee.AsEnumerable().FirstOrDefault(d => Convert.ToInt32(d["DeliverID"]) == deliverID)["DeliverFee"];
+            var deliverFee = dtFee.AsEnumerable().FirstOrDefault(d => Convert.ToInt32(d["DeliverID"]) == deliverID)?["DeliverFee"];
             if (deliverFee != null)
                 return Convert.ToDecimal(deliverFee);
             return new decimal(0.00);

@@ -38,6 +38,8 @@ namespace ElroVia.Promotion
             }
             else if (HttpContext.Current.Session[SessionName.ValiCalResultSessionName].ToString() != Request.Form["calResult"])
             {
+                // A wrong answer spends the sum: the next try answers a new one.
+                HttpContext.Current.Session.Remove(SessionName.ValiCalResultSessionName);
                 Response.Write("fail");
             }
             else

@@ -65,8 +65,8 @@ $(function () {
     });
 
     $("#btnRetrieve").click(function () {
-        ElroVia.userInfo("UserRetrievePassword", { nameORmail: $("#nameOrMail").val() }, "retrieveTip", function (email) {
-            $("#retrieveTip").text(email ? "重置密码的邮件已发送到 " + email + "，请在7天内设置新密码" : "没有找到这个用户名或邮箱");
+        ElroVia.userInfo("UserRetrievePassword", { nameORmail: $("#nameOrMail").val() }, "retrieveTip", function (nameOrMail) {
+            $("#retrieveTip").text(nameOrMail ? "重置密码的邮件已发送到 " + nameOrMail + " 的注册邮箱，请在7天内设置新密码" : "没有找到这个用户名或邮箱");
         });
     });
 

@@ -1,5 +1,5 @@
 /* The sec-kill page (#secKill): SecKillWebService.CheckSecKill, then the captcha frame (SecKillListNoLogin.aspx?sid=&prid=), whose
-   answer goes to PromotionSeckillCalVal.aspx; answered right, the product goes to the cart (set=addsec) in the whole window. */
+   answer goes to PromotionSeckillCalVal.aspx; answered right, the product goes to the cart (set=addsec) in the whole window; answered wrong, a new sum is shown. */
 $(function () {
     $("#btnSecKill").click(function () {
         var productId = $("#secKill").data("product-id"), secKillId = $("#secKill").data("seckill-id");
@@ -24,6 +24,7 @@ $(function () {
                 top.location.href = "/Product/ShoppingCart.aspx?set=addsec&id=" + query("prid") + "&secKillId=" + query("sid");
             } else {
                 $("#calTip").text("答案不对，请重新计算");
+                $("#calRefresh").click();
             }
         }, "text");
     });

@@ -57,7 +57,9 @@ namespace ElroVia.Users
                 {
                     UserIPAddress ipAddress = new UserIPAddress();
                     ipAddress.DataPath = HttpContext.Current.Server.MapPath("~/App_Data/qqwry.dat");
-                    return IPArea(ipAddress.IPLocation());
+                    string strArea = ipAddress.IPLocation();
+                    IPArea(strArea);
+                    return strArea;
                 }
             }
         }

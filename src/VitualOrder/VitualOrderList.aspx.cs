@@ -37,12 +37,12 @@ namespace ElroVia.VitualOrder
                 if (int.Parse(order.RechargeStatus.ToString()) == 2)
                 {
                     sb.AppendFormat("<Order><![CDATA[ {0} ]]></Order>",
-                        "<TR><TD>" + order.OrderID + "</TD><TD>" + order.TelePhone + "</TD><TD>" + order.PayAmount + "</TD><TD>" + order.OrderTime + "</TD><TD>已充值</TD><TD>&nbsp;</TD></TR>");
+                        "<TR><TD>" + order.OrderID + "</TD><TD>" + HttpUtility.HtmlEncode(order.TelePhone) + "</TD><TD>" + order.PayAmount + "</TD><TD>" + order.OrderTime + "</TD><TD>已充值</TD><TD>&nbsp;</TD></TR>");
                 }
                 else
                 {
                     sb.AppendFormat("<Order><![CDATA[ {0} ]]></Order>",
-                        "<TR><TD>" + order.OrderID + "</TD><TD>" + order.TelePhone + "</TD><TD>" + order.PayAmount + "</TD><TD>" + order.OrderTime + "</TD><TD>待充值</TD><TD><input type='button' onclick='chongzhi(" + order.OrderID + ")' value='确认充值' /></TD></TR>");
+                        "<TR><TD>" + order.OrderID + "</TD><TD>" + HttpUtility.HtmlEncode(order.TelePhone) + "</TD><TD>" + order.PayAmount + "</TD><TD>" + order.OrderTime + "</TD><TD>待充值</TD><TD><input type='button' onclick='chongzhi(" + order.OrderID + ")' value='确认充值' /></TD></TR>");
                 }
                 sb.AppendFormat("<Status>{0}</Status>", order.RechargeStatus);
             }

@@ -65,9 +65,9 @@ namespace ElroVia.WebService
         /// </summary>
         protected void RemoveMemberCookies()
         {
-            HttpContext.Current.Response.Cookies.Remove("DalravikMember");
-            HttpContext.Current.Response.Cookies.Remove("DalravikMemberEmail");
-            HttpContext.Current.Response.Cookies.Remove("UserID");
+            HttpContext.Current.Response.Cookies.Add(new HttpCookie("DalravikMember") { Expires = DateTime.Now.AddDays(-1.0d) });
+            HttpContext.Current.Response.Cookies.Add(new HttpCookie("DalravikMemberEmail") { Expires = DateTime.Now.AddDays(-1.0d) });
+            HttpContext.Current.Response.Cookies.Add(new HttpCookie("UserID") { Expires = DateTime.Now.AddDays(-1.0d) });
         }
         /// <summary>
         /// 登录验证
@@ -141,7 +141,7 @@ namespace ElroVia.WebService
             ValidResult userNameResult = ValidManager.GetRule("memberRule","userName").Valid(userName);
             ValidResult passwordResult = ValidManager.GetRule("memberRule","password").Valid(password);
             ValidResult emailResult = ValidManager.GetRule("memberRule","email").Valid(email);
-            if (vldcodeinput != HttpContext.Current.Session["AuthenticationCode"].ToString())
+            if (HttpContext.Current.Session["AuthenticationCode"] == null || vldcodeinput != HttpContext.Current.Session["AuthenticationCode"].ToString())
             {
                 return 2;
             }
@@ -150,9 +150,9 @@ namespace ElroVia.WebService
                 if (!userNameResult.Result || !passwordResult.Result || !emailResult.Result)
                 {
                     string result = string.Empty;
-                    result = userNameResult.Result ? userNameResult.Error : result;
-                    result = passwordResult.Result ? userNameResult.Error : result;
-                    result = emailResult.Result ? userNameResult.Error : result;
+                    result = !userNameResult.Result ? userNameResult.Error : result;
+                    result = !passwordResult.Result ? passwordResult.Error : result;
+                    result = !emailResult.Result ? emailResult.Error : result;
 
                     throw new ValidException(result);
 
@@ -194,7 +194,8 @@ namespace ElroVia.WebService
                             UserInforModule usermodul = new UserInforModule();
                             usermodul.AddUserInfo(userName, email, 1);
                             SetMemberCookies(mUserCreate.UserName);
-                           
+                            // A solved captcha registers one member only.
+                            HttpContext.Current.Session.Remove("AuthenticationCode");
                         }
                     
                     }
@@ -226,9 +227,9 @@ namespace ElroVia.WebService
             if (!userNameResult.Result || !passwordResult.Result || !emailResult.Result)
             {
                 string result = string.Empty;
-                result = userNameResult.Result ? userNameResult.Error : result;
-                result = passwordResult.Result ? userNameResult.Error : result;
-                result = emailResult.Result ? userNameResult.Error : result;
+                result = !userNameResult.Result ? userNameResult.Error : result;
+                result = !passwordResult.Result ? passwordResult.Error : result;
+                result = !emailResult.Result ? emailResult.Error : result;
 
                 throw new ValidException(result);
 
@@ -366,7 +367,7 @@ namespace ElroVia.WebService
                         return;
                     }
                     string regUsercode = System.Configuration.ConfigurationManager.AppSettings["CPSRegUserCode"];
-                    if (UserInfo.Type == 2 && regUsercode.IndexOf(UserInfo.IntroducerID.ToString()) > -1)
+                    if (UserInfo.Type == 2 && regUsercode.StartsWith(UserInfo.IntroducerID + ":"))
                     {
                         us.CPSScoreCode(regUsercode.Substring(UserInfo.IntroducerID.ToString().Length + 1));//视频注册码
                         return;
@@ -387,6 +388,13 @@ namespace ElroVia.WebService
         [WebMethod]
         public bool SetNewPassword(string newPassword, string guID)
         {
+            // A password the rules refuse leaves the link unused and the old password in place.
+            ValidResult result = ValidManager.GetRule("memberRule", "password").Valid(newPassword);
+            if (!result.Result)
+            {
+                throw new ValidException(result.Error);
+            }
+
             UserInforModule module = BizModule.CreateModule<UserInforModule>();
             DataTable slectTab = null;
 

@@ -80,6 +80,8 @@ namespace ElroVia.WebService
             //验证优惠券信息
             if (!string.IsNullOrEmpty(code))
             {
+                // Every check of the coupon page (use limit, gifts, exchanges) holds for the order too.
+                ValidPromotionCode(code);
                 PromotionCode promotionEntity = module.GetPromotionCode(code);
                 if (promotionEntity == null)
                 {
@@ -167,7 +169,8 @@ namespace ElroVia.WebService
             order.TotalAmount = orderAmount - promotionAmount - ccbPromtionPrice;
             order.TotalWeight = totalWeight;
             order.PayAmount = totalAmount <= 0 ? 0.00M : totalAmount;
-            order.UsedBalance = useBalance;
+            // Balance beyond what the order costs is not used.
+            order.UsedBalance = totalAmount < 0 ? Math.Max(0, useBalance + totalAmount) : useBalance;
             order.UserAddress = userAddress;
             order.DeliverID = deliverID;
             order.DeliverStatus = (byte)OrderDeliverStatus.NotDelivery;
@@ -574,9 +577,9 @@ namespace ElroVia.WebService
                 {
                     //超仟家活动价格
                     if (!product.ContainsKey("SalePromotion.SalePromotionPrice"))
-                        ccpAmount += product.GetValue<decimal>("Price") - ccbProducts[productId];
+                        ccpAmount += (product.GetValue<decimal>("Price") - ccbProducts[productId]) * productQty;
                     else
-                        ccpAmount += product.GetValue<decimal>("SalePromotion.SalePromotionPrice") - ccbProducts[productId];
+                        ccpAmount += (product.GetValue<decimal>("SalePromotion.SalePromotionPrice") - ccbProducts[productId]) * productQty;
                 }
                 else
                 {

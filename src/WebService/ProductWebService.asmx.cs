@@ -77,13 +77,13 @@ namespace ElroVia.WebService
             _comment.ProductID=productID;
             _comment.RankRate = Convert.ToByte(rankRate); 
             _comment.ReplyID = ReplyID;           
-            _comment.UserID =UserID;           
+            _comment.UserID = MemberTicket.Current.UserID;
             _comment.CommentTitle = CommentTitle;
             _comment.CommentContent = CommentContent;
-            _comment.UserName = Server.UrlDecode(UserName);
+            _comment.UserName = MemberTicket.Current.UserName;
             int count = _module.AddProductComment(_comment);
             var _order = BizModule.CreateModule<OrderModule>();
-            count = count * _order.UpdateCommentStatus((int)Dalravik.DB.EnumUtils.CommentState.Have, productID, UserID, DateTime.Now.AddMonths(-1));
+            count = count * _order.UpdateCommentStatus((int)Dalravik.DB.EnumUtils.CommentState.Have, productID, _comment.UserID, DateTime.Now.AddMonths(-1));
             return count;
         }
 

@@ -47,7 +47,7 @@ namespace ElroVia.WebService
         [WebMethod]
         public int PerfectUserInfo(string userName, byte sex, DateTime? birthday, string recommendUser, int userType, string realName, int areaID, string address, string telephone, string cellPhone, string zipCode, bool? isDefault)
         {
-            int result = uiModule.PerfectUserInfo(Server.UrlDecode(userName), sex, birthday, recommendUser, userType, realName, areaID, address, telephone, cellPhone, zipCode, isDefault);
+            int result = uiModule.PerfectUserInfo(MemberTicket.Current.UserName, sex, birthday, recommendUser, userType, realName, areaID, address, telephone, cellPhone, zipCode, isDefault);
             return result;
         }
         /// <summary>
@@ -59,7 +59,7 @@ namespace ElroVia.WebService
          [WebMethod]
         public Object GetOneUserInfo(int userID, string userName)
         {
-            DataRow dr = uiModule.GetUserInfo(userID, Server.UrlDecode(userName));
+            DataRow dr = uiModule.GetUserInfo(MemberTicket.Current.UserID, Server.UrlDecode(userName));
             var result = from column in dr.Table.AsEnumerable() select new{UserID = dr["UserID"].ToString(),UserEmail = dr["UserEmail"].ToString(),UserName=dr["UserName"].ToString(),Sex=dr["Sex"].ToString(),Birthday = dr["Birthday"].ToString(),RecommendUser=dr["RecommendUser"].ToString(),Balance=dr["Balance"].ToString(),CurrSocer=dr["CurrSocer"].ToString(),UserType=dr["UserType"].ToString(),UserAddressID=dr["UserAddressID"].ToString(),RealName=dr["RealName"].ToString(),AreaID=dr["AreaID"].ToString(),Address=dr["Address"].ToString(),Telephone=dr["Telephone"].ToString(),Cellphone=dr["Cellphone"].ToString(),ZipCode=dr["ZipCode"].ToString(),IsDefault=dr["IsDefault"].ToString()};
             return new { result };
         }
@@ -81,9 +81,11 @@ namespace ElroVia.WebService
         [WebMethod]
         public int ADDUserAddress(int userID, string zipCode, string address, string AddressTitle, int AreaID, string cellPhone, bool isDefault, string realName, string telePhone, int userAddressID, string email)
         {
+            if (MemberTicket.Current.UserID == MemberTicket.AnonymousUser.UserID)
+                return 0;
             UserAddressModule module = BizModule.CreateModule<UserAddressModule>();
             UserAddress userADDress = new UserAddress();
-            userADDress.UserID = userID;
+            userADDress.UserID = MemberTicket.Current.UserID;
             userADDress.ZipCode = zipCode;
             userADDress.Address = address;
             userADDress.AddressTitle = AddressTitle;
@@ -168,7 +170,8 @@ namespace ElroVia.WebService
 
                     System.Net.Mail.SmtpClient client = new System.Net.Mail.SmtpClient();
                     client.Send(msg);
-                    return userInfo.Rows[0]["UserEmail"].ToString();
+                    // The address itself is not told: only the name or mail the caller gave.
+                    return nameORmail;
                 }
                 catch (Exception)
                 {

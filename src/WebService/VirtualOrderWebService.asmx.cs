@@ -50,6 +50,11 @@ namespace ElroVia.WebService
 
     public class AnonymousTypeContainer{
         private object _val;
+        // The service description's serializer needs a constructor without parameters.
+        public AnonymousTypeContainer()
+        {
+        }
+
         public AnonymousTypeContainer(object o)
         {
             this.Val = o;

@@ -24,8 +24,9 @@ namespace ElroVia.girl
             if (!IsPostBack)
             {
                 GirlModule module = BizModule.CreateModule<GirlModule>();
-                if (Request.QueryString["beautyID"] != null)
-                    girlEntity = module.GetGirl(System.Convert.ToInt32(Request.QueryString["beautyID"]));
+                int beautyID;
+                if (int.TryParse(Request.QueryString["beautyID"], out beautyID))
+                    girlEntity = module.GetGirl(beautyID);
                 if (girlEntity == null)
                     Response.Redirect("~/Girl/index.aspx");
 

@@ -87,6 +87,10 @@ namespace ElroVia.Tests
         [InlineData("CPS/linktech.aspx?a_id=a&m_id=m&c_id=c&l_id=l&l_type1=t&rd=0&url=%2FDefault.aspx", "/Default.aspx", "PartnerID=521807&SourceUserID=0&")]
         [InlineData("CPS/tuan800.aspx?recom_partner=540001", "http://www.shop.example/GroupBuy/tuangou.aspx", "PartnerID=540001&SourceUserID=0&")]
         [InlineData("CPS/Edm.aspx?eid=560001&sno=s1&rurl=/Default.aspx", "/Default.aspx", "PartnerID=560001&SourceUserID=s1&")]
+        [InlineData("CPS/Edm.aspx?eid=560001&sno=s1&rurl=http://evil.example/", "http://www.dalravik.com", "PartnerID=560001&SourceUserID=s1&")]
+        [InlineData("CPS/CPSCommon.aspx?recom_partner=550001&url=http://evil.example/", "/", "PartnerID=550001&SourceUserID=0&")]
+        [InlineData("CPS/emar.aspx?src=emar&url=http%3A%2F%2Fevil.example%2F", "/", "PartnerID=500001&SourceUserID=&")]
+        [InlineData("CPS/linktech.aspx?a_id=a&m_id=m&c_id=c&l_id=l&l_type1=t&rd=0&url=http%3A%2F%2Fevil.example%2F", "/", "PartnerID=521807&SourceUserID=0&")]
         [InlineData("CPS/CPSCommon.aspx?recom_partner=999999&url=/Default.aspx", "/Default.aspx", null)]
         [InlineData("CPS/emar.aspx?src=nobody", "/", null)]
         public void EachLandingPageWritesItsPartnersCookieAndRedirects(string path, string target, string cookie)
@@ -181,6 +185,7 @@ namespace ElroVia.Tests
             {
                 Assert.Equal("/Default.aspx", Land(site, "CPS/skyware.aspx?uname=" + uname + "&time=" + time + "&sign=" + sign + "&url=%2FDefault.aspx"));
                 Assert.Equal(name, Cookie(site, "DalravikMember"));
+                Assert.Equal("/", Land(site, "CPS/skyware.aspx?uname=" + uname + "&time=" + time + "&sign=" + sign + "&url=http%3A%2F%2Fevil.example%2F"));
                 Assert.StartsWith("PartnerID=530620&SourceUserID=" + uname + "&", Cookie(site, "CPSinfo"));
             }
         }
@@ -196,7 +201,7 @@ namespace ElroVia.Tests
                 NameValueCollection query = HttpUtility.ParseQueryString(new Uri(location).Query);
                 Assert.Equal("alipay.auth.authorize|user.auth.quick.login|" + AlipayPartner + "|utf-8|MD5",
                     string.Join("|", query["service"], query["target_service"], query["partner"], query["_input_charset"], query["sign_type"]));
-                Assert.EndsWith("/Jointlogin/Alipay/AliReturn.aspx?ReturnUrl=/Product/ShoppingCart.aspx", query["return_url"]);
+                Assert.EndsWith("/Jointlogin/Alipay/AliReturn.aspx?ReturnUrl=%2fProduct%2fShoppingCart.aspx", query["return_url"]);
                 Assert.Equal(Site.AlipaySign(query.AllKeys.ToDictionary(name => name, name => query[name]), AlipayKey), query["sign"]);
             }
         }
@@ -216,6 +221,8 @@ namespace ElroVia.Tests
                     Assert.Equal(name + "|" + email + "|" + name + "|13900000000", Row("SELECT u.UserName, u.UserEmail, j.RealName, j.Mobile FROM JointUser j "
                         + "JOIN UserInfo u ON u.UserID = j.UserID WHERE j.Customer = 'Alipay' AND j.JointUserID = @p0 AND u.UserID = @p1", aliUser, userID));
                     Assert.Contains("欢迎您，" + name, site.Get("Customer/Default.aspx"));
+                    // the password is no public value: not the address derived from the Alipay user id
+                    Assert.Equal(false, site.Call("MemberWebService", "Signup", new { userName = email, password = email }));
                 }
                 using (Site site = new Site())
                 {

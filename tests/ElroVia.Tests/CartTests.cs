@@ -93,6 +93,8 @@ namespace ElroVia.Tests
                 Assert.DoesNotContain("蓝月亮深层洁净洗衣液", cart);
                 Assert.Contains("康师傅红烧牛肉面", cart);
                 Assert.Equal(string.Empty, site.Cookies.GetCookies(new Uri(Site.Url))["shoppingCartGift"].Value);
+                // adding none deletes
+                Assert.Contains("您的购物车还是空的", Act(site, "set=add&id=101&num=0"));
             }
         }
 
@@ -134,6 +136,8 @@ namespace ElroVia.Tests
                 cart = Act(site, "set=delete_group&id=1");
                 Assert.DoesNotContain("早餐组合", cart);
                 Assert.Contains("您的购物车还是空的", cart);
+                Act(site, "set=add_group&id=1&num=1");
+                Assert.Contains("您的购物车还是空的", Act(site, "set=add_group&id=1&num=0"));
             }
         }
 

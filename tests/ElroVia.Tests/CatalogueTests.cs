@@ -190,16 +190,18 @@ namespace ElroVia.Tests
                 DbHelper.Execute("INSERT INTO OrderDetail (OrderID, ProductID, Quantity) VALUES (@p0, 105, 1)", order);
                 Assert.Equal(1, validate(site));
 
+                // the comment is the signed-in member's, whatever id and name the call names
                 string title = "好油" + Guid.NewGuid().ToString("N").Substring(0, 8);
                 Assert.Equal(1, site.Call("ProductWebService", "AddProductComment", new
                 {
                     productID = 105, rankRate = 5, CommentTitle = title, CommentContent = "炒菜很香",
-                    UserID = userID, UserName = Uri.EscapeDataString("买油的人"), ReplyID = 0
+                    UserID = userID + 1, UserName = Uri.EscapeDataString("买油的人"), ReplyID = 0
                 }));
                 Assert.Equal(0, validate(site));
                 string detail = site.Get("Product/ProductDetail.aspx?productID=105");
                 Assert.Contains(title, detail);
-                Assert.Contains("买油的人", detail);
+                Assert.Equal(userID + "|" + DbHelper.Scalar("SELECT UserName FROM UserInfo WHERE UserID = @p0", userID),
+                    string.Join("|", DbHelper.GetRow("SELECT UserID, UserName FROM ProductComment WHERE CommentTitle = @p0", title).ItemArray));
             }
         }
 

@@ -99,6 +99,9 @@ namespace ElroVia.Tests
                 using (Site other = new Site())
                 {
                     Assert.Equal("", other.Call("OrderWebService", "GetAddressViewHtml", new { addressID = address }));
+                    Assert.Contains("错误的地址信息", Error(() => other.Call("OrderWebService", "UpdateAddress", new { addressID = address, title = "家", realName = "赵六", areaID = 10103,
+                        address = "别处1号", telephone = "", cellphone = "", zipCode = "", email = "" })));
+                    Assert.Equal("王五", DbHelper.Scalar("SELECT RealName FROM UserAddress WHERE UserAddressID = @p0", address));
                 }
 
                 Assert.Equal("联通", site.Call("OrderWebService", "GetTelePhoneLocation", new { telephone = "13012345678" }));
@@ -128,6 +131,9 @@ namespace ElroVia.Tests
                 Assert.Equal("1:5.00,2:35.00,13:90.00", Fees(site, beijing));
                 Order(site, 1, jiangsu, 13);
                 Assert.Equal(90.00m, DbHelper.Scalar("SELECT DeliverAmount FROM Orders WHERE UserAddress = @p0", jiangsu));
+                // a deliver without a fee for the address costs nothing
+                Cart(site, 103, 1);
+                Assert.Equal(0.00m, DbHelper.Scalar("SELECT DeliverAmount FROM Orders WHERE OrderID = @p0", Order(site, 1, jiangsu, 1)));
             }
             // by the name of the visitor's area: express to Beijing for 4 kg, at most the lowest own fee of the products
             Assert.Equal(12.00m, new OrderModule().GetDeliveryAreaFee("北京", 2, 50, 4, -1));
@@ -164,6 +170,7 @@ namespace ElroVia.Tests
                 Order(site, 1, address, 1, 0, "YH10");
                 Cart(site, 103, 2);
                 Assert.Contains("已经被使用完", Error(() => valid(limited)));
+                Assert.Contains("已经被使用完", Error(() => Order(site, 1, address, 1, 0, limited)));
                 Assert.Contains("只能被使用一次", Error(() => valid("YH10")));
                 Assert.Contains("只能被使用一次", Error(() => Order(site, 1, address, 1, 0, "YH10")));
             }
@@ -193,6 +200,12 @@ namespace ElroVia.Tests
                 int paid = Order(site, 11, address, 1);
                 DbHelper.Execute("UPDATE Orders SET PaymentStatus = 1 WHERE OrderID = @p0", paid);
                 Assert.Equal(0, site.Call("OrderWebService", "CancelOrder", new { orderID = paid }));
+
+                // more balance than the order costs: only the order's cost is used
+                DbHelper.Execute("UPDATE UserInfo SET Balance = 100 WHERE UserID = @p0", otherID);
+                Cart(other, 105, 1);
+                int covered = Order(other, 1, Address(other, 10101), 1, 100);
+                Assert.Equal("70.90|0.00|29.10", Row("SELECT o.UsedBalance, o.PayAmount, u.Balance FROM Orders o JOIN UserInfo u ON u.UserID = o.OrderUser WHERE o.OrderID = @p0", covered));
             }
         }
 
@@ -226,18 +239,18 @@ namespace ElroVia.Tests
             int userID;
             using (Site site = Member(0, out userID))
             {
-                Cart(site, 105, 1);
+                Cart(site, 105, 2);
                 Cart(site, 106, 1);
                 Cart(site, 108, 3);
                 string confirm = site.Get("Product/ConfirmOrder.aspx");
                 Assert.Contains("name=\"paymentType\" value=\"1\"", confirm);
-                // 105 has the CCB price 59.90 (6.00 less), 106 the Discount 0.95 (39.90 * 0.05, rounded), 108 is on sale (8.00 for 2 an order)
-                Assert.Contains("data-amount=\"8.00\"", confirm);
+                // 105 has the CCB price 59.90 (6.00 less a unit), 106 the Discount 0.95 (39.90 * 0.05, rounded), 108 is on sale (8.00 for 2 an order)
+                Assert.Contains("data-amount=\"14.00\"", confirm);
                 int orderID = Order(site, 15, Address(site, 10101), 1);
-                Assert.Equal("133.70|138.70", Row("SELECT TotalAmount, PayAmount FROM Orders WHERE OrderID = @p0", orderID));
+                Assert.Equal("193.60|198.60", Row("SELECT TotalAmount, PayAmount FROM Orders WHERE OrderID = @p0", orderID));
                 string detail = site.Get("Customer/OrderDetail.aspx?oid=" + orderID);
                 Assert.Contains("促销价:￥8.00X2<br/>原　价:￥19.90X1</td><td class=\"alignCenter\">￥35.90", detail);
-                Assert.Contains("建设银行卡优惠：-￥8.00", detail);
+                Assert.Contains("建设银行卡优惠：-￥14.00", detail);
 
                 DbHelper.Execute("INSERT INTO JointUser (Customer, JointUserID, UserID) VALUES ('Alipay', @p0, @p0)", userID);
                 Cart(site, 105, 1);
@@ -271,7 +284,7 @@ namespace ElroVia.Tests
             Assert.Equal("Area=江浙沪地区&Province=江苏省南京市&WareHouse=2 -> /", area("?ReturnUrl=http%3A%2F%2Fexample.com%2F", "192.0.2.200"));
             Assert.Equal("Area=京津地区&Province=北京市海淀区测试网络&WareHouse=1 -> /", area("", "198.51.100.7"));
             Assert.Equal("Area=全国地区&Province=IANA保留地址&WareHouse=1 -> /", area("", "8.8.8.8"));
-            Assert.StartsWith("Area=江浙沪地区&Province=", area("?areaID=2&areaName=" + Uri.EscapeDataString("江浙沪地区"), "127.0.0.1"));
+            Assert.Equal("Area=江浙沪地区&Province=本机地址&WareHouse=2 -> /", area("?areaID=2&areaName=" + Uri.EscapeDataString("江浙沪地区"), "127.0.0.1"));
 
             using (Site site = new Site())
             {

@@ -126,7 +126,8 @@ namespace ElroVia.Tests
                         "YOUR_99BILL_MERCHANT_ACCOUNT_ID", "v2.0", "1", "1", "10", "ABC", orderID.ToString(), "20240101120000", amount, "d1", "", "20240101120500", amount, "0", "", "", result, "");
                     fields["signMsg"] = Md5(string.Join("&", fields.Where(f => f.Value != "").Select(f => f.Key + "=" + f.Value)) + "&key=YOUR_99BILL_KEY") + spoil;
                     string reply = "<result>(\\d)</result><redirecturl>http://127.0.0.1:8080/NetPay/kqreturn.aspx\\?msg=(\\w+)</redirecturl>";
-                    return Regex.Match(Answer(site.Post("NetPay/kqreceive.aspx", fields)), reply).Result("$1 $2");
+                    // the optional fields left empty are not sent at all
+                    return Regex.Match(Answer(site.Post("NetPay/kqreceive.aspx", fields.Where(f => f.Value != "").ToDictionary(f => f.Key, f => f.Value))), reply).Result("$1 $2");
                 }, "0 false", "0 noeng", "0 false", "1 sucess");
                 Assert.Contains("<h2>支付成功！</h2>", site.Get("NetPay/kqreturn.aspx?msg=sucess"));
             }
@@ -259,16 +260,19 @@ namespace ElroVia.Tests
         }
 
         [Fact]
-        public void IcbcReturnAcceptsOnlyAFullPayment()
+        public void IcbcReturnAcceptsOnlyASignedFullPayment()
         {
             int orderID;
             using (Site site = Shopper(16, out orderID))
             {
-                // notifyData: the base64 of the bank's XML answer (the page checks no signature)
-                RefusesThenMarksPaid(orderID, true, "1", "2", (spoil, amount, status) => Answer(site.Post("NetPay/icbcreturn.aspx", Fields("notifyData", Convert.ToBase64String(Encoding.UTF8.GetBytes(
-                    "<B2CRes><orderInfo><subOrderInfoList><subOrderInfo><orderid>" + orderID + "</orderid><amount>" + amount + "</amount><merAcct>YOUR_ICBC_MERCHANT_ACCOUNT</merAcct>"
-                    + "</subOrderInfo></subOrderInfoList></orderInfo><bank><TranBatchNo>1</TranBatchNo><tranStat>" + status + "</tranStat></bank></B2CRes>"))))),
-                    "fail", "fail", Site.Url + "Customer/OrderDetail.aspx?oid=" + orderID);
+                // notifyData: the base64 of the bank's XML answer; signMsg: MD5 over it and the merchant key, as the request's merSignMsg
+                RefusesThenMarksPaid(orderID, true, "1", "2", (spoil, amount, status) =>
+                {
+                    string notifyData = Convert.ToBase64String(Encoding.UTF8.GetBytes("<B2CRes><orderInfo><subOrderInfoList><subOrderInfo><orderid>" + orderID + "</orderid><amount>"
+                        + amount + "</amount><merAcct>YOUR_ICBC_MERCHANT_ACCOUNT</merAcct></subOrderInfo></subOrderInfoList></orderInfo><bank><TranBatchNo>1</TranBatchNo><tranStat>"
+                        + status + "</tranStat></bank></B2CRes>"));
+                    return Answer(site.Post("NetPay/icbcreturn.aspx", Fields("notifyData signMsg", notifyData, Md5(notifyData + "|YOUR_ICBC_KEY") + spoil)));
+                }, "fail", "fail", "fail", Site.Url + "Customer/OrderDetail.aspx?oid=" + orderID);
             }
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
@@ -65,12 +66,32 @@ namespace ElroVia.Tests
             return site.Post("Promotion/PromotionSeckillCalVal.aspx", form).Content.ReadAsStringAsync().Result;
         }
 
-        /// <summary>Opens the captcha frame and answers the drawn sum (unread: it tries the sums of two digits 1-9).</summary>
+        /// <summary>Opens ValiCode.aspx's picture and reads its sum as a shopper does: the "a + b = ?" whose drawing matches it best.</summary>
+        private static int Sum(Site site)
+        {
+            HttpResponseMessage response = site.Send(HttpMethod.Get, "ValiCode.aspx");
+            Assert.Equal("image/jpeg", response.Content.Headers.ContentType.MediaType);
+            using (Bitmap image = new Bitmap(response.Content.ReadAsStreamAsync().Result))
+            using (Font font = new Font(FontFamily.GenericSansSerif, 14, FontStyle.Bold))
+            {
+                return Enumerable.Range(11, 89).Where(n => n % 10 > 0).OrderBy(n =>
+                {
+                    using (Bitmap drawn = new Bitmap(120, 30))
+                    using (Graphics g = Graphics.FromImage(drawn))
+                    {
+                        g.Clear(Color.White);
+                        g.DrawString(n / 10 + " + " + n % 10 + " = ?", font, Brushes.DarkBlue, 4, 4);
+                        return Enumerable.Range(0, 120 * 30).Count(i => MemberTests.Ink(drawn.GetPixel(i % 120, i / 120)) != MemberTests.Ink(image.GetPixel(i % 120, i / 120)));
+                    }
+                }).Select(n => n / 10 + n % 10).First();
+            }
+        }
+
+        /// <summary>Opens the captcha frame and answers the drawn sum.</summary>
         private static void PassCaptcha(Site site, int secKillID)
         {
             Assert.Contains("id=\"calImage\"", site.Get("Promotion/SecKillListNoLogin.aspx?sid=" + secKillID + "&prid=" + Phone));
-            Assert.Equal("image/jpeg", site.Send(HttpMethod.Get, "ValiCode.aspx").Content.Headers.ContentType.MediaType);
-            Assert.True(Enumerable.Range(2, 17).Any(n => Answer(site, n) == "ok"));
+            Assert.Equal("ok", Answer(site, Sum(site)));
         }
 
         /// <summary>set=addsec of the phone; the cart page, with the refusal if any.</summary>
@@ -334,14 +355,17 @@ namespace ElroVia.Tests
                 int address = Address(site, 30101);
                 Assert.Contains("id=\"calImage\"", site.Get("Promotion/SecKillListNoLogin.aspx?sid=1&prid=" + Phone));
                 Assert.Contains("请您返回秒杀页面重新提交", AddSecKill(site, 1));
-                site.Send(HttpMethod.Get, "ValiCode.aspx");
-                // 1 is never the sum of two digits from 1 to 9
-                Assert.Equal("fail", Answer(site, 1));
+                int sum = Sum(site);
+                Assert.Equal("fail", Answer(site, sum + 1));
+                // a wrong answer spends the sum
+                Assert.Equal("fail", Answer(site, sum));
                 Assert.Contains("请您返回秒杀页面重新提交", AddSecKill(site, 1));
                 PassCaptcha(site, 1);
                 string cart = AddSecKill(site, 1);
                 Assert.DoesNotContain("cart-error", cart);
                 Assert.Contains("id=\"cartTotal\">￥1.00<", cart);
+                // two units cost two sec-kill prices, as the order's line would
+                Assert.Contains("合计：<span class=\"price\">￥2.00</span>", (string)site.Call("ShopCartWebService", "UpdateTopProductNum", new { productID = Phone, num = 2 }));
 
                 string confirm = site.Get("Product/ConfirmOrder.aspx");
                 Assert.Contains("name=\"paymentType\" value=\"11\"", confirm);

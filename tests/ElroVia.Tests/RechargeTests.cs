@@ -99,6 +99,12 @@ namespace ElroVia.Tests
                 Assert.Contains("<TD>已充值</TD>", ListRow(site, "?Status=2", orderID));
                 Assert.Equal("", ListRow(site, "?Status=1", orderID));
                 Assert.Equal("dianqu", DbHelper.Scalar("SELECT Creator FROM VirtualWaveInfo WHERE OrderID = @p0", orderID));
+
+                // a number with markup stays text in the list's html and xml
+                int marked = RechargeOrder(site, 205, "<b>138</b>]]>");
+                string list = site.Get("VitualOrder/VitualOrderList.aspx?Status=1");
+                new System.Xml.XmlDocument().LoadXml(list);
+                Assert.Contains("<TR><TD>" + marked + "</TD><TD>&lt;b&gt;138&lt;/b&gt;]]&gt;</TD>", list);
             }
         }
 
@@ -122,6 +128,7 @@ namespace ElroVia.Tests
                 Assert.Contains(first, recharged);
                 Assert.Contains(second, recharged);
                 Assert.DoesNotContain(first, Search(site, 1, "", ""));
+                Assert.Contains("SearchVitualOrderList", site.Get("WebService/VirtualOrderWebService.asmx?WSDL"));
             }
         }
     }

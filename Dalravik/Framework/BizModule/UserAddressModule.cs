@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using Dalravik.DB.Access;
 using Dalravik.DB.Entity;
+using Dalravik.Framework.Member;
 
 namespace Dalravik.Framework.BizModule
 {
@@ -27,14 +28,16 @@ namespace Dalravik.Framework.BizModule
                 DbHelper.Execute("UPDATE UserAddress SET IsDefault = 0 WHERE UserID = @p0", address.UserID);
             }
             DbHelper.Execute("UPDATE UserAddress SET AddressTitle = @p1, RealName = @p2, AreaID = @p3, Address = @p4, ZipCode = @p5, Telephone = @p6, Cellphone = @p7, "
-                + "Email = @p8, IsDefault = @p9 WHERE UserAddressID = @p0", address.UserAddressID, address.AddressTitle, address.RealName, address.AreaID, address.Address,
-                address.ZipCode, address.Telephone, address.Cellphone, address.Email, address.IsDefault);
+                + "Email = @p8, IsDefault = @p9 WHERE UserAddressID = @p0 AND UserID = @p10", address.UserAddressID, address.AddressTitle, address.RealName, address.AreaID, address.Address,
+                address.ZipCode, address.Telephone, address.Cellphone, address.Email, address.IsDefault, address.UserID);
             return address;
         }
 
         public int DeleteUserAddress(int userAddressID)
         {
-            return DbHelper.Execute("DELETE FROM UserAddress WHERE UserAddressID = @p0", userAddressID);
+            // Only an address of the signed-in member.
+            return DbHelper.Execute("DELETE FROM UserAddress WHERE UserAddressID = @p0 AND UserID = @p1 AND UserID <> @p2", userAddressID,
+                MemberTicket.Current.UserID, MemberTicket.AnonymousUser.UserID);
         }
 
         public UserAddress GetAddress(int userAddressID)

@@ -16,5 +16,16 @@ namespace Dalravik.Framework.Web
                 return new Uri(request.Url, VirtualPathUtility.AppendTrailingSlash(request.ApplicationPath));
             }
         }
+
+        /// <summary>
+        /// Whether a redirect to the url stays on this site: a path here, or an http(s) url of the request's host.
+        /// </summary>
+        public static bool IsLocalUrl(string url)
+        {
+            HttpRequest request = HttpContext.Current.Request;
+            Uri target;
+            return !string.IsNullOrEmpty(url) && !url.Trim().StartsWith("//") && !url.Trim().StartsWith("/\\") && Uri.TryCreate(request.Url, url, out target)
+                && (target.Scheme == Uri.UriSchemeHttp || target.Scheme == Uri.UriSchemeHttps) && string.Equals(target.Host, request.Url.Host, StringComparison.OrdinalIgnoreCase);
+        }
     }
 }

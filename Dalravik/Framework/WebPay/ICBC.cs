@@ -35,6 +35,12 @@ namespace Dalravik.Framework.WebPay
                 "tranData", tranData, "merSignMsg", WebPayUtil.Sign(InterfaceName, InterfaceVersion, tranData, Key));
         }
 
+        /// <summary>Whether the bank's answer notifyData (the base64 of its XML) is signed by signMsg, as the request is by merSignMsg.</summary>
+        public static bool VerifyAnswer(string notifyData, string signMsg)
+        {
+            return WebPayUtil.Sign(notifyData, Key) == signMsg;
+        }
+
         /// <summary>NetPay/icbcreturn.aspx reads the bank's answer itself.</summary>
         public ArrayList DealWithReturn(HttpRequest request)
         {

@@ -83,10 +83,6 @@ namespace ElroVia.ControlTemplate.Users
                     Server.UrlEncode(PageBase.Encrypt3DES(MemberTicket.Current.UserID.ToString(),key)),
                      Server.UrlEncode(PageBase.Encrypt3DES(MemberTicket.Current.Email, key)));
                 }
-                else
-                {
-                    _activationUrl = null;
-                }
 
                 return _activationUrl;
             }

@@ -24,10 +24,6 @@ namespace ElroVia.ControlTemplate.Users
                     this._activationUrl = string.Format("http://www.dalravik.example/Users/UserActivation.aspx?user={0}&code={1}", Server.UrlEncode(PageBase.Encrypt3DES(MemberTicket.Current.UserID.ToString(), key)), Server.UrlEncode(PageBase.Encrypt3DES(MemberTicket.Current.Email, key)));
 
                 }
-                else
-                {
-                    this._activationUrl = null;
-                }
                 return _activationUrl;
             }
             set

@@ -64,13 +64,15 @@ namespace ElroVia.Jointlogin.Alipay
                     UserInforModule userInfoM = BizModule.CreateModule<UserInforModule>();
 
                     string email1 = aliUserID + "_alipay@dalravik.com";
+                    // The account's password comes from the Alipay user id and the merchant key, which only this site knows.
+                    string password = System.Web.Security.FormsAuthentication.HashPasswordForStoringInConfigFile(aliUserID + key, "MD5");
                     string customer = "Alipay";
 
                     //检查是否存在联合登录表，没有存在即新增用户
                     if (!userInfoM.ExistsJointUser(customer, aliUserID))
                     {
                         //获取注册状态
-                        if (memberWebService.Register(realName, email1, email1) == 0)
+                        if (memberWebService.Register(realName, password, email1) == 0)
                         {
                             Page.Response.Cookies.Add(new HttpCookie("DalravikMember", HttpUtility.UrlEncode(email1)));
                             userInfoM.InsertJointUser(customer, aliUserID, email1, realName, gender, tel, mobile);
@@ -78,7 +80,7 @@ namespace ElroVia.Jointlogin.Alipay
                     }
                     else
                     {
-                        memberWebService.Signup(email1, email1);
+                        memberWebService.Signup(email1, password);
                     }
 
 
@@ -111,7 +113,8 @@ namespace ElroVia.Jointlogin.Alipay
 
             for (i = 0; i < requestItem.Length; i++)
             {
-                sArray.Add(requestItem[i], Request.QueryString[requestItem[i]]);
+                if (requestItem[i] != null)
+                    sArray.Add(requestItem[i], Request.QueryString[requestItem[i]]);
             }
 
             return sArray;

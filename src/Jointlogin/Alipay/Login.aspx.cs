@@ -24,7 +24,7 @@ namespace ElroVia.Jointlogin.Alipay
 
             string return_url = alixService.Return_url;
             if (!string.IsNullOrEmpty(Request.QueryString["ReturnUrl"])) {
-                return_url = return_url + "?ReturnUrl=" + Request.QueryString["ReturnUrl"];
+                return_url = return_url + "?ReturnUrl=" + HttpUtility.UrlEncode(Request.QueryString["ReturnUrl"]);
             }
             string input_charset = alixService.Input_charset;
             //商户签名算法类型

@@ -111,10 +111,6 @@ namespace ElroVia.Mail.Template
                     _activationUrl = string.Format("http://www.dalravik.com/Users/UserActivation.aspx?user={0}&code={1}",
                         Server.UrlEncode(PageBase.Encrypt3DES(UserID.ToString(), key)), Server.UrlEncode(PageBase.Encrypt3DES(Email.ToString(), key)));
                 }
-                else
-                {
-                    _activationUrl = null;
-                }
 
                 return _activationUrl;
             }

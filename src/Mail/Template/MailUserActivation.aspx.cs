@@ -30,10 +30,6 @@ namespace ElroVia.Mail.Template
                         Server.UrlEncode(Dalravik.WebUI.PageBase.Encrypt3DES(UserID.ToString(),key)), 
                         Server.UrlEncode(Dalravik.WebUI.PageBase.Encrypt3DES(Email,key)));
                 }
-                else
-                {
-                    _activationUrl = null;
-                }
                 return _activationUrl;
             }
         }
