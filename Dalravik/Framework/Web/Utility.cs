@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Web;
 
 namespace Dalravik.Framework.Web
@@ -18,14 +19,16 @@ namespace Dalravik.Framework.Web
         }
 
         /// <summary>
-        /// Whether a redirect to the url stays on this site: a path here, or an http(s) url of the request's host.
+        /// Whether a redirect to the url stays on this site: a path here, or an http(s) url of the request's host. Browsers drop control
+        /// characters from a url and read a leading "//" or "/\" as another host (Mono resolves "/\host" to a path here), so those are not local.
         /// </summary>
         public static bool IsLocalUrl(string url)
         {
             HttpRequest request = HttpContext.Current.Request;
             Uri target;
-            return !string.IsNullOrEmpty(url) && !url.Trim().StartsWith("//") && !url.Trim().StartsWith("/\\") && Uri.TryCreate(request.Url, url, out target)
-                && (target.Scheme == Uri.UriSchemeHttp || target.Scheme == Uri.UriSchemeHttps) && string.Equals(target.Host, request.Url.Host, StringComparison.OrdinalIgnoreCase);
+            return !string.IsNullOrEmpty(url) && !url.Any(char.IsControl) && !url.TrimStart().StartsWith("//") && !url.TrimStart().StartsWith("/\\")
+                && Uri.TryCreate(request.Url, url, out target) && (target.Scheme == Uri.UriSchemeHttp || target.Scheme == Uri.UriSchemeHttps)
+                && string.Equals(target.Host, request.Url.Host, StringComparison.OrdinalIgnoreCase);
         }
     }
 }
