@@ -16,7 +16,7 @@ namespace Dalravik.Framework.BizModule
         /// </summary>
         private const int InformationType = 2;
 
-        private const string ArticleColumns = "SELECT ArticleID, ArticleType, ArticleTitle, ArticleContent, CreateDate FROM Article ";
+        private const string ArticleSelect = "SELECT ArticleID, ArticleType, ArticleTitle, ArticleContent, CreateDate FROM Article ";
 
         /// <summary>
         /// The current activity of a type: the first by start date that has not ended
@@ -29,7 +29,7 @@ namespace Dalravik.Framework.BizModule
         public IList<Article> GetArticleList(int articleType, int size)
         {
             return DbHelper.List<Article>(
-                ArticleColumns + "WHERE ArticleType = @p0 ORDER BY CreateDate DESC, ArticleID DESC LIMIT @p1",
+                ArticleSelect + "WHERE ArticleType = @p0 ORDER BY CreateDate DESC, ArticleID DESC LIMIT @p1",
                 articleType, size);
         }
 
@@ -56,7 +56,7 @@ namespace Dalravik.Framework.BizModule
         {
             total = Convert.ToInt32(DbHelper.Scalar("SELECT COUNT(*) FROM Article WHERE ArticleType = @p0", categoryID));
             return DbHelper.List<Article>(
-                ArticleColumns + "WHERE ArticleType = @p0 ORDER BY CreateDate DESC, ArticleID DESC LIMIT @p1 OFFSET @p2",
+                ArticleSelect + "WHERE ArticleType = @p0 ORDER BY CreateDate DESC, ArticleID DESC LIMIT @p1 OFFSET @p2",
                 categoryID, pageSize, (pageID - 1) * pageSize);
         }
 
@@ -65,7 +65,7 @@ namespace Dalravik.Framework.BizModule
         /// </summary>
         public Article GetNewsDetail(int articleID)
         {
-            return DbHelper.First<Article>(ArticleColumns + "WHERE ArticleID = @p0", articleID);
+            return DbHelper.First<Article>(ArticleSelect + "WHERE ArticleID = @p0", articleID);
         }
 
         /// <summary>

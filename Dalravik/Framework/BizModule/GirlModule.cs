@@ -11,13 +11,13 @@ namespace Dalravik.Framework.BizModule
     /// </summary>
     public class GirlModule : BizModule
     {
-        private const string GirlColumns = "SELECT Girl.BeautyID, Girl.UserName, COUNT(GirlVote.VoteID) AS VoteNum FROM Girl LEFT JOIN GirlVote ON GirlVote.BeautyID = Girl.BeautyID ";
+        private const string GirlSelect = "SELECT Girl.BeautyID, Girl.UserName, COUNT(GirlVote.VoteID) AS VoteNum FROM Girl LEFT JOIN GirlVote ON GirlVote.BeautyID = Girl.BeautyID ";
 
         private const string GroupByVoteNum = "GROUP BY Girl.BeautyID, Girl.UserName ORDER BY VoteNum DESC, Girl.BeautyID ";
 
         public Girl GetGirl(int beautyID)
         {
-            return DbHelper.First<Girl>(GirlColumns + "WHERE Girl.BeautyID = @p0 GROUP BY Girl.BeautyID, Girl.UserName", beautyID);
+            return DbHelper.First<Girl>(GirlSelect + "WHERE Girl.BeautyID = @p0 GROUP BY Girl.BeautyID, Girl.UserName", beautyID);
         }
 
         /// <summary>
@@ -25,7 +25,7 @@ namespace Dalravik.Framework.BizModule
         /// </summary>
         public IList<Girl> GetGirlListOrderID(int count)
         {
-            return DbHelper.List<Girl>(GirlColumns + "GROUP BY Girl.BeautyID, Girl.UserName ORDER BY Girl.BeautyID DESC LIMIT @p0", count);
+            return DbHelper.List<Girl>(GirlSelect + "GROUP BY Girl.BeautyID, Girl.UserName ORDER BY Girl.BeautyID DESC LIMIT @p0", count);
         }
 
         /// <summary>
@@ -33,7 +33,7 @@ namespace Dalravik.Framework.BizModule
         /// </summary>
         public IList<Girl> GetGirlListVoteNum(int top)
         {
-            return DbHelper.List<Girl>(GirlColumns + GroupByVoteNum + "LIMIT @p0", top);
+            return DbHelper.List<Girl>(GirlSelect + GroupByVoteNum + "LIMIT @p0", top);
         }
 
         /// <summary>
@@ -41,7 +41,7 @@ namespace Dalravik.Framework.BizModule
         /// </summary>
         public IList<Girl> GetGirlListVoteNumSkip(int skip)
         {
-            return DbHelper.List<Girl>(GirlColumns + GroupByVoteNum + "LIMIT @p0, 18446744073709551615", skip);
+            return DbHelper.List<Girl>(GirlSelect + GroupByVoteNum + "LIMIT @p0, 18446744073709551615", skip);
         }
 
         /// <summary>
