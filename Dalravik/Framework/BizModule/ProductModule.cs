@@ -303,9 +303,9 @@ namespace Dalravik.Framework.BizModule
         }
 
         /// <summary>
-        /// flag 为 true 时只取商品本身, 不带促销
+        /// productOnly 为 true 时只取商品本身, 不带促销
         /// </summary>
-        public DataViewRecord GetSaleProduct(int productID, bool flag)
+        public DataViewRecord GetSaleProduct(int productID, bool productOnly)
         {
             IList<DataViewRecord> products = DbHelper.Records(
                 "SELECT ProductID AS `Product.ProductID`, ProductName AS `Product.ProductName`, UnitWeight AS `Product.UnitWeight`, "
@@ -317,7 +317,7 @@ namespace Dalravik.Framework.BizModule
                 return null;
             }
             DataViewRecord product = products[0];
-            DataRow sale = flag ? null : DbHelper.GetRow(
+            DataRow sale = productOnly ? null : DbHelper.GetRow(
                 "SELECT sp.SalePromotionID, sp.SalePromotionPrice, sp.BuyNumType, sp.AllowQuantity, sp.PanicbuyGroup, a.ActivityType "
                 + "FROM SalePromotion sp "
                 + "INNER JOIN SaleGroup g ON g.SaleGroupID = sp.PanicbuyGroup "
