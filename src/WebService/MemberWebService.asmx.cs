@@ -40,10 +40,10 @@ namespace ElroVia.WebService
                 System.Data.DataRow row = module.GetUserInfo(0, mUser.UserName);
 
                 MemberTicket mTicket = new MemberTicket((int)row["UserID"], mUser.UserName, mUser.Email);
-                FormsAuthenticationTicket fate = mTicket.CreateFormsAuthenticationTicket(false);
-                string eatick = FormsAuthentication.Encrypt(fate);
+                FormsAuthenticationTicket ticket = mTicket.CreateFormsAuthenticationTicket(false);
+                string encryptedTicket = FormsAuthentication.Encrypt(ticket);
 
-                HttpContext.Current.Response.Cookies.Add(new HttpCookie(FormsAuthentication.FormsCookieName, eatick));
+                HttpContext.Current.Response.Cookies.Add(new HttpCookie(FormsAuthentication.FormsCookieName, encryptedTicket));
 
                 HttpCookie cook = new HttpCookie("DalravikMember", HttpUtility.UrlEncode(mUser.UserName));
                 HttpContext.Current.Response.Cookies.Add(cook);
@@ -191,8 +191,8 @@ namespace ElroVia.WebService
                         }
                         else
                         {
-                            UserInforModule usermodul = new UserInforModule();
-                            usermodul.AddUserInfo(userName, email, 1);
+                            UserInforModule userModule = new UserInforModule();
+                            userModule.AddUserInfo(userName, email, 1);
                             SetMemberCookies(mUserCreate.UserName);
                             // A solved captcha registers one member only.
                             HttpContext.Current.Session.Remove("AuthenticationCode");
@@ -269,8 +269,8 @@ namespace ElroVia.WebService
                     }
                     else
                     {
-                        UserInforModule usermodul = new UserInforModule();
-                        usermodul.AddUserInfo(userName, email, 1);
+                        UserInforModule userModule = new UserInforModule();
+                        userModule.AddUserInfo(userName, email, 1);
                         SetMemberCookies(mUserCreate.UserName);
                     }
                 }
@@ -343,7 +343,7 @@ namespace ElroVia.WebService
                 {
                     HttpCookie cpsinfocookie = HttpContext.Current.Request.Cookies["CPSinfo"];
                     Dalravik.DB.Entity.CPSUserInfo UserInfo = new Dalravik.DB.Entity.CPSUserInfo();
-                    UserInforModule cmodul = BizModule.CreateModule<UserInforModule>();
+                    UserInforModule userModule = BizModule.CreateModule<UserInforModule>();
                     UserInfo.IntroducerID = cpsinfocookie.Values["PartnerID"] == null ? 0 : int.Parse(cpsinfocookie.Values["PartnerID"]);
                     UserInfo.SourceIP = cpsinfocookie.Values["SourceIP"];
                     UserInfo.SourceURL = cpsinfocookie.Values["SourceURL"];
@@ -355,7 +355,7 @@ namespace ElroVia.WebService
 
                     if (!string.IsNullOrEmpty(UserInfo.SourceIP) && !string.IsNullOrEmpty(UserInfo.SourceURL))
                     {
-                        cmodul.InsertCPSUser(UserInfo);
+                        userModule.InsertCPSUser(UserInfo);
                     }
 
                     //如果cookie里面包含PartnerID是合作平台
@@ -396,15 +396,13 @@ namespace ElroVia.WebService
             }
 
             UserInforModule module = BizModule.CreateModule<UserInforModule>();
-            DataTable slectTab = null;
+            DataTable retrieveTable = module.RetrievePassword(guID, 7);
 
-            slectTab = module.RetrievePassword(guID, 7);
-
-            if (slectTab.Rows.Count != 1)
+            if (retrieveTable.Rows.Count != 1)
                 return false;
 
 
-            MembershipUser user = Membership.GetUser(slectTab.Rows[0]["UserName"].ToString());
+            MembershipUser user = Membership.GetUser(retrieveTable.Rows[0]["UserName"].ToString());
             if (user == null)
             {
                 return false;
@@ -414,7 +412,7 @@ namespace ElroVia.WebService
                 if (user.IsLockedOut)
                     user.UnlockUser();
 
-                if (!module.UpdateRetrievePassword(guID, (int)slectTab.Rows[0]["UserID"]))
+                if (!module.UpdateRetrievePassword(guID, (int)retrieveTable.Rows[0]["UserID"]))
                 {
                     return false;
                 }
