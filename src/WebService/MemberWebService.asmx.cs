@@ -339,7 +339,7 @@ namespace ElroVia.WebService
             if (HttpContext.Current.Request.Cookies["CPSinfo"] != null)
             {
                 int uid = MemberTicket.Current.UserID;
-                if (uid != 10000)
+                if (uid != MemberTicket.AnonymousUser.UserID)
                 {
                     HttpCookie cpsinfocookie = HttpContext.Current.Request.Cookies["CPSinfo"];
                     Dalravik.DB.Entity.CPSUserInfo UserInfo = new Dalravik.DB.Entity.CPSUserInfo();

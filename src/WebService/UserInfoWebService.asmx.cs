@@ -243,7 +243,7 @@ namespace ElroVia.WebService
         /// </summary>
         public void CPSScoreCode(string configValue)
         {
-            if (!string.IsNullOrEmpty(MemberTicket.Current.Email) && MemberTicket.Current.UserID != 0 && MemberTicket.Current.UserID != 10000)
+            if (!string.IsNullOrEmpty(MemberTicket.Current.Email) && MemberTicket.Current.UserID != 0 && MemberTicket.Current.UserID != MemberTicket.AnonymousUser.UserID)
             {
                 string orderMessageType = "1000";
                 string ToEmail = MemberTicket.Current.Email;
@@ -288,7 +288,7 @@ namespace ElroVia.WebService
         /// </summary>
         public void CPSScoreCode()
         {
-            if(!string.IsNullOrEmpty(MemberTicket.Current.Email) && MemberTicket.Current.UserID != 0 && MemberTicket.Current.UserID != 10000)
+            if(!string.IsNullOrEmpty(MemberTicket.Current.Email) && MemberTicket.Current.UserID != 0 && MemberTicket.Current.UserID != MemberTicket.AnonymousUser.UserID)
             {
             string orderMessageType = "1000";
             string ToEmail = MemberTicket.Current.Email;
@@ -309,7 +309,7 @@ namespace ElroVia.WebService
          [WebMethod]
         public string SendUserActivationMail()
         {
-            if (!string.IsNullOrEmpty(MemberTicket.Current.Email) && MemberTicket.Current.UserID != 0 && MemberTicket.Current.UserID != 10000)
+            if (!string.IsNullOrEmpty(MemberTicket.Current.Email) && MemberTicket.Current.UserID != 0 && MemberTicket.Current.UserID != MemberTicket.AnonymousUser.UserID)
             {
                 string orderMessageType = "1001";
                 string ToEmail = MemberTicket.Current.Email;
@@ -333,7 +333,7 @@ namespace ElroVia.WebService
         {
             int userID = 0;
             userID = MemberTicket.Current.UserID;
-            if (userID == 0 || userID == 10000)
+            if (userID == 0 || userID == MemberTicket.AnonymousUser.UserID)
                 return true;
 
 
