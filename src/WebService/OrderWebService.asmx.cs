@@ -114,12 +114,12 @@ namespace ElroVia.WebService
                 {
                     decimal orderTotalAmount = 0;
                     //获取专题下的商品
-                    int[] promotionProdutList = BizModule.CreateModule<ProductModule>().GetPromotionCodeProduct(promotionEntity.PromotionPageID);
-                    if (promotionProdutList.Count() > 0)
+                    int[] promotionProductList = BizModule.CreateModule<ProductModule>().GetPromotionCodeProduct(promotionEntity.PromotionPageID);
+                    if (promotionProductList.Count() > 0)
                     {
                         foreach (var item in ShoppingCartManager.Current.Products)
                         {
-                            if (promotionProdutList.Contains(item.GetValue<int>("Product.ProductID")))
+                            if (promotionProductList.Contains(item.GetValue<int>("Product.ProductID")))
                                 orderTotalAmount += ShoppingCartManager.Current.CalcProductAmount(item.GetValue<int>("Product.ProductID"));
 
                         }
@@ -151,10 +151,10 @@ namespace ElroVia.WebService
                 throw new BeanException("账户余额不足！");
             }
 
-            decimal ccbPromtionPrice = GetCCBPromotionPrice(paymentType);
+            decimal ccbPromotionPrice = GetCCBPromotionPrice(paymentType);
 
             //总计金额
-            decimal totalAmount = orderAmount + deliverFee - promotionAmount - useBalance - ccbPromtionPrice;
+            decimal totalAmount = orderAmount + deliverFee - promotionAmount - useBalance - ccbPromotionPrice;
 
             //订单
             Dalravik.DB.Entity.Order order = new Dalravik.DB.Entity.Order();
@@ -166,7 +166,7 @@ namespace ElroVia.WebService
                 order.PaymentStatus = (byte)OrderPaymentStatus.WaitingPay;
             else
                 order.PaymentStatus = (byte)OrderPaymentStatus.Deliveried;
-            order.TotalAmount = orderAmount - promotionAmount - ccbPromtionPrice;
+            order.TotalAmount = orderAmount - promotionAmount - ccbPromotionPrice;
             order.TotalWeight = totalWeight;
             order.PayAmount = totalAmount <= 0 ? 0.00M : totalAmount;
             // Balance beyond what the order costs is not used.
@@ -231,15 +231,15 @@ namespace ElroVia.WebService
 
 
                         //超仟价金额优惠
-                        if (ccbPromtionPrice > 0)
+                        if (ccbPromotionPrice > 0)
                         {
                             orderPromotions.Clear();
-                            OrderPromotion pomotionEntity = new OrderPromotion();
-                            pomotionEntity.PromotionID = 0;
-                            pomotionEntity.PromotionAmount = ccbPromtionPrice;
-                            pomotionEntity.PromotionQuantity = 1;
-                            pomotionEntity.PromotionType = (byte)(byte)PromotionTypes.CCBPromotionPrice;
-                            orderPromotions.Add(pomotionEntity);
+                            OrderPromotion ccbPromotion = new OrderPromotion();
+                            ccbPromotion.PromotionID = 0;
+                            ccbPromotion.PromotionAmount = ccbPromotionPrice;
+                            ccbPromotion.PromotionQuantity = 1;
+                            ccbPromotion.PromotionType = (byte)(byte)PromotionTypes.CCBPromotionPrice;
+                            orderPromotions.Add(ccbPromotion);
                             module.CreateOrderPromotion(orderID, orderPromotions);
                         }
                     }
@@ -393,12 +393,12 @@ namespace ElroVia.WebService
             {
                 decimal orderTotalAmount = 0;
                 //获取专题下的商品
-                int[] promotionProdutList = BizModule.CreateModule<ProductModule>().GetPromotionCodeProduct(promotionEntity.PromotionPageID);
-                if (promotionProdutList.Count() > 0)
+                int[] promotionProductList = BizModule.CreateModule<ProductModule>().GetPromotionCodeProduct(promotionEntity.PromotionPageID);
+                if (promotionProductList.Count() > 0)
                 {
                     foreach (var item in ShoppingCartManager.Current.Products)
                     {
-                        if (promotionProdutList.Contains(item.GetValue<int>("Product.ProductID")))
+                        if (promotionProductList.Contains(item.GetValue<int>("Product.ProductID")))
                             orderTotalAmount += ShoppingCartManager.Current.CalcProductAmount(item.GetValue<int>("Product.ProductID"));
                     }
 
@@ -407,22 +407,22 @@ namespace ElroVia.WebService
                 }
             }
 
-            var caet = ShoppingCartManager.Current;
+            var cart = ShoppingCartManager.Current;
             //验证优惠卷是否支持免费赠品的
-            if (caet.CartGifts.Count > 0)
+            if (cart.CartGifts.Count > 0)
             {
-                foreach (var gitst in caet.CartGifts)
+                foreach (var gift in cart.CartGifts)
                 {
-                    var res = Dalravik.DB.Service.ProductService.GetProductGift(gitst.Key);
+                    var res = Dalravik.DB.Service.ProductService.GetProductGift(gift.Key);
                     if (!bool.Parse(res.Rows[0]["CanUsePromotionCode"].ToString()))
                     {
                         var productService = new Dalravik.DB.Service.ProductService();
-                        var p = productService.GetProduct(gitst.Value);
+                        var p = productService.GetProduct(gift.Value);
                         throw new BeanException(string.Format("【{0}】商品暂不支持使用优惠券", p.ProductName));
                     }
                 }
             }
-            if (promotionEntity.CrossPromotionInd == "N" && caet.CartPromotionGifts.Count > 0)
+            if (promotionEntity.CrossPromotionInd == "N" && cart.CartPromotionGifts.Count > 0)
             {
                 throw new BeanException(string.Format("商品换购不支持使用优惠券"));
             }
