@@ -238,7 +238,7 @@ namespace ElroVia.WebService
                             ccbPromotion.PromotionID = 0;
                             ccbPromotion.PromotionAmount = ccbPromotionPrice;
                             ccbPromotion.PromotionQuantity = 1;
-                            ccbPromotion.PromotionType = (byte)(byte)PromotionTypes.CCBPromotionPrice;
+                            ccbPromotion.PromotionType = (byte)PromotionTypes.CCBPromotionPrice;
                             orderPromotions.Add(ccbPromotion);
                             module.CreateOrderPromotion(orderID, orderPromotions);
                         }
