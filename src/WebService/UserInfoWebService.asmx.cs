@@ -84,24 +84,24 @@ namespace ElroVia.WebService
             if (MemberTicket.Current.UserID == MemberTicket.AnonymousUser.UserID)
                 return 0;
             UserAddressModule module = BizModule.CreateModule<UserAddressModule>();
-            UserAddress userADDress = new UserAddress();
-            userADDress.UserID = MemberTicket.Current.UserID;
-            userADDress.ZipCode = zipCode;
-            userADDress.Address = address;
-            userADDress.AddressTitle = AddressTitle;
-            userADDress.AreaID = AreaID;
-            userADDress.Cellphone = cellPhone;
-            userADDress.IsDefault = isDefault;
-            userADDress.RealName = realName;
-            userADDress.Telephone = telePhone;
-            userADDress.UserAddressID = userAddressID;
-            userADDress.Email = email;
+            UserAddress userAddress = new UserAddress();
+            userAddress.UserID = MemberTicket.Current.UserID;
+            userAddress.ZipCode = zipCode;
+            userAddress.Address = address;
+            userAddress.AddressTitle = AddressTitle;
+            userAddress.AreaID = AreaID;
+            userAddress.Cellphone = cellPhone;
+            userAddress.IsDefault = isDefault;
+            userAddress.RealName = realName;
+            userAddress.Telephone = telePhone;
+            userAddress.UserAddressID = userAddressID;
+            userAddress.Email = email;
             int returnvalue = 0;
             
-           if(userADDress.UserAddressID == 0)
-                returnvalue = module.AddUserAddress(userADDress);
+           if(userAddress.UserAddressID == 0)
+                returnvalue = module.AddUserAddress(userAddress);
             else
-                returnvalue = module.EditUserAddress(userADDress).UserAddressID;
+                returnvalue = module.EditUserAddress(userAddress).UserAddressID;
             return returnvalue;
         }
         /// <summary>

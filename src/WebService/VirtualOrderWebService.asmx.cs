@@ -27,14 +27,14 @@ namespace ElroVia.WebService
         public AnonymousTypeContainer SearchVitualOrderList(int RechargeStatus, string StartDay, string EndDay)
         {
             VirtualOrderModule virtualOrderModule = BizModule.CreateModule<VirtualOrderModule>();
-             var vitualOrderList = virtualOrderModule.SearchVirtualOrderList(RechargeStatus, StartDay, EndDay).AsEnumerable().Select(od => new
+             var virtualOrderList = virtualOrderModule.SearchVirtualOrderList(RechargeStatus, StartDay, EndDay).AsEnumerable().Select(od => new
                 {
                     OrderID = od["OrderID"],
                     RechargeNumber = od["RechargeNumber"],
                     ProductSpec = od["ProductSpec"],
                     OrderTime = od["OrderTime"]
                 });
-             return  new AnonymousTypeContainer(vitualOrderList);
+             return  new AnonymousTypeContainer(virtualOrderList);
         }
 
         /// <summary>
