@@ -55,11 +55,8 @@ namespace ElroVia.WebService
         public int AddProductFeedBack(int productID, string userMail, string nickName, string content)
         {
             var _module = BizModule.CreateModule<ProductCommentModule>();
-            int count = 0;
-            int userID = 0;
-            userID = MemberTicket.Current.UserID;
-            count = _module.AddProductFeedBack(productID, userID, userMail, nickName, content);
-            return count;
+            int userID = MemberTicket.Current.UserID;
+            return _module.AddProductFeedBack(productID, userID, userMail, nickName, content);
         }
 
         /// <summary>
@@ -107,11 +104,9 @@ namespace ElroVia.WebService
         [WebMethod]
         public int AddFavorites(int productID)
         {
-            int count = 0;
             int userID=MemberTicket.Current.UserID;
             var _module=BizModule.CreateModule<Dalravik.Framework.BizModule.FavoritesModule>();
-            count = _module.AddFavorites(userID, productID);
-            return count;        
+            return _module.AddFavorites(userID, productID);
         }
 
         /// <summary>

@@ -47,8 +47,7 @@ namespace ElroVia.WebService
         [WebMethod]
         public int PerfectUserInfo(string userName, byte sex, DateTime? birthday, string recommendUser, int userType, string realName, int areaID, string address, string telephone, string cellPhone, string zipCode, bool? isDefault)
         {
-            int result = uiModule.PerfectUserInfo(MemberTicket.Current.UserName, sex, birthday, recommendUser, userType, realName, areaID, address, telephone, cellPhone, zipCode, isDefault);
-            return result;
+            return uiModule.PerfectUserInfo(MemberTicket.Current.UserName, sex, birthday, recommendUser, userType, realName, areaID, address, telephone, cellPhone, zipCode, isDefault);
         }
         /// <summary>
         /// 授权登录获取用户信息
@@ -331,8 +330,7 @@ namespace ElroVia.WebService
          [WebMethod]
         public bool CheckUserActivation()
         {
-            int userID = 0;
-            userID = MemberTicket.Current.UserID;
+            int userID = MemberTicket.Current.UserID;
             if (userID == 0 || userID == MemberTicket.AnonymousUser.UserID)
                 return true;
 
