@@ -64,9 +64,9 @@ namespace ElroVia.WebService
             {
                 if (item.Equals(string.Empty) == false)
                 {
-                    Dictionary<int, int> dic = moduleGroup.ValidGpasCode(item.ToUpper());
+                    Dictionary<int, int> dic = moduleGroup.ValidGpasCode(item);
                     if (dic.ContainsKey(0) || dic.Count == 0)
-                        return string.Format("优惠码【{0}】不可用!", item.ToUpper());
+                        return string.Format("优惠码【{0}】不可用!", item);
                 }
             }
             return null;
