@@ -1,4 +1,4 @@
-// Stand-in for AlipayClass.AlipayConfig of the Alipay 3.x quick-login SDK (outside code, not in the first commit).
+// Stand-in for AlipayClass.AlipayConfig of the Alipay 3.x quick-login SDK (outside code).
 // Written from its callers (src/Jointlogin/Alipay/Login.aspx.cs, AliReturn.aspx.cs), not from the vendor SDK.
 // Merchant values and the return address come from appSettings.
 using System.Configuration;

@@ -1,5 +1,5 @@
-// Stand-in for AlipayClass.AlipayFunction of the Alipay 3.x quick-login SDK (outside code, not in the first commit).
-// Written from its callers (src/AlipayClass/AlipayService.cs) and the notes in gaps/members.tsv, not from the vendor SDK.
+// Stand-in for AlipayClass.AlipayFunction of the Alipay 3.x quick-login SDK (outside code).
+// Written from its callers (src/AlipayClass/AlipayService.cs and the Alipay stand-ins here), not from the vendor SDK.
 using System.Collections.Generic;
 using System.Configuration;
 using System.Net;

@@ -1,4 +1,4 @@
-// Stand-in for AlipayClass.AlipayNotify of the Alipay 3.x quick-login SDK (outside code, not in the first commit).
+// Stand-in for AlipayClass.AlipayNotify of the Alipay 3.x quick-login SDK (outside code).
 // Written from its caller (src/Jointlogin/Alipay/AliReturn.aspx.cs), not from the vendor SDK.
 // The notify_id check goes to the appSetting AlipayVerifyUrl (this machine), never to Alipay.
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
 // Stand-in for the captcha server control SuperAuthenticationCode.ServerControl.AuthenticationCode
-// (outside code, a third-party assembly not in the first commit). Written from its callers: Register.aspx holds it
+// (outside code, a third-party assembly). Written from its callers: Register.aspx holds it
 // (src/Register.aspx.designer.cs) and MemberWebService.Register compares the typed code with Session["AuthenticationCode"].
 // Each rendering draws a new random code into an image (inline PNG, so no image handler is needed) and keeps the code
 // in Session["AuthenticationCode"].

@@ -1,4 +1,4 @@
-// Stand-in for tenpay.PayRequestHandler of the Tenpay SDK (outside code, not in the first commit).
+// Stand-in for tenpay.PayRequestHandler of the Tenpay SDK (outside code).
 // Written from its caller (src/Product/SubmitOrder.aspx.cs), not from the vendor SDK.
 // The gateway URL comes from the appSetting TenpayGatewayUrl (this machine), never Tenpay.
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for tenpay.PayResponseHandler of the Tenpay SDK (outside code, not in the first commit).
+// Stand-in for tenpay.PayResponseHandler of the Tenpay SDK (outside code).
 // Written from its caller (src/NetPay/Tenpay_return.aspx.cs), not from the vendor SDK.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for NotifyHandler of the Alipay gateway sample (outside code, not in the first commit).
+// Stand-in for NotifyHandler of the Alipay gateway sample (outside code).
 // Written from its caller (src/NetPay/Alipay_Notify.aspx.cs), not from the vendor SDK; static as called there.
 // The merchant key and partner come from appSettings (AlipayKey, AlipayPartner: the values of src/Alipay/Gateway/Config.cs);
 // the notify_id check goes to the appSetting AlipayVerifyUrl (this machine), never to Alipay.

@@ -1,4 +1,4 @@
-// Stand-in for the static helper Alipay of the Alipay gateway sample (outside code, not in the first commit).
+// Stand-in for the static helper Alipay of the Alipay gateway sample (outside code).
 // Written from its caller (src/Product/SubmitOrder.aspx.cs), not from the vendor SDK.
 // Namespace Alipay.Gateway also holds src/Alipay/Gateway/Config.cs.
 using System;
