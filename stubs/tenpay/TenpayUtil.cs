@@ -1,6 +1,6 @@
 // Stand-in for tenpay.TenpayUtil of the Tenpay SDK (outside code).
 // Written from its callers (src/Product/SubmitOrder.aspx.cs and the tenpay handlers here), not from the vendor SDK.
-// tenpay.MD5Util is in src (tenpay/dalravik.cps.cs), which this assembly cannot see, so the MD5 here is its own.
+// tenpay.MD5Util is in src (tenpay/MD5Util.cs), which this assembly cannot see, so the MD5 here is its own.
 using System;
 using System.Collections.Generic;
 using System.Security.Cryptography;
