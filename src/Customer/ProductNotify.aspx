@@ -1,4 +1,4 @@
-<%@ Page Title="到货通知" Language="C#" MasterPageFile="~/Main.master" AutoEventWireup="true" CodeBehind="WishList.aspx.cs" Inherits="ElroVia.Customer.ProductNotify" %>
+<%@ Page Title="到货通知" Language="C#" MasterPageFile="~/Main.master" AutoEventWireup="true" CodeBehind="ProductNotify.aspx.cs" Inherits="ElroVia.Customer.ProductNotify" %>
 <%@ Register Src="~/ControlTemplate/Users/CustomerLeftList.ascx" TagPrefix="uc" TagName="CustomerLeftList" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="head" runat="server">
     <dal:HtmlResource ID="cssRefWishList" runat="server" Src="~/Styles/member.css" />
