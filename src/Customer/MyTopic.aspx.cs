@@ -36,8 +36,8 @@ namespace ElroVia.Customer
                         var _module = BizModule.CreateModule<FavoritesModule>();
                         DataTable dt = _module.GetCommentList(MemberTicket.Current.UserID);
                         Total = dt.Rows.Count;
-                        var total = Total % pageSize == 0 ? Total / pageSize : Total / pageSize + 1;
-                        rptCommentList.DataSource = dt.AsEnumerable().Select(f => new { ProductID = f["ProductID"], ProductName = f["ProductName"], ProductDesc = f["ProductDesc"], CategoryID = f["CategoryID"], commentID = f["commentID"], RankRate = f["RankRate"], CommentTitle = f["CommentTitle"], CommentContent = f["CommentContent"], UserID = f["UserID"], CommentDate = f["CommentDate"], ReplyID = f["ReplyID"], CommentState = f["CommentState"], Average = f["Average"] }).Skip<dynamic>((pageID > total ? total - 1 : pageID - 1) * pageSize).Take(pageSize); ;
+                        var pageCount = Total % pageSize == 0 ? Total / pageSize : Total / pageSize + 1;
+                        rptCommentList.DataSource = dt.AsEnumerable().Select(f => new { ProductID = f["ProductID"], ProductName = f["ProductName"], ProductDesc = f["ProductDesc"], CategoryID = f["CategoryID"], commentID = f["commentID"], RankRate = f["RankRate"], CommentTitle = f["CommentTitle"], CommentContent = f["CommentContent"], UserID = f["UserID"], CommentDate = f["CommentDate"], ReplyID = f["ReplyID"], CommentState = f["CommentState"], Average = f["Average"] }).Skip<dynamic>((pageID > pageCount ? pageCount - 1 : pageID - 1) * pageSize).Take(pageSize);
                         rptCommentList.DataBind();
                     }
                 }

@@ -29,9 +29,9 @@ namespace ElroVia.Customer
                 base.IsLogin();
                 if (Request.QueryString["oid"] != null)
                 {
-                    OrderModule orderDetail = BizModule.CreateModule<OrderModule>();
-                    this.dsOrderDetail = orderDetail.GetOrderDetail(Convert.ToInt32(Request.QueryString["oid"]));
-                    this.opList = orderDetail.GetOrderPromotion(Convert.ToInt32(Request.QueryString["oid"]));
+                    OrderModule orderModule = BizModule.CreateModule<OrderModule>();
+                    this.dsOrderDetail = orderModule.GetOrderDetail(Convert.ToInt32(Request.QueryString["oid"]));
+                    this.opList = orderModule.GetOrderPromotion(Convert.ToInt32(Request.QueryString["oid"]));
                     if (dsOrderDetail.Tables.Count > 0 && Convert.ToInt32(dsOrderDetail.Tables[0].Rows[0]["OrderUser"]) == MemberTicket.Current.UserID)
                     {
                         if (dsOrderDetail.Tables[1].Rows.Count > 0)

@@ -59,15 +59,15 @@ namespace ElroVia.Customer
                 type = Convert.ToInt32(Request.QueryString["Type"]);
             }
             #endregion
-            OrderModule ordermul = BizModule.CreateModule<OrderModule>();
+            OrderModule orderModule = BizModule.CreateModule<OrderModule>();
             if (queryType == 1)
             {
                 //条件查询
-                dt = ordermul.GetUserOrder(userID, pName);
+                dt = orderModule.GetUserOrder(userID, pName);
             }
             else
             {
-                dt = ordermul.GetUserOrder(userID);
+                dt = orderModule.GetUserOrder(userID);
             }
 
             var pageOrder = dt.AsEnumerable()

@@ -28,11 +28,11 @@ namespace ElroVia.Customer
                 if (Request.QueryString["pageID"] != null)
                     pageID = Convert.ToInt32(Request.QueryString["pageID"]);
 
-                var scroceList = BizModule.CreateModule<UserInforModule>().GetScoreRecord(MemberTicket.Current.UserID).OrderByDescending(u => u.RecordTime).ToList();
-                this.Total = scroceList.Count;
+                var scoreList = BizModule.CreateModule<UserInforModule>().GetScoreRecord(MemberTicket.Current.UserID).OrderByDescending(u => u.RecordTime).ToList();
+                this.Total = scoreList.Count;
                 int totalpage = this.Total % pageSize == 0 ? this.Total / pageSize : this.Total / pageSize + 1;
 
-                this.rptRecordList.DataSource = scroceList.Skip(((pageID > totalpage) ? totalpage - 1 : pageID - 1) * pageSize).Take(pageSize);
+                this.rptRecordList.DataSource = scoreList.Skip(((pageID > totalpage) ? totalpage - 1 : pageID - 1) * pageSize).Take(pageSize);
                 this.rptRecordList.DataBind();
             }
         }
