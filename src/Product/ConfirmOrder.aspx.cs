@@ -74,7 +74,7 @@ namespace ElroVia.Product
             // Members linked to an Alipay account only see payment types 11, 1 and 2.
             if (userInforModule.CheckJointUser("Alipay", MemberTicket.Current.UserID))
             {
-                paymentTypeList = paymentTypeList.Where(p => p.OrderPaymentTypeID == 11 || p.OrderPaymentTypeID == 1 || p.OrderPaymentTypeID == 2).ToList();
+                paymentTypeList = paymentTypeList.Where(p => p.OrderPaymentTypeID == (int)PayMentTypes.alipay || p.OrderPaymentTypeID == 1 || p.OrderPaymentTypeID == 2).ToList();
             }
 
             //如果是团购,就不提供货到付款选项
@@ -151,8 +151,7 @@ namespace ElroVia.Product
             //当前用余额
             if (MemberTicket.Current.UserID != MemberTicket.AnonymousUser.UserID && HttpContext.Current.User.Identity.IsAuthenticated)
             {
-                UserInforModule userInforMoudle = BizModule.CreateModule<UserInforModule>();
-                UserInfor user = userInforMoudle.GetUserInfo(MemberTicket.Current.UserID);
+                UserInfor user = userInforModule.GetUserInfo(MemberTicket.Current.UserID);
                 CurrentBalance = user.Balance;
             }
             IsShowInventory();
@@ -186,11 +185,10 @@ namespace ElroVia.Product
 
             if (productItem.ContainsKey("SalePromotion.SalePromotionPrice"))
             {
-                var scManager = ShoppingCartManager.Current; //商品处理
                 //---活动的购买方式为每单
                 if (productItem.GetValue<int>("SalePromotion.BuyNumType") == 1)
                 {
-                    if (scManager.SalePromotions.ContainsKey(productID))
+                    if (ScManager.SalePromotions.ContainsKey(productID))
                     {
                         decimal promotionTotal = 0.00m;
                         //---可以参加优惠的件数
@@ -228,15 +226,15 @@ namespace ElroVia.Product
             
             if (count != 0)
             {
-                int[] productIDByArrs = new int[count];
+                int[] productIDs = new int[count];
                 for (int i = 0; i < count; i++)
                 {
-                    productIDByArrs[i] = ScManager.Products[i].GetValue<int>("Product.ProductID");
+                    productIDs[i] = ScManager.Products[i].GetValue<int>("Product.ProductID");
                 }
 
                 //后台不可配送区域
                 int userArea = (int)ElroVia.Users.UserArea.Current.WareHouse;
-                var classInfo = BizModule.CreateModule<ProductModule>().GetProdcutWareHouse(productIDByArrs, userArea);
+                var classInfo = BizModule.CreateModule<ProductModule>().GetProdcutWareHouse(productIDs, userArea);
 
                 if (classInfo.Count() > 0)
                 {
