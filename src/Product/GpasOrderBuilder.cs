@@ -160,18 +160,18 @@ namespace ElroVia.Product
                 string productName = productInfo.ToSafeString("Product.ProductName");
 
                 //product quantity
-                short productQuentity = (short)(this.productQuantity[productID]);
+                short quantity = (short)(this.productQuantity[productID]);
 
                 //Since the gpas unit price has been check when produce order request,
-                //so now get the price fomr gpas opinion only.
+                //so now get the price from gpas opinion only.
                 decimal theUnitPrice = productInfo.GetValue<decimal>("Price");
 
                 OrderDetail theDetail = new OrderDetail();
                 theDetail.ProductID = productID; //关联的商品编号
                 theDetail.UnitPrice = theUnitPrice; //购买单价
-                theDetail.Quantity = productQuentity; //购买数量
+                theDetail.Quantity = quantity; //购买数量
                 theDetail.IsGift = false; //默认非礼品
-                theDetail.Amount = theUnitPrice * productQuentity; //应付金额 = 单价 * 数量 (此时没有扣除赠权限送的商品)
+                theDetail.Amount = theUnitPrice * quantity; //应付金额 = 单价 * 数量 (此时没有扣除赠权限送的商品)
 
                 detailList.Add(theDetail);
             }
@@ -279,7 +279,7 @@ namespace ElroVia.Product
                 totalWeight = totalWeight + weight;
             }
 
-            return Math.Round(totalWeight / (new decimal(100000, 0, 0, false, 2)), 2);//公斤
+            return Math.Round(totalWeight / 1000.00m, 2);//公斤
         }
 
         /// <summary>
