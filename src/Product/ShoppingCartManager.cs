@@ -249,7 +249,7 @@ namespace ElroVia.Product
             }
         }
 
-        #endregion Platform.Seller.Business.ShoppingCartManager
+        #endregion Property
 
         #region Constructor
 
@@ -262,14 +262,14 @@ namespace ElroVia.Product
             {
                 throw new NotSupportedException("不支持在没有HttpContext环境下的实现");
             }
-            Initia();
+            Initialize();
         }
 
         private ProductModule _productModule;
         private OrderModule _orderModule;
         private GroupPurchaseModule _gpModule;
 
-        protected virtual void Initia()
+        protected virtual void Initialize()
         {
             _productModule = BizModule.CreateModule<ProductModule>();
             _orderModule = BizModule.CreateModule<OrderModule>();
@@ -1051,9 +1051,9 @@ namespace ElroVia.Product
                     if (product.ContainsKey("SalePromotion.SalePromotionID"))
                     {
                         int number = GetProductNumber(product.GetValue<int>("Product.ProductID"));
-                        int allQuantity = product.GetValue<int>("SalePromotion.AllowQuantity");
+                        int allowQuantity = product.GetValue<int>("SalePromotion.AllowQuantity");
                         byte buyNumType = product.GetValue<byte>("SalePromotion.BuyNumType");
-                        short promotionQuantity = (short)(number > allQuantity && allQuantity > 0 ? allQuantity : number);
+                        short promotionQuantity = (short)(number > allowQuantity && allowQuantity > 0 ? allowQuantity : number);
                         orderPromotion = new OrderPromotion();
                         orderPromotion.PromotionID = product.GetValue<int>("SalePromotion.SalePromotionID");
                         orderPromotion.PromotionAmount = product.GetValue<decimal>("Price") - product.GetValue<decimal>("SalePromotion.SalePromotionPrice");
