@@ -988,7 +988,7 @@ namespace ElroVia.Product
                 var productScore = productView.GetValue<int>("Product.ScoreRule");
                 var productNumber = GetProductNumber(productId);
                 var tempScore = productNumber * productPrice * productScore;
-                score += (int)tempScore;
+                score += tempScore;
             }
             foreach (ProductGroup grp in ProductGroups)
             {
@@ -1238,8 +1238,8 @@ namespace ElroVia.Product
         {
             foreach (KeyValuePair<int, int> pair in SecKillProduct)
             {
-                var productID = Convert.ToInt32(pair.Key);
-                var secKillID = Convert.ToInt32(pair.Value);
+                var productID = pair.Key;
+                var secKillID = pair.Value;
                 var userId = MemberTicket.Current.UserID;
                 DataTable secKillByProductId = SecKillService.GetSecKillByProductId(productID, secKillID);
                 if (secKillByProductId.Rows.Count == 0)
@@ -1639,7 +1639,6 @@ namespace ElroVia.Product
                     Products.Add(productView);
                     //赠品
                     this.ResetProductGifts(productView, number);
-                    var inventory = productView.GetValue<int>("Inventory");
                 }
             }
             OnShoppingCartProductChanged();
@@ -1753,7 +1752,6 @@ namespace ElroVia.Product
                             Products.Add(productView);
                             //赠品
                             ResetProductGifts(productView, number);
-                            var inventory = productView.GetValue<int>("Inventory");
                         }
                     }
                     OnShoppingCartProductChanged();
