@@ -73,7 +73,7 @@ namespace ElroVia.Product
                     Response.Redirect("~/netpay/icbcsend.aspx?id=" + this.CurrentOrder.OrderID);
                     Response.End();
                 }
-                if (this.Page.IsPostBack && opt.OrderPaymentTypeID == 15)
+                if (this.Page.IsPostBack && opt.OrderPaymentTypeID == (int)PayMentTypes.ChinaCCB)
                 {
                     Response.Redirect("~/netpay/CCBSend.aspx?id=" + this.CurrentOrder.OrderID.ToString());
                     Response.End();
@@ -94,7 +94,7 @@ namespace ElroVia.Product
                         this.kqpayType = "10";
                         this.bankid = opt.Bankcode;
                     }
-                    this.SetKQVaue();
+                    this.SetKQValue();
                 }
                 // 支付宝
                 else if (opt.OrderPaymentGroup == 2)
@@ -164,7 +164,7 @@ namespace ElroVia.Product
             }
             return returnStr;
         }
-        protected void SetKQVaue()
+        protected void SetKQValue()
         {
             string merchantAcctId = "YOUR_99BILL_MERCHANT_ACCOUNT_ID";
             string inputCharset = "1";
@@ -264,7 +264,7 @@ namespace ElroVia.Product
 
             string spbill_create_date = System.DateTime.Now.ToString("yyyyMMdd");
             string spbill_create_time = System.DateTime.Now.ToString("HHmmss") + tenpay.TenpayUtil.BuildRandomStr(4);
-            string ramdom_num = String.Format("{0:0000000000}", this.CurrentOrder.OrderID);
+            string sp_billno = String.Format("{0:0000000000}", this.CurrentOrder.OrderID);
             string transaction_id = bargainor_id + spbill_create_date + spbill_create_time;
 
             string return_url = ConfigurationManager.AppSettings["tenpay_return_url"];
@@ -273,7 +273,7 @@ namespace ElroVia.Product
             reqHandler.setKey(key);
             reqHandler.init();
             reqHandler.setParameter("bargainor_id", bargainor_id);                  //商户号
-            reqHandler.setParameter("sp_billno", ramdom_num);//商户订单号
+            reqHandler.setParameter("sp_billno", sp_billno);//商户订单号
             reqHandler.setParameter("transaction_id", transaction_id);              //财付通交易单号
             reqHandler.setParameter("return_url", return_url);                      //显示支付结果页面,*替换成payReturnUrl.aspx所在路径
             reqHandler.setParameter("desc", "优选网上超市订单");                      //商品名称
