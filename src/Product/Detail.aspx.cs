@@ -286,8 +286,8 @@ namespace ElroVia.Product
                                     }
                                     else
                                     {
-                                        DataTable skillData = SecKillService.GetSecKillByProductId(CommodityID, Convert.ToInt32(Request.QueryString["secKillId"]));
-                                        if (skillData.Rows.Count == 0)
+                                        DataTable secKillData = SecKillService.GetSecKillByProductId(CommodityID, Convert.ToInt32(Request.QueryString["secKillId"]));
+                                        if (secKillData.Rows.Count == 0)
                                         {
                                             BeanException = "您添加的商品已经被秒杀了";
                                         }
@@ -295,15 +295,15 @@ namespace ElroVia.Product
                                         {
                                             //秒杀订单数
                                             int perdayCount = Dalravik.DB.Service.OrderSecKill.CountSecKillOrder(CommodityID, Convert.ToInt32(Request.QueryString["secKillId"]));
-                                            if (perdayCount >= Convert.ToInt32(skillData.Rows[0]["TotalQty"])
-                                                || perdayCount >= Convert.ToInt32(skillData.Rows[0]["DailyQty"]))//每日数量,总数
+                                            if (perdayCount >= Convert.ToInt32(secKillData.Rows[0]["TotalQty"])
+                                                || perdayCount >= Convert.ToInt32(secKillData.Rows[0]["DailyQty"]))//每日数量,总数
                                             {
                                                 BeanException = string.Format("您添加的商品已经被秒杀了");
 
                                             }
                                             else
                                             {
-                                                ShoppingCartManager.Current.AddSecKillProduct(CommodityID, Convert.ToDecimal(skillData.Rows[0]["SecKillPrice"]), Convert.ToInt32(Request.QueryString["secKillId"]));
+                                                ShoppingCartManager.Current.AddSecKillProduct(CommodityID, Convert.ToDecimal(secKillData.Rows[0]["SecKillPrice"]), Convert.ToInt32(Request.QueryString["secKillId"]));
                                             }
                                         }
                                     }
