@@ -83,10 +83,9 @@ namespace ElroVia.Product
 
         protected void rptCategoryCommend_ItemDataBound(object sender, RepeaterItemEventArgs e)
         {
-            Repeater rptCommendInfo = new Repeater();
             string cateID = e.Item.DataItem.ToString();
             cateID = cateID.Substring(cateID.IndexOf('=') + 1, cateID.IndexOf(',') - cateID.IndexOf('=') - 1);
-            rptCommendInfo = (Repeater)e.Item.FindControl("rptCommendInfo");
+            Repeater rptCommendInfo = (Repeater)e.Item.FindControl("rptCommendInfo");
             var productShow = productList.Where(p => p.CategoryID == int.Parse(cateID.Trim())).ToList();
             rptCommendInfo.DataSource = productShow.Take(pageSize);
             rptCommendInfo.DataBind();
@@ -105,8 +104,7 @@ namespace ElroVia.Product
                     browseInfo = browseInfo.Remove(browseInfo.LastIndexOf(','));
                     productIDs = browseInfo.Split(',');
                     productIDs = productIDs.Take(10).ToArray();
-                    var data = productModule.GetBrowseProduct(productIDs);
-                    return data;
+                    return productModule.GetBrowseProduct(productIDs);
                 }
             }
             return null;

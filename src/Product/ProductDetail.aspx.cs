@@ -122,8 +122,7 @@ namespace ElroVia.Product
                     value = value.Remove(value.LastIndexOf(','));
                     productIDs = value.Split(',');
                     productIDs = productIDs.Take(10).ToArray();
-                    IList<ProductListItem> productls = pm.GetBrowseProduct(productIDs);
-                    return productls;
+                    return pm.GetBrowseProduct(productIDs);
                 }
             }
             return null;
