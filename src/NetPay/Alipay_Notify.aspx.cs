@@ -22,13 +22,13 @@ namespace ElroVia.NetPay
         {
             #region notify_id,得到支付宝远程验证消息
             string notify_id = Request.Form["notify_id"];
-            bool Wsign = NotifyHandler.VerificationNotifyID(notify_id);//得到支付宝远程验证消
+            bool verified = NotifyHandler.VerificationNotifyID(notify_id);//得到支付宝远程验证消
             string mysign = NotifyHandler.GetMD5Sign(Request.Form);//得到本地验证
             string sign = Request.Form["sign"];//得到接口传来验证MD5
             string tradestatus = Request.Form["trade_status"];
 
             #endregion
-            if (mysign == sign && Wsign)
+            if (mysign == sign && verified)
             {
 
                 //等待买家付款
@@ -86,7 +86,7 @@ namespace ElroVia.NetPay
         }
 
 
-        private void WirteLog(string txt)
+        private void WriteLog(string txt)
         {
 
             StreamWriter sw = new StreamWriter(Server.MapPath("LOG/" + System.DateTime.Now.ToString("yyyyMMddhhmmss")) + ".txt", false, Encoding.Default);

@@ -24,9 +24,9 @@ namespace ElroVia.NetPay
             {
                 //调用民生支付发送请求
                 OrderModule orderModule = BizModule.CreateModule<OrderModule>();
-                var OrderItem = orderModule.GetOrder(System.Convert.ToInt32(Request.QueryString["id"]));
-                IWebPay member = new CMBC();
-                Response.Redirect(member.GetRquest(OrderItem.OrderID, OrderItem.PayAmount));
+                var order = orderModule.GetOrder(System.Convert.ToInt32(Request.QueryString["id"]));
+                IWebPay webPay = new CMBC();
+                Response.Redirect(webPay.GetRquest(order.OrderID, order.PayAmount));
             }
         }
     }

@@ -68,8 +68,8 @@ namespace ElroVia.NetPay
 
                 //金额,以分为单位
                 
-                OrderModule order = BizModule.CreateModule<OrderModule>();
-                CurrentOrder = order.GetOrder(OrderID);
+                OrderModule orderModule = BizModule.CreateModule<OrderModule>();
+                CurrentOrder = orderModule.GetOrder(OrderID);
 
                 decimal total_fee = decimal.Parse(resHandler.getParameter("total_fee")) / 100;
 
@@ -80,7 +80,7 @@ namespace ElroVia.NetPay
                 if ("0".Equals(pay_result) && total_fee >= CurrentOrder.PayAmount)
                 {
                     //更新订单支付状态
-                    order.UpdatePaymentStatus(OrderID, DateTime.Now);
+                    orderModule.UpdatePaymentStatus(OrderID, DateTime.Now);
                     //支付成功
                     resHandler.doShow(System.Configuration.ConfigurationManager.AppSettings["alipay_show_url"].ToString() + CurrentOrder.OrderID.ToString());
                 }

@@ -24,9 +24,9 @@ namespace ElroVia.NetPay
             {
                 //调用易宝支付发送请求
                 OrderModule orderModule = BizModule.CreateModule<OrderModule>();
-                var OrderItem=orderModule.GetOrder(System.Convert.ToInt32(Request.QueryString["id"]));
-                IWebPay member = new Yeepay();
-                Response.Redirect(member.GetRquest(OrderItem.OrderID, OrderItem.PayAmount));
+                var order=orderModule.GetOrder(System.Convert.ToInt32(Request.QueryString["id"]));
+                IWebPay webPay = new Yeepay();
+                Response.Redirect(webPay.GetRquest(order.OrderID, order.PayAmount));
             }
         }
     }

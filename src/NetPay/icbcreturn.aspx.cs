@@ -32,11 +32,11 @@ namespace ElroVia.NetPay
                 string Orderid = xmlDoc.SelectNodes("B2CRes/orderInfo/subOrderInfoList").Item(0).ChildNodes[0].SelectNodes("orderid").Item(0).InnerXml;
                 string marAcct = xmlDoc.SelectNodes("B2CRes/orderInfo/subOrderInfoList").Item(0).ChildNodes[0].SelectNodes("merAcct").Item(0).InnerXml;
                 string oid = xmlDoc.SelectNodes("B2CRes/orderInfo/subOrderInfoList").Item(0).ChildNodes[0].SelectNodes("orderid").Item(0).InnerXml;
-                OrderModule moudle = BizModule.CreateModule<OrderModule>();
-                Order od =moudle.GetOrder(int.Parse(oid));
+                OrderModule orderModule = BizModule.CreateModule<OrderModule>();
+                Order od =orderModule.GetOrder(int.Parse(oid));
                 if (decimal.Parse(amount) >= (Math.Round(od.PayAmount, 2) * 100) && tranStat =="1")
                 {
-                    moudle.UpdatePaymentStatus(int.Parse(oid), DateTime.Now);
+                    orderModule.UpdatePaymentStatus(int.Parse(oid), DateTime.Now);
                     Response.Write("支付成功,页面跳转中..");
                     Response.Redirect("~/Customer/OrderDetail.aspx?oid=" + oid);
                     Response.End();
