@@ -3,6 +3,7 @@ using System.Web;
 using System.Web.UI;
 using Dalravik.WebUI;
 using Dalravik.Framework.BizModule;
+using Dalravik.DB.Entity;
 
 namespace ElroVia.Promotion
 {
@@ -10,8 +11,8 @@ namespace ElroVia.Promotion
     {
         protected void Page_Load(object sender, EventArgs e)
         {
-            CPSPartnerModule modul = BizModule.CreateModule<CPSPartnerModule>();
-            modul.WriteCPSCookie("666888", "MidAutumn1341", 2);
+            CPSPartnerModule module = BizModule.CreateModule<CPSPartnerModule>();
+            module.WriteCPSCookie("666888", "MidAutumn1341", (int)CpsCookieType.Business);
             Response.Redirect(VirtualPathUtility.ToAbsolute("~/ArticlePage/Promotions.aspx") + "?ptID=1341");
         
 

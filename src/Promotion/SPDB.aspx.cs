@@ -5,6 +5,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Dalravik.WebUI;
 using Dalravik.Framework.BizModule;
+using Dalravik.DB.Entity;
 
 namespace ElroVia.Promotion
 {
@@ -12,8 +13,8 @@ namespace ElroVia.Promotion
     {
         protected void Page_Load(object sender, EventArgs e)
         {
-            CPSPartnerModule modul = BizModule.CreateModule<CPSPartnerModule>();
-            modul.WriteCPSCookie("666888", CookieName.Value, 2);
+            CPSPartnerModule module = BizModule.CreateModule<CPSPartnerModule>();
+            module.WriteCPSCookie("666888", CookieName.Value, (int)CpsCookieType.Business);
             Response.Redirect(VirtualPathUtility.ToAbsolute("~/ArticlePage/Promotions.aspx") + "?ptID=" + PageId.Value);
         }
     }
