@@ -55,9 +55,9 @@ namespace ElroVia.NetPay
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            IWebPay m_Pay = new Yeepay();
+            IWebPay webPay = new Yeepay();
 
-            ArrayList alResult = m_Pay.DealWithReturn(Request);
+            ArrayList alResult = webPay.DealWithReturn(Request);
 
             if (alResult[0].ToString()=="S")
             {

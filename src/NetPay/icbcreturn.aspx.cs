@@ -15,17 +15,17 @@ namespace ElroVia.NetPay
         {
             if (!Page.IsPostBack)
             {
-                String notifyData1 = Request.Form["notifyData"].ToString();
-                if (!Dalravik.Framework.WebPay.ICBC.VerifyAnswer(notifyData1, Request.Form["signMsg"]))
+                String notifyData = Request.Form["notifyData"].ToString();
+                if (!Dalravik.Framework.WebPay.ICBC.VerifyAnswer(notifyData, Request.Form["signMsg"]))
                 {
                     Response.Write("fail");
                     Response.End();
                     return;
                 }
-                notifyData1 = getBase64(notifyData1);
+                notifyData = getBase64(notifyData);
                 XmlDocument xmlDoc = new XmlDocument();
                 xmlDoc.XmlResolver = null;
-                xmlDoc.LoadXml(notifyData1);
+                xmlDoc.LoadXml(notifyData);
                 string amount = xmlDoc.SelectNodes("B2CRes/orderInfo/subOrderInfoList").Item(0).ChildNodes[0].SelectNodes("amount").Item(0).InnerXml;
                 string tranStat = xmlDoc.SelectNodes("B2CRes/bank/tranStat").Item(0).InnerXml;
                 string tranBatchNo = xmlDoc.SelectNodes("B2CRes/bank/TranBatchNo").Item(0).InnerXml;
