@@ -54,13 +54,13 @@ namespace ElroVia.Promotion
                             panicbuyType = 2;
                         }
                         dtList = dsHalfProduct.Tables[2];//商品列表
-                        BindHalfProductProduct(dsHalfProduct);
+                        BindHalfProduct(dsHalfProduct);
                     }
                 }
             }
         }
 
-        private void BindHalfProductProduct(DataSet dsHalfProduct)
+        private void BindHalfProduct(DataSet dsHalfProduct)
         {
             int Times = 1;
             foreach (DataRow dataRw in dsHalfProduct.Tables[1].Rows)
