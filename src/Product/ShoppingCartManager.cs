@@ -2093,8 +2093,8 @@ namespace ElroVia.Product
                 //是否有优惠码
                 if (CartPromotionCode.ContainsValue(id))
                 {
-                    var areaId = BizModule.CreateModule<UserAddressModule>().GetAreasList(userAddressID);
-                    var c = areaId.Where(a => a.AreaID == 1).Count();
+                    var areas = BizModule.CreateModule<UserAddressModule>().GetAreasList(userAddressID);
+                    var c = areas.Where(a => a.AreaID == 1).Count();
                     if (c > 0)
                         isVoucherContainBJ = true;//优惠码
                 }
@@ -2267,13 +2267,13 @@ namespace ElroVia.Product
             }
             System.Web.HttpContext.Current.Response.Cookies.Add(pAction);
 
-            HttpCookie dSaleProductName = new HttpCookie(SalePromotion);
-            dSaleProductName.Expires = DateTime.Now.AddDays(CookieExpires);
+            HttpCookie dSalePromotion = new HttpCookie(SalePromotion);
+            dSalePromotion.Expires = DateTime.Now.AddDays(CookieExpires);
             foreach (KeyValuePair<int, int> pdiscount in CartSalePromotion)
             {
-                dSaleProductName.Values.Add(pdiscount.Key.ToString(), pdiscount.Value.ToString());
+                dSalePromotion.Values.Add(pdiscount.Key.ToString(), pdiscount.Value.ToString());
             }
-            System.Web.HttpContext.Current.Response.Cookies.Add(dSaleProductName);
+            System.Web.HttpContext.Current.Response.Cookies.Add(dSalePromotion);
 
             HttpCookie s = new HttpCookie(SecKillPromotion);
             s.Expires = DateTime.Now.AddHours(1);
