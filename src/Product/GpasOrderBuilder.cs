@@ -249,7 +249,6 @@ namespace ElroVia.Product
             decimal totalAmount = new decimal(0);
             foreach (DataViewRecord productInfo in currentProducts)
             {
-                int productID = productInfo.GetValue<int>("Product.ProductID");
                 decimal unitPrice = productInfo.GetValue<decimal>("Price");
                 int quantity = GetProductQuantity(productInfo);
 
@@ -270,7 +269,6 @@ namespace ElroVia.Product
             decimal totalWeight = new decimal(0);
             foreach (DataViewRecord productInfo in currentProducts)
             {
-                int productID = productInfo.GetValue<int>("Product.ProductID");
                 decimal unitWeight = productInfo.GetValue<decimal>("Product.UnitWeight");
                 int quantity = GetProductQuantity(productInfo);
 

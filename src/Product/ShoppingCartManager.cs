@@ -94,8 +94,7 @@ namespace ElroVia.Product
 
         public static ShoppingCartManager Load()
         {
-            ShoppingCartManager manager = new ShoppingCartManager();
-            return manager;
+            return new ShoppingCartManager();
         }
 
         /// <summary>
@@ -563,8 +562,7 @@ namespace ElroVia.Product
             Collection<DataViewRecord> promotionGiftsList = new Collection<DataViewRecord>();
             var pmdList = _orderModule.GetPromotionAction();
 
-            var pp = pmdList.Where(p => p.CategoryID == 0);//获取主类行动
-            var rootPmaList = pp.ToList();
+            var rootPmaList = pmdList.Where(p => p.CategoryID == 0).ToList();//获取主类行动
 
             if (rootPmaList.Count < 1)//没有行动
             {
