@@ -15,28 +15,28 @@ namespace ElroVia.NetPay
         {
             if (!Page.IsPostBack)
             {
-                String notifyData1 = Request.Form["notifyData"].ToString();
-                if (!Dalravik.Framework.WebPay.ICBC.VerifyAnswer(notifyData1, Request.Form["signMsg"]))
+                String notifyData = Request.Form["notifyData"].ToString();
+                if (!Dalravik.Framework.WebPay.ICBC.VerifyAnswer(notifyData, Request.Form["signMsg"]))
                 {
                     Response.Write("fail");
                     Response.End();
                     return;
                 }
-                notifyData1 = getBase64(notifyData1);
+                notifyData = getBase64(notifyData);
                 XmlDocument xmlDoc = new XmlDocument();
                 xmlDoc.XmlResolver = null;
-                xmlDoc.LoadXml(notifyData1);
+                xmlDoc.LoadXml(notifyData);
                 string amount = xmlDoc.SelectNodes("B2CRes/orderInfo/subOrderInfoList").Item(0).ChildNodes[0].SelectNodes("amount").Item(0).InnerXml;
                 string tranStat = xmlDoc.SelectNodes("B2CRes/bank/tranStat").Item(0).InnerXml;
                 string tranBatchNo = xmlDoc.SelectNodes("B2CRes/bank/TranBatchNo").Item(0).InnerXml;
                 string Orderid = xmlDoc.SelectNodes("B2CRes/orderInfo/subOrderInfoList").Item(0).ChildNodes[0].SelectNodes("orderid").Item(0).InnerXml;
                 string marAcct = xmlDoc.SelectNodes("B2CRes/orderInfo/subOrderInfoList").Item(0).ChildNodes[0].SelectNodes("merAcct").Item(0).InnerXml;
                 string oid = xmlDoc.SelectNodes("B2CRes/orderInfo/subOrderInfoList").Item(0).ChildNodes[0].SelectNodes("orderid").Item(0).InnerXml;
-                OrderModule moudle = BizModule.CreateModule<OrderModule>();
-                Order od =moudle.GetOrder(int.Parse(oid));
+                OrderModule orderModule = BizModule.CreateModule<OrderModule>();
+                Order od =orderModule.GetOrder(int.Parse(oid));
                 if (decimal.Parse(amount) >= (Math.Round(od.PayAmount, 2) * 100) && tranStat =="1")
                 {
-                    moudle.UpdatePaymentStatus(int.Parse(oid), DateTime.Now);
+                    orderModule.UpdatePaymentStatus(int.Parse(oid), DateTime.Now);
                     Response.Write("支付成功,页面跳转中..");
                     Response.Redirect("~/Customer/OrderDetail.aspx?oid=" + oid);
                     Response.End();

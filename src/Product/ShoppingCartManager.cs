@@ -94,8 +94,7 @@ namespace ElroVia.Product
 
         public static ShoppingCartManager Load()
         {
-            ShoppingCartManager manager = new ShoppingCartManager();
-            return manager;
+            return new ShoppingCartManager();
         }
 
         /// <summary>
@@ -249,7 +248,7 @@ namespace ElroVia.Product
             }
         }
 
-        #endregion Platform.Seller.Business.ShoppingCartManager
+        #endregion Property
 
         #region Constructor
 
@@ -262,14 +261,14 @@ namespace ElroVia.Product
             {
                 throw new NotSupportedException("不支持在没有HttpContext环境下的实现");
             }
-            Initia();
+            Initialize();
         }
 
         private ProductModule _productModule;
         private OrderModule _orderModule;
         private GroupPurchaseModule _gpModule;
 
-        protected virtual void Initia()
+        protected virtual void Initialize()
         {
             _productModule = BizModule.CreateModule<ProductModule>();
             _orderModule = BizModule.CreateModule<OrderModule>();
@@ -563,8 +562,7 @@ namespace ElroVia.Product
             Collection<DataViewRecord> promotionGiftsList = new Collection<DataViewRecord>();
             var pmdList = _orderModule.GetPromotionAction();
 
-            var pp = pmdList.Where(p => p.CategoryID == 0);//获取主类行动
-            var rootPmaList = pp.ToList();
+            var rootPmaList = pmdList.Where(p => p.CategoryID == 0).ToList();//获取主类行动
 
             if (rootPmaList.Count < 1)//没有行动
             {
@@ -988,7 +986,7 @@ namespace ElroVia.Product
                 var productScore = productView.GetValue<int>("Product.ScoreRule");
                 var productNumber = GetProductNumber(productId);
                 var tempScore = productNumber * productPrice * productScore;
-                score += (int)tempScore;
+                score += tempScore;
             }
             foreach (ProductGroup grp in ProductGroups)
             {
@@ -1051,9 +1049,9 @@ namespace ElroVia.Product
                     if (product.ContainsKey("SalePromotion.SalePromotionID"))
                     {
                         int number = GetProductNumber(product.GetValue<int>("Product.ProductID"));
-                        int allQuantity = product.GetValue<int>("SalePromotion.AllowQuantity");
+                        int allowQuantity = product.GetValue<int>("SalePromotion.AllowQuantity");
                         byte buyNumType = product.GetValue<byte>("SalePromotion.BuyNumType");
-                        short promotionQuantity = (short)(number > allQuantity && allQuantity > 0 ? allQuantity : number);
+                        short promotionQuantity = (short)(number > allowQuantity && allowQuantity > 0 ? allowQuantity : number);
                         orderPromotion = new OrderPromotion();
                         orderPromotion.PromotionID = product.GetValue<int>("SalePromotion.SalePromotionID");
                         orderPromotion.PromotionAmount = product.GetValue<decimal>("Price") - product.GetValue<decimal>("SalePromotion.SalePromotionPrice");
@@ -1238,8 +1236,8 @@ namespace ElroVia.Product
         {
             foreach (KeyValuePair<int, int> pair in SecKillProduct)
             {
-                var productID = Convert.ToInt32(pair.Key);
-                var secKillID = Convert.ToInt32(pair.Value);
+                var productID = pair.Key;
+                var secKillID = pair.Value;
                 var userId = MemberTicket.Current.UserID;
                 DataTable secKillByProductId = SecKillService.GetSecKillByProductId(productID, secKillID);
                 if (secKillByProductId.Rows.Count == 0)
@@ -1639,7 +1637,6 @@ namespace ElroVia.Product
                     Products.Add(productView);
                     //赠品
                     this.ResetProductGifts(productView, number);
-                    var inventory = productView.GetValue<int>("Inventory");
                 }
             }
             OnShoppingCartProductChanged();
@@ -1753,7 +1750,6 @@ namespace ElroVia.Product
                             Products.Add(productView);
                             //赠品
                             ResetProductGifts(productView, number);
-                            var inventory = productView.GetValue<int>("Inventory");
                         }
                     }
                     OnShoppingCartProductChanged();
@@ -2095,8 +2091,8 @@ namespace ElroVia.Product
                 //是否有优惠码
                 if (CartPromotionCode.ContainsValue(id))
                 {
-                    var areaId = BizModule.CreateModule<UserAddressModule>().GetAreasList(userAddressID);
-                    var c = areaId.Where(a => a.AreaID == 1).Count();
+                    var areas = BizModule.CreateModule<UserAddressModule>().GetAreasList(userAddressID);
+                    var c = areas.Where(a => a.AreaID == 1).Count();
                     if (c > 0)
                         isVoucherContainBJ = true;//优惠码
                 }
@@ -2269,13 +2265,13 @@ namespace ElroVia.Product
             }
             System.Web.HttpContext.Current.Response.Cookies.Add(pAction);
 
-            HttpCookie dSaleProductName = new HttpCookie(SalePromotion);
-            dSaleProductName.Expires = DateTime.Now.AddDays(CookieExpires);
+            HttpCookie dSalePromotion = new HttpCookie(SalePromotion);
+            dSalePromotion.Expires = DateTime.Now.AddDays(CookieExpires);
             foreach (KeyValuePair<int, int> pdiscount in CartSalePromotion)
             {
-                dSaleProductName.Values.Add(pdiscount.Key.ToString(), pdiscount.Value.ToString());
+                dSalePromotion.Values.Add(pdiscount.Key.ToString(), pdiscount.Value.ToString());
             }
-            System.Web.HttpContext.Current.Response.Cookies.Add(dSaleProductName);
+            System.Web.HttpContext.Current.Response.Cookies.Add(dSalePromotion);
 
             HttpCookie s = new HttpCookie(SecKillPromotion);
             s.Expires = DateTime.Now.AddHours(1);
