@@ -97,7 +97,7 @@ namespace ElroVia
         {
             if (e.Item.ItemType == ListItemType.Item || e.Item.ItemType == ListItemType.AlternatingItem)
             {
-                Control ctl = (Control)e.Item.FindControl("rptList");
+                Control ctl = e.Item.FindControl("rptList");
                 if (ctl != null && ctl is Repeater)
                 {
                     // DataItem is the anonymous { CategoryID, CategoryName } object. Its ToString
@@ -115,7 +115,7 @@ namespace ElroVia
         {
             if (e.Item.ItemType == ListItemType.Item || e.Item.ItemType == ListItemType.AlternatingItem)
             {
-                Control ctl = (Control)e.Item.FindControl("rptList");
+                Control ctl = e.Item.FindControl("rptList");
                 if (ctl != null && ctl is Repeater)
                 {
                     var categoryID = e.Item.DataItem.ToString().Split(',')[0].Split('=')[1].Trim();
@@ -301,12 +301,9 @@ namespace ElroVia
         {
             if (e.Item.ItemType == ListItemType.Item || e.Item.ItemType == ListItemType.AlternatingItem)
             {
-                Control ctl = (Control)e.Item.FindControl("rptTextAD");
+                Control ctl = e.Item.FindControl("rptTextAD");
                 if (ctl != null && ctl is Repeater)
                 {
-
-                    RecommendImages data = e.Item.DataItem as RecommendImages;
-
                     (ctl as Repeater).DataSource = RImgList.Where(c => c.Type == 4)
                         .Skip(e.Item.ItemIndex * 3).Take(3);
                     (ctl as Repeater).DataBind();
@@ -360,7 +357,7 @@ namespace ElroVia
         {
             if (e.Item.ItemType == ListItemType.Item || e.Item.ItemType == ListItemType.AlternatingItem)
             {
-                Control ctl = (Control)e.Item.FindControl("rptList");
+                Control ctl = e.Item.FindControl("rptList");
                 if (ctl != null && ctl is Repeater)
                 {
                     var categoryID = e.Item.DataItem.ToString().Split(',')[0].Split('=')[1].Trim();
@@ -405,7 +402,7 @@ namespace ElroVia
         {
             if (e.Item.ItemType == ListItemType.Item || e.Item.ItemType == ListItemType.AlternatingItem)
             {
-                Control ctl = (Control)e.Item.FindControl("rptList");
+                Control ctl = e.Item.FindControl("rptList");
                 if (ctl != null && ctl is Repeater)
                 {
                     var categoryID = e.Item.DataItem.ToString().Split(',')[0].Split('=')[1].Trim();
@@ -478,8 +475,7 @@ namespace ElroVia
             {
                 sb.AppendFormat("<option value=\"{0}\"{2}>{1}</option>", item.SalePrice, item.ProductSpec, item.ProductSpec == "100" ? " selected" : "");
             }
-            var s = sb.ToString();
-            return s;
+            return sb.ToString();
         }
 
         protected string GetRechargeShow(int type)
