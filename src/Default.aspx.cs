@@ -486,7 +486,7 @@ namespace ElroVia
             // assigned first. The same pair is set again in GetRechargeStatus.
             ConfigStatus.ConfigClass = "VirtualOrder";
             ConfigStatus.ConfigName = "RechargeStatus";
-            var showRecharce = ConfigStatus.GetValue();
+            var showRecharge = ConfigStatus.GetValue();
 
             switch (type)
             {
@@ -494,11 +494,11 @@ namespace ElroVia
                     // Type 0 returns markup shown only when the ShowRecharge setting is 1 and the
                     // status is "Y". Type 1 is its exact opposite, so exactly one of the two
                     // blocks is visible. The ShowRecharge setting must parse as an integer.
-                    if (rechargeCount == 1 & showRecharce == "Y")
+                    if (rechargeCount == 1 & showRecharge == "Y")
                         return "";
                     return "style=\"display: none;\"";
                 case 1:
-                    if (rechargeCount == 1 & showRecharce == "Y")
+                    if (rechargeCount == 1 & showRecharge == "Y")
                         return "style=\"display: none;\"";
                     return "";
                 default:

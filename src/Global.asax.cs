@@ -13,7 +13,7 @@ namespace ElroVia
 {
     public class Global : System.Web.HttpApplication
     {
-        private static Logger _loger = LogManager.GetCurrentClassLogger();
+        private static Logger _logger = LogManager.GetCurrentClassLogger();
 
         protected void Application_Start(object sender, EventArgs e)
         {
@@ -70,7 +70,7 @@ namespace ElroVia
             exceptionMessageBuilder.AppendLine();
 
             //记录错误日志文件
-            _loger.Error(exceptionMessageBuilder.ToString());
+            _logger.Error(exceptionMessageBuilder.ToString());
 
             Server.Transfer("~/error.aspx");
 

@@ -18,8 +18,8 @@ namespace ElroVia.CPS
             if (!String.IsNullOrEmpty(Request.QueryString["eid"]) && !String.IsNullOrEmpty(Request.QueryString["sno"]))
             {
                 //创建cps伙伴业务对象
-                CPSPartnerModule cPSPartnerModule = BizModule.CreateModule<CPSPartnerModule>();
-                cPSPartnerModule.WriteCPSCookie(Request.QueryString["eid"], Request.QueryString["sno"], (int)CpsCookieType.Business);
+                CPSPartnerModule cpsPartnerModule = BizModule.CreateModule<CPSPartnerModule>();
+                cpsPartnerModule.WriteCPSCookie(Request.QueryString["eid"], Request.QueryString["sno"], (int)CpsCookieType.Business);
 
                 if (String.IsNullOrEmpty(Request.QueryString["rurl"]) || !Dalravik.Framework.Web.Utility.IsLocalUrl(Request.QueryString["rurl"]))
                     Response.Redirect("http://www.dalravik.com");

@@ -28,11 +28,11 @@ namespace ElroVia.CPS
                     landingPageUrl = Request.Url.OriginalString.Substring(Request.Url.OriginalString.IndexOf("url=") + 4);
 
                 //创建cps伙伴业务对象
-                CPSPartnerModule cPSPartnerModule = BizModule.CreateModule<CPSPartnerModule>();
+                CPSPartnerModule cpsPartnerModule = BizModule.CreateModule<CPSPartnerModule>();
                 if (!String.IsNullOrEmpty(partnerShortName))
                 {
                     //将此连接来源记录到有效的cookie中
-                    cPSPartnerModule.WriteCPSCookie(partnerShortName, null, (int)CpsCookieType.Business);
+                    cpsPartnerModule.WriteCPSCookie(partnerShortName, null, (int)CpsCookieType.Business);
                 }
 
                 if (!String.IsNullOrEmpty(wi))
@@ -52,7 +52,7 @@ namespace ElroVia.CPS
                     HttpContext.Current.Response.Cookies.Add(cookie);
                 }
                 //进行跳转
-                cPSPartnerModule.CPSRedirect(Dalravik.Framework.Web.Utility.IsLocalUrl(HttpUtility.UrlDecode(landingPageUrl)) ? landingPageUrl : null);
+                cpsPartnerModule.CPSRedirect(Dalravik.Framework.Web.Utility.IsLocalUrl(HttpUtility.UrlDecode(landingPageUrl)) ? landingPageUrl : null);
             }
             catch (Exception)
             {

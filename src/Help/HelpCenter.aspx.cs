@@ -19,11 +19,11 @@ namespace ElroVia.Help
                 if (int.TryParse(Request.QueryString["hID"], out hID))
                 {
                     ArticleModule article = BizModule.CreateModule<ArticleModule>();
-                    Article artilce = new Article();
+                    Article articleEntity = new Article();
 
-                    artilce = article.GetNewsDetail(hID) ?? artilce;
-                    this.helpContent = artilce.ArticleContent;
-                    this.helpTitle = artilce.ArticleTitle;
+                    articleEntity = article.GetNewsDetail(hID) ?? articleEntity;
+                    this.helpContent = articleEntity.ArticleContent;
+                    this.helpTitle = articleEntity.ArticleTitle;
                 }  
             }
         }

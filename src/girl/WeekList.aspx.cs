@@ -20,8 +20,8 @@ namespace ElroVia.girl
             this.Title = "排行榜,后玛特寻找最会省钱的网购美女,评选火热进行中!";
             if (!Page.IsPostBack)
             {
-                GirlModule girlMoudle = BizModule.CreateModule<GirlModule>();
-                IList<Dalravik.DB.Entity.Girl> weekList = girlMoudle.GetWeekList(GetMondayDate(), GetSundayDate());
+                GirlModule girlModule = BizModule.CreateModule<GirlModule>();
+                IList<Dalravik.DB.Entity.Girl> weekList = girlModule.GetWeekList(GetMondayDate(), GetSundayDate());
                 rptList.DataSource = weekList.Take(3);
                 rptList.DataBind();
                 rptListAll.DataSource = weekList.Skip(3);
