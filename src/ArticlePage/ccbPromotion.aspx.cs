@@ -36,14 +36,14 @@ namespace ElroVia.ArticlePage
         private void BindPromotion(int ptID)
         {
             ArticleModule _module = BizModule.CreateModule<ArticleModule>();
-            var _listDataSets = _module.GetPromotionDetail(ptID);
-            if (_listDataSets.Tables[0].Rows.Count > 0)
+            var ds = _module.GetPromotionDetail(ptID);
+            if (ds.Tables[0].Rows.Count > 0)
             {
-                ptTitle = _listDataSets.Tables[0].Rows[0]["PromotionPageTitle"].ToString();
-                ptHeard = _listDataSets.Tables[0].Rows[0]["HeaderHtml"].ToString();
-                ptBottom = _listDataSets.Tables[0].Rows[0]["BottomHtml"].ToString();
-                columnCount = int.Parse(_listDataSets.Tables[0].Rows[0]["columnCount"].ToString());
-                dtList = _listDataSets.Tables[1];
+                ptTitle = ds.Tables[0].Rows[0]["PromotionPageTitle"].ToString();
+                ptHeard = ds.Tables[0].Rows[0]["HeaderHtml"].ToString();
+                ptBottom = ds.Tables[0].Rows[0]["BottomHtml"].ToString();
+                columnCount = int.Parse(ds.Tables[0].Rows[0]["columnCount"].ToString());
+                dtList = ds.Tables[1];
                 ccbPrice = BizModule.CreateModule<ProductModule>().GetCCBSalePrice();
                 rptPromotion.DataSource = dtList.AsEnumerable().OrderBy(p => p["BrandID"]).Select(p => new { categoryID = p["CategoryID"], categoryName = p["CategoryName"] }).Distinct();
                 rptPromotion.DataBind();

@@ -91,10 +91,10 @@ namespace ElroVia.Users
         {
             get
             {
-                string strProvince = HttpContext.Current.Server.UrlDecode(GetCookie("Area"));
-                if (!string.IsNullOrEmpty(strProvince))
+                string area = HttpContext.Current.Server.UrlDecode(GetCookie("Area"));
+                if (!string.IsNullOrEmpty(area))
                 {
-                    if (strProvince == "本机地址") return "北京"; else return strProvince;
+                    if (area == "本机地址") return "北京"; else return area;
                 }
                 else
                 {
@@ -118,18 +118,18 @@ namespace ElroVia.Users
                 else if (strArea.IndexOf("江苏") > -1 || strArea.IndexOf("上海") > -1 || strArea.IndexOf("浙江") > -1)
                     area = "江浙沪地区";
 
-                int WareHouse = 1;
+                int wareHouse = 1;
                 string key = GetProvince(strArea);
                 if (!string.IsNullOrEmpty(key))
-                    WareHouse = BizModule.CreateModule<Dalravik.Framework.BizModule.UserAddressModule>().GetAreaWareHouseID(key);
+                    wareHouse = BizModule.CreateModule<Dalravik.Framework.BizModule.UserAddressModule>().GetAreaWareHouseID(key);
 
-                WriteCookie(area, strArea, WareHouse);
+                WriteCookie(area, strArea, wareHouse);
             }
 
             return area;
         }
 
-        public void WriteCookie(string area, string province, int WareHouse)
+        public void WriteCookie(string area, string province, int wareHouse)
         {
             if (string.IsNullOrEmpty(province))
                 province = Province;
@@ -138,7 +138,7 @@ namespace ElroVia.Users
             cookie.Expires = DateTime.Now.AddDays(30);
             cookie.Values.Add("Area", HttpContext.Current.Server.UrlEncode(area));
             cookie.Values.Add("Province", HttpContext.Current.Server.UrlEncode(province));
-            cookie.Values.Add("WareHouse", WareHouse.ToString());
+            cookie.Values.Add("WareHouse", wareHouse.ToString());
             HttpContext.Current.Response.SetCookie(cookie);
         }
 

@@ -87,8 +87,8 @@ namespace ElroVia.Jointlogin.Alipay
                     //target_url如果返回的平台地址，跳转平台进行平台授权账号登录
                     if (!String.IsNullOrEmpty(Request.QueryString["target_url"]))
                     {
-                        CPSPartnerModule userC = BizModule.CreateModule<CPSPartnerModule>();
-                        userC.WriteCPSCookie("666888", "etao", 2);
+                        CPSPartnerModule cpsModule = BizModule.CreateModule<CPSPartnerModule>();
+                        cpsModule.WriteCPSCookie("666888", "etao", 2);
 
                         Response.Redirect(Request.QueryString["target_url"]);
                     }

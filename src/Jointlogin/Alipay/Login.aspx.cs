@@ -15,20 +15,20 @@ namespace ElroVia.Jointlogin.Alipay
         protected void Page_Load(object sender, EventArgs e)
         {
             //生成登录时的请求链接
-            AlipayClass.AlipayConfig alixService = new AlipayClass.AlipayConfig();
+            AlipayClass.AlipayConfig config = new AlipayClass.AlipayConfig();
 
             //合作身份者ID
-            string partner = alixService.Partner;
+            string partner = config.Partner;
             //交易安全检验码
-            string key = alixService.Key;
+            string key = config.Key;
 
-            string return_url = alixService.Return_url;
+            string return_url = config.Return_url;
             if (!string.IsNullOrEmpty(Request.QueryString["ReturnUrl"])) {
                 return_url = return_url + "?ReturnUrl=" + HttpUtility.UrlEncode(Request.QueryString["ReturnUrl"]);
             }
-            string input_charset = alixService.Input_charset;
+            string input_charset = config.Input_charset;
             //商户签名算法类型
-            string sign_type = alixService.Sign_type;
+            string sign_type = config.Sign_type;
             //默认支付宝
             string bank_code = "";
 
