@@ -26,7 +26,7 @@ namespace ElroVia.CPS
                     puserID = "0";
                 if (!string.IsNullOrEmpty(partnerID))
                 {
-                    partnerModule.WriteCPSCookie(partnerID, puserID, 2);
+                    partnerModule.WriteCPSCookie(partnerID, puserID, (int)CpsCookieType.Business);
                 }
                 partnerModule.CPSRedirect(Dalravik.Framework.Web.Utility.IsLocalUrl(HttpUtility.UrlDecode(url)) ? url : null);
             }

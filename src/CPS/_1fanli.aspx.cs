@@ -3,6 +3,7 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Dalravik.Framework.BizModule;
+using Dalravik.DB.Entity;
 using Dalravik.Framework.Member;
 
 namespace ElroVia.CPS
@@ -41,7 +42,7 @@ namespace ElroVia.CPS
                 if (string.IsNullOrEmpty(puserId)) puserId = "6";
                 if (!string.IsNullOrEmpty(channelId))
                 {
-                    cpsPartnerModule.WriteCPSCookie(channelId, puserId, 2);
+                    cpsPartnerModule.WriteCPSCookie(channelId, puserId, (int)CpsCookieType.Business);
                 }
                 cpsPartnerModule.CPSRedirect(redirectUrl);
             }

@@ -7,6 +7,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using Dalravik.WebUI;
 using Dalravik.DB;
+using Dalravik.DB.Entity;
 using Dalravik.Framework.BizModule;
 
 namespace ElroVia.CPS
@@ -30,7 +31,7 @@ namespace ElroVia.CPS
                 if (Request.Url.OriginalString.IndexOf("url=") > -1)
                     url = Request.Url.OriginalString.Substring(Request.Url.OriginalString.IndexOf("url=") + 4);
                 CPSPartnerModule _module = BizModule.CreateModule<CPSPartnerModule>();
-                _module.WriteCPSCookie(cpsPartner, puserID, 2);
+                _module.WriteCPSCookie(cpsPartner, puserID, (int)CpsCookieType.Business);
 
                 if (!string.IsNullOrEmpty(mid) && !string.IsNullOrEmpty(cid) && !string.IsNullOrEmpty(lid) && !string.IsNullOrEmpty(l_type1))
                 {

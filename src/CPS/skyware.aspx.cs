@@ -43,7 +43,7 @@ namespace ElroVia.CPS
                     }
 
                     CPSPartnerModule partnerModule = BizModule.CreateModule<CPSPartnerModule>();
-                    partnerModule.WriteCPSCookie(cpsPartnerID, uname, 2);
+                    partnerModule.WriteCPSCookie(cpsPartnerID, uname, (int)CpsCookieType.Business);
                     if (!string.IsNullOrEmpty(url) && Dalravik.Framework.Web.Utility.IsLocalUrl(Server.UrlDecode(url)))
                         Response.Redirect(Server.UrlDecode(url));
                 }

@@ -5,6 +5,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web;
 using Dalravik.DB;
+using Dalravik.DB.Entity;
 using Dalravik.Framework.Web;
 using Dalravik.Framework.BizModule;
 using Dalravik.Framework;
@@ -88,7 +89,7 @@ namespace ElroVia.Jointlogin.Alipay
                     if (!String.IsNullOrEmpty(Request.QueryString["target_url"]))
                     {
                         CPSPartnerModule cpsModule = BizModule.CreateModule<CPSPartnerModule>();
-                        cpsModule.WriteCPSCookie("666888", "etao", 2);
+                        cpsModule.WriteCPSCookie("666888", "etao", (int)CpsCookieType.Business);
 
                         Response.Redirect(Request.QueryString["target_url"]);
                     }
