@@ -39,11 +39,7 @@ namespace ElroVia.CPS
                 {
                     //接受二次推荐
                     HttpCookie cookie = HttpContext.Current.Request.Cookies["CPSinfo"];
-                    if (cookie != null)
-                    {
-                        cookie = HttpContext.Current.Request.Cookies["CPSinfo"];
-                    }
-                    else
+                    if (cookie == null)
                     {
                         cookie = new HttpCookie("CPSinfo");
                     }

@@ -36,11 +36,7 @@ namespace ElroVia.CPS
                 if (!string.IsNullOrEmpty(mid) && !string.IsNullOrEmpty(cid) && !string.IsNullOrEmpty(lid) && !string.IsNullOrEmpty(l_type1))
                 {
                     HttpCookie cookie = System.Web.HttpContext.Current.Request.Cookies["CPSinfo"];
-                    if (cookie != null)
-                    {
-                        cookie = System.Web.HttpContext.Current.Request.Cookies["CPSinfo"];
-                    }
-                    else
+                    if (cookie == null)
                     {
                         cookie = new HttpCookie("CPSinfo");
                     }
