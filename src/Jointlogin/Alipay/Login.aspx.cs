@@ -38,7 +38,6 @@ namespace ElroVia.Jointlogin.Alipay
             // 得到请求路径
 
             string url = aliService.Create_url();
-            string form = "<a href=" + url + "><img border='0' src='images/alipaylog.gif' /></a>";
             Response.Redirect(url);
             Response.End();
         }
