@@ -97,7 +97,7 @@ namespace ElroVia
         {
             if (e.Item.ItemType == ListItemType.Item || e.Item.ItemType == ListItemType.AlternatingItem)
             {
-                Control ctl = (Control)e.Item.FindControl("rptList");
+                Control ctl = e.Item.FindControl("rptList");
                 if (ctl != null && ctl is Repeater)
                 {
                     // DataItem is the anonymous { CategoryID, CategoryName } object. Its ToString
@@ -115,7 +115,7 @@ namespace ElroVia
         {
             if (e.Item.ItemType == ListItemType.Item || e.Item.ItemType == ListItemType.AlternatingItem)
             {
-                Control ctl = (Control)e.Item.FindControl("rptList");
+                Control ctl = e.Item.FindControl("rptList");
                 if (ctl != null && ctl is Repeater)
                 {
                     var categoryID = e.Item.DataItem.ToString().Split(',')[0].Split('=')[1].Trim();
@@ -301,12 +301,9 @@ namespace ElroVia
         {
             if (e.Item.ItemType == ListItemType.Item || e.Item.ItemType == ListItemType.AlternatingItem)
             {
-                Control ctl = (Control)e.Item.FindControl("rptTextAD");
+                Control ctl = e.Item.FindControl("rptTextAD");
                 if (ctl != null && ctl is Repeater)
                 {
-
-                    RecommendImages data = e.Item.DataItem as RecommendImages;
-
                     (ctl as Repeater).DataSource = RImgList.Where(c => c.Type == 4)
                         .Skip(e.Item.ItemIndex * 3).Take(3);
                     (ctl as Repeater).DataBind();
@@ -360,7 +357,7 @@ namespace ElroVia
         {
             if (e.Item.ItemType == ListItemType.Item || e.Item.ItemType == ListItemType.AlternatingItem)
             {
-                Control ctl = (Control)e.Item.FindControl("rptList");
+                Control ctl = e.Item.FindControl("rptList");
                 if (ctl != null && ctl is Repeater)
                 {
                     var categoryID = e.Item.DataItem.ToString().Split(',')[0].Split('=')[1].Trim();
@@ -405,7 +402,7 @@ namespace ElroVia
         {
             if (e.Item.ItemType == ListItemType.Item || e.Item.ItemType == ListItemType.AlternatingItem)
             {
-                Control ctl = (Control)e.Item.FindControl("rptList");
+                Control ctl = e.Item.FindControl("rptList");
                 if (ctl != null && ctl is Repeater)
                 {
                     var categoryID = e.Item.DataItem.ToString().Split(',')[0].Split('=')[1].Trim();
@@ -478,8 +475,7 @@ namespace ElroVia
             {
                 sb.AppendFormat("<option value=\"{0}\"{2}>{1}</option>", item.SalePrice, item.ProductSpec, item.ProductSpec == "100" ? " selected" : "");
             }
-            var s = sb.ToString();
-            return s;
+            return sb.ToString();
         }
 
         protected string GetRechargeShow(int type)
@@ -490,7 +486,7 @@ namespace ElroVia
             // assigned first. The same pair is set again in GetRechargeStatus.
             ConfigStatus.ConfigClass = "VirtualOrder";
             ConfigStatus.ConfigName = "RechargeStatus";
-            var showRecharce = ConfigStatus.GetValue();
+            var showRecharge = ConfigStatus.GetValue();
 
             switch (type)
             {
@@ -498,11 +494,11 @@ namespace ElroVia
                     // Type 0 returns markup shown only when the ShowRecharge setting is 1 and the
                     // status is "Y". Type 1 is its exact opposite, so exactly one of the two
                     // blocks is visible. The ShowRecharge setting must parse as an integer.
-                    if (rechargeCount == 1 & showRecharce == "Y")
+                    if (rechargeCount == 1 & showRecharge == "Y")
                         return "";
                     return "style=\"display: none;\"";
                 case 1:
-                    if (rechargeCount == 1 & showRecharce == "Y")
+                    if (rechargeCount == 1 & showRecharge == "Y")
                         return "style=\"display: none;\"";
                     return "";
                 default:

@@ -7,6 +7,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using Dalravik.WebUI;
 using Dalravik.DB;
+using Dalravik.DB.Entity;
 using Dalravik.Framework.BizModule;
 
 namespace ElroVia.CPS
@@ -30,16 +31,12 @@ namespace ElroVia.CPS
                 if (Request.Url.OriginalString.IndexOf("url=") > -1)
                     url = Request.Url.OriginalString.Substring(Request.Url.OriginalString.IndexOf("url=") + 4);
                 CPSPartnerModule _module = BizModule.CreateModule<CPSPartnerModule>();
-                _module.WriteCPSCookie(cpsPartner, puserID, 2);
+                _module.WriteCPSCookie(cpsPartner, puserID, (int)CpsCookieType.Business);
 
                 if (!string.IsNullOrEmpty(mid) && !string.IsNullOrEmpty(cid) && !string.IsNullOrEmpty(lid) && !string.IsNullOrEmpty(l_type1))
                 {
                     HttpCookie cookie = System.Web.HttpContext.Current.Request.Cookies["CPSinfo"];
-                    if (cookie != null)
-                    {
-                        cookie = System.Web.HttpContext.Current.Request.Cookies["CPSinfo"];
-                    }
-                    else
+                    if (cookie == null)
                     {
                         cookie = new HttpCookie("CPSinfo");
                     }

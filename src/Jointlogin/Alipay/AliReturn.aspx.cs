@@ -5,6 +5,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web;
 using Dalravik.DB;
+using Dalravik.DB.Entity;
 using Dalravik.Framework.Web;
 using Dalravik.Framework.BizModule;
 using Dalravik.Framework;
@@ -87,8 +88,8 @@ namespace ElroVia.Jointlogin.Alipay
                     //target_url如果返回的平台地址，跳转平台进行平台授权账号登录
                     if (!String.IsNullOrEmpty(Request.QueryString["target_url"]))
                     {
-                        CPSPartnerModule userC = BizModule.CreateModule<CPSPartnerModule>();
-                        userC.WriteCPSCookie("666888", "etao", 2);
+                        CPSPartnerModule cpsModule = BizModule.CreateModule<CPSPartnerModule>();
+                        cpsModule.WriteCPSCookie("666888", "etao", (int)CpsCookieType.Business);
 
                         Response.Redirect(Request.QueryString["target_url"]);
                     }
