@@ -15,9 +15,7 @@ namespace ElroVia
 
         public void ProcessRequest(HttpContext context)
         {
-            HttpContext.Current.Response.Cookies.Add(new HttpCookie("DalravikMember") { Expires = DateTime.Now.AddDays(-1.0d) });
-            HttpContext.Current.Response.Cookies.Add(new HttpCookie("DalravikMemberEmail") { Expires = DateTime.Now.AddDays(-1.0d) });
-            HttpContext.Current.Response.Cookies.Add(new HttpCookie("UserID") { Expires = DateTime.Now.AddDays(-1.0d) });
+            ElroVia.WebService.MemberWebService.RemoveMemberCookies();
 
             HttpCookie cookie = HttpContext.Current.Request.Cookies["GirlVote"];
             HttpContext.Current.Request.Cookies.Remove("GirlVote");

@@ -63,7 +63,7 @@ namespace ElroVia.WebService
         /// <summary>
         /// 移除Cookies
         /// </summary>
-        protected void RemoveMemberCookies()
+        internal static void RemoveMemberCookies()
         {
             HttpContext.Current.Response.Cookies.Add(new HttpCookie("DalravikMember") { Expires = DateTime.Now.AddDays(-1.0d) });
             HttpContext.Current.Response.Cookies.Add(new HttpCookie("DalravikMemberEmail") { Expires = DateTime.Now.AddDays(-1.0d) });
