@@ -150,7 +150,7 @@ namespace ElroVia.Tests
         [Fact]
         public void ProductInARunningGroupBuyMovesToItAndAnUnknownOneGoesHome()
         {
-            int running = DbHelper.Insert("INSERT INTO GroupBuy (GroupTitle, ProductID, StartDate, EndDate) VALUES ('测试团购', 209, NOW() - INTERVAL 1 HOUR, NOW() + INTERVAL 1 DAY)");
+            int running = DbHelper.Insert("INSERT INTO GroupBuy (GroupTitle, ProductID, MarketPrice, SalePrice, StartDate, EndDate) VALUES ('测试团购', 209, 78, 39, NOW() - INTERVAL 1 HOUR, NOW() + INTERVAL 1 DAY)");
             int ended = DbHelper.Insert("INSERT INTO GroupBuy (GroupTitle, ProductID, StartDate, EndDate) VALUES ('过期团购', 208, NOW() - INTERVAL 2 DAY, NOW() - INTERVAL 1 DAY)");
             try
             {
